@@ -1,0 +1,20 @@
+using Alsanor.Services.Core.Data;
+
+namespace Alsanor.Services.Core.Storage
+{
+    /// <summary>
+    /// Entries are keyed by name; Exists lets callers check before calling Load.
+    /// </summary>
+    public interface ISbsStorage
+    {
+        SbsRichData Load(string name);
+
+        void Save(string name, string contents, int format_version);
+
+        void Save(string name, SbsRichData data);
+
+        void Delete(string name);
+
+        bool Exists(string name);
+    }
+}

@@ -1,0 +1,18 @@
+using UnityEngine;
+using UnityEngine.UI;
+using Versioning;
+
+namespace alsanor.spiritbubbles.application
+{
+    /// <summary>
+    /// Shows the build info string on a Text on the same object.
+    /// </summary>
+    public class DebugOptionsBuildInfoLabel : MonoBehaviour
+    {
+        void Start()
+        {
+            var text = GetComponent<Text>();
+            text.text = BuildInfo.AsInfoString();
+        }
+    }
+}

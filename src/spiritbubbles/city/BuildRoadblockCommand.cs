@@ -1,0 +1,23 @@
+using System.Collections;
+using alsanor.spiritbubbles.city.config;
+
+namespace alsanor.spiritbubbles.city
+{
+	public class BuildRoadblockCommand : BaseCityTransactionAsyncCommand
+	{
+		protected override IEnumerator ExecuteTransactionAsync(NodePath nodePath) {
+			_cityModel.ModifyCity(new BuildRoadblockTransaction(nodePath), _trackingData);
+			yield break;
+		}
+
+		protected override string GetTransactionNameForTracking()
+		{
+			return "build_roadblock";
+		}
+
+		protected override void AddTrackingParametersBeforeTransaction(NodePath nodePath) {
+			int buildersNeeded = _cityModel.GetAmountOfBuildersNeededForBuilding(nodePath);
+			_trackingData["bldr_req"] = buildersNeeded;
+		}
+	}
+}

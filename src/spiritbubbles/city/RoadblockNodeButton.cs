@@ -1,0 +1,38 @@
+using UnityEngine;
+
+namespace alsanor.spiritbubbles.city
+{
+  public class RoadblockNodeButton : BaseBuildingNodeButton
+  {
+    protected override void ShowNecessaryVisuals(UpdateData data)
+    {
+      ResetBuildingElements();
+
+      if (data.isVisible)
+      {
+        if (data.isBuilt)
+        {
+          SetBuildingRendererActive();
+        }
+        else
+        {
+          // Roadblocks use the blocking variant of the construction site, not the regular one.
+          ConstructionSite conscructionSite = _buildingElements[BuildingElementType.BlockingConstructionSite].GetComponent<ConstructionSite>();
+          SetBuildingElementActive(conscructionSite.gameObject);
+
+          conscructionSite.progressLabel.text = data.buildable.buildersCollected + "/" + data.buildable.buildersNeeded;
+          conscructionSite.SetupBuilderIcon(data.buildable.builderType);
+          // The site stays Normal until collected builders reach the number needed.
+          ConstructionSite.State state = data.buildable.buildersCollected < data.buildable.buildersNeeded ? ConstructionSite.State.Normal : ConstructionSite.State.CanBuyBuilding;
+          conscructionSite.SetupState(state);
+        }
+        // Tappable both while blocking and once cleared.
+        _button.interactable = true;
+      }
+      else
+      {
+        _button.interactable = false;
+      }
+    }
+  }
+}

@@ -1,0 +1,40 @@
+namespace alsanor.spiritbubbles.gameplay
+{
+	public class CloseToPowerUpOnOtherColorFilter : BaseSpawnPowerUpFilter
+	{
+		private readonly int _gridDistanceToCheck;
+
+		public CloseToPowerUpOnOtherColorFilter(int gridDistanceToCheck)
+		{
+			_gridDistanceToCheck = gridDistanceToCheck;
+		}
+
+		protected override bool Filter(BubbleData bubbleData)
+		{
+			return HasPowerUpNearby(bubbleData.GridNodeData, _gridDistanceToCheck - 1);
+		}
+
+		static bool HasPowerUpNearby(GridNodeData nodeData, int rangeToCheck)
+		{
+			bool result = false;
+			foreach(GridNodeData node in nodeData.adjacentNodes)
+			{
+				if (node.BubbleData != null)
+				{
+					bool hasPowerUp = node.BubbleData.powerUp != null;
+					bool isColorDifferent = (nodeData.BubbleData == null || (node.BubbleData.color != nodeData.BubbleData.color));
+					if (hasPowerUp && isColorDifferent)
+					{
+						result = true;
+						break;
+					}
+				}
+				if (!result && rangeToCheck > 0)
+				{
+					result = HasPowerUpNearby(node, rangeToCheck-1);
+				}
+			}
+			return result;
+		}
+	}
+}
