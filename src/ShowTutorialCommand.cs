@@ -1,3 +1,4 @@
+using alsanor.spiritbubbles;
 using alsanor.spiritbubbles.application;
 using alsanor.spiritbubbles.gameplay;
 using alsanor.spiritbubbles.gameplay.config;

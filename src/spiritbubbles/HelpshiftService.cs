@@ -2,7 +2,7 @@ using System.Collections;
 using System.Collections.Generic;
 using Helpshift;
 using UnityEngine;
-using Alsanor.Services.SBS;
+using static Alsanor.Services.SBS;
 
 namespace alsanor.spiritbubbles
 {

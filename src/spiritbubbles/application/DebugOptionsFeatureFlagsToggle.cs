@@ -31,7 +31,7 @@ namespace alsanor.spiritbubbles.application
                                                           {
                                                               var value = val
                                                                           ? FeatureFlagOverrideValue.ForceEnabled
-                                                                          : FeatureFlagOverrideValue.Default;
+                                                                          : FeatureFlagOverrideValue.NoChange;
 
                                                               if (toggleForceDisabled.isOn)
                                                               {
@@ -48,7 +48,7 @@ namespace alsanor.spiritbubbles.application
                                                            {
                                                                var value = val
                                                                            ? FeatureFlagOverrideValue.ForceDisabled
-                                                                           : FeatureFlagOverrideValue.Default;
+                                                                           : FeatureFlagOverrideValue.NoChange;
 
                                                                if (toggleForceEnabled.isOn)
                                                                {

@@ -1,7 +1,7 @@
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;
-using Alsanor.Services.SBS;
+using static Alsanor.Services.SBS;
 
 namespace alsanor.spiritbubbles.application
 {

@@ -1,4 +1,4 @@
-using Alsanor.Services.SBS;
+using static Alsanor.Services.SBS;
 using alsanor.spiritbubbles.city;
 using alsanor.spiritbubbles.foundation;
 

@@ -1,0 +1,28 @@
+// Stand-in for namespaces that src only imports and no other stand-in fills.
+namespace Substance.Collections.Immutable
+{
+	internal static class NamespaceMarker
+	{
+	}
+}
+
+namespace MapSystem
+{
+	internal static class NamespaceMarker
+	{
+	}
+}
+
+namespace MapSystem.Common
+{
+	internal static class NamespaceMarker
+	{
+	}
+}
+
+namespace UnityEngine.Assertions
+{
+	internal static class NamespaceMarker
+	{
+	}
+}

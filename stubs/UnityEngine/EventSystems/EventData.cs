@@ -1,0 +1,34 @@
+// Stand-in for the Unity engine (UnityEngine.EventSystems): the data passed to event handlers.
+namespace UnityEngine.EventSystems
+{
+	public class BaseEventData
+	{
+		public BaseEventData(EventSystem eventSystem)
+		{
+		}
+	}
+
+	public class PointerEventData : BaseEventData
+	{
+		public enum InputButton
+		{
+			Left = 0,
+			Right = 1,
+			Middle = 2
+		}
+
+		public PointerEventData(EventSystem eventSystem) : base(eventSystem)
+		{
+		}
+
+		public int pointerId { get; set; } = -1;
+		public Vector2 position { get; set; }
+		public Vector2 delta { get; set; }
+		public Vector2 pressPosition { get; set; }
+		public Vector2 scrollDelta { get; set; }
+		public InputButton button { get; set; }
+		public int clickCount { get; set; }
+		public bool dragging { get; set; }
+		public bool useDragThreshold { get; set; } = true;
+	}
+}

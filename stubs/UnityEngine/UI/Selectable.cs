@@ -1,0 +1,154 @@
+// Stand-in for the Unity engine (UnityEngine.UI): Selectable and the controls built on it: Button, Toggle and InputField.
+using System;
+using UnityEngine.Events;
+using UnityEngine.EventSystems;
+
+namespace UnityEngine.UI
+{
+	// A control takes the pointer down and up itself, so that a press on it is its own (and can become its click) even
+	// inside a parent that handles pointer downs.
+	public class Selectable : MonoBehaviour, IPointerDownHandler, IPointerUpHandler
+	{
+		bool m_Interactable = true;
+		Graphic m_TargetGraphic;
+		[NonSerialized] bool m_Pressed;
+
+		public bool interactable
+		{
+			get { return m_Interactable; }
+			set { m_Interactable = value; }
+		}
+
+		public Graphic targetGraphic
+		{
+			get { return m_TargetGraphic; }
+			set { m_TargetGraphic = value; }
+		}
+
+		// Interactable, and no enabled CanvasGroup up the parents forbids interaction.
+		public virtual bool IsInteractable()
+		{
+			if (!m_Interactable)
+				return false;
+			for (var t = transform; t != null; t = t.parent)
+				foreach (var group in t.GetComponents<CanvasGroup>())
+					if (group.enabled && !group.interactable)
+						return false;
+			return true;
+		}
+
+		// Held down by the pointer while interactable.
+		protected bool IsPressed()
+		{
+			return m_Pressed && isActiveAndEnabled && IsInteractable();
+		}
+
+		public virtual void OnPointerDown(PointerEventData eventData)
+		{
+			m_Pressed = true;
+		}
+
+		public virtual void OnPointerUp(PointerEventData eventData)
+		{
+			m_Pressed = false;
+		}
+	}
+
+	public class Button : Selectable, IPointerClickHandler
+	{
+		[Serializable]
+		public class ButtonClickedEvent : UnityEvent
+		{
+		}
+
+		ButtonClickedEvent m_OnClick = new ButtonClickedEvent();
+
+		public ButtonClickedEvent onClick
+		{
+			get { return m_OnClick; }
+			set { m_OnClick = value; }
+		}
+
+		public virtual void OnPointerClick(PointerEventData eventData)
+		{
+			if (eventData.button != PointerEventData.InputButton.Left || !isActiveAndEnabled || !IsInteractable())
+				return;
+			m_OnClick.Invoke();
+		}
+	}
+
+	public class Toggle : Selectable, IPointerClickHandler
+	{
+		[Serializable]
+		public class ToggleEvent : UnityEvent<bool>
+		{
+		}
+
+		bool m_IsOn;
+
+		public ToggleEvent onValueChanged = new ToggleEvent();
+
+		// Setting a new value calls onValueChanged.
+		public bool isOn
+		{
+			get { return m_IsOn; }
+			set
+			{
+				if (m_IsOn == value)
+					return;
+				m_IsOn = value;
+				onValueChanged.Invoke(value);
+			}
+		}
+
+		public virtual void OnPointerClick(PointerEventData eventData)
+		{
+			if (eventData.button != PointerEventData.InputButton.Left || !isActiveAndEnabled || !IsInteractable())
+				return;
+			isOn = !isOn;
+		}
+	}
+
+	public class InputField : Selectable
+	{
+		[Serializable]
+		public class SubmitEvent : UnityEvent<string>
+		{
+		}
+
+		[Serializable]
+		public class OnChangeEvent : UnityEvent<string>
+		{
+		}
+
+		string m_Text = "";
+		SubmitEvent m_OnEndEdit = new SubmitEvent();
+		OnChangeEvent m_OnValueChanged = new OnChangeEvent();
+
+		// Setting a new text calls onValueChanged.
+		public string text
+		{
+			get { return m_Text; }
+			set
+			{
+				value ??= "";
+				if (m_Text == value)
+					return;
+				m_Text = value;
+				m_OnValueChanged.Invoke(value);
+			}
+		}
+
+		public SubmitEvent onEndEdit
+		{
+			get { return m_OnEndEdit; }
+			set { m_OnEndEdit = value; }
+		}
+
+		public OnChangeEvent onValueChanged
+		{
+			get { return m_OnValueChanged; }
+			set { m_OnValueChanged = value; }
+		}
+	}
+}
