@@ -31,7 +31,11 @@ public static class SbsEnvironment
     {
         CI,
         STAGING,
-        PRODUCTION
+        PRODUCTION,
+        // Other names for the same environments: the CI build is the local (developer) one, and
+        // staging is the alpha stage, the first handed to testers.
+        local = CI,
+        alpha = STAGING
     }
 
     static Dictionary<Environment, string> mapEnvToGooglePaymentPublicKey = new Dictionary<Environment, string>
@@ -159,6 +163,9 @@ public static class SbsEnvironment
         }
     }
 }
+
+// The environments as a production build names them, valued as SbsEnvironment.Environment.
+public enum EnvironmentProd { STAGING = (int)SbsEnvironment.Environment.STAGING }
 
 /// <summary>
 /// The environment id as kept in a text resource under Resources.

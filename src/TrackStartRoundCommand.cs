@@ -1,5 +1,6 @@
 using alsanor.spiritbubbles.application;
 using alsanor.spiritbubbles.foundation;
+using alsanor.spiritbubbles.gameplay;
 
 /// <summary>
 /// Reports the start of a round, using the level model's current gameplay parameters.

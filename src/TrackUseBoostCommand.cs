@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using Alsanor.Tracking;
 using alsanor.spiritbubbles.application;
 using alsanor.spiritbubbles.foundation;
+using alsanor.spiritbubbles.gameplay;
 
 public class TrackUseBoostCommand : BaseCommand
 {

@@ -15,6 +15,10 @@ namespace Alsanor.Services
             public string user_id;
         }
 
+        public static Alsanor.Services.KeyValueStore.ISbsKeyValueStore KeyValueStore { get; } = new Alsanor.Services.KeyValueStore.SbsKeyValueStore();
+
+        public static Alsanor.Services.Payment.ISbsPaymentValidation PaymentValidation { get; } = new Alsanor.Services.Payment.SbsPaymentValidation();
+
         public static class Authentication
         {
             const string SESSION_FILE = "sbs_session";
@@ -26,9 +30,12 @@ namespace Alsanor.Services
                 get { return Path.Combine(Application.persistentDataPath, SESSION_FILE); }
             }
 
+            /// <summary>
+            /// True while the session's user is one the server knows (a new data folder has none).
+            /// </summary>
             public static bool IsLoggedIn()
             {
-                return _userContext != null;
+                return _userContext != null && SbsServer.IsKnownUser(_userContext.user_id);
             }
 
             /// <summary>
@@ -36,7 +43,7 @@ namespace Alsanor.Services
             /// </summary>
             public static void Login()
             {
-                if (_userContext != null)
+                if (IsLoggedIn())
                     return;
                 string userId = File.Exists(SessionPath) ? File.ReadAllText(SessionPath) : null;
                 if (!SbsServer.IsKnownUser(userId))

@@ -1,6 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 using alsanor.spiritbubbles.foundation;
+using alsanor.spiritbubbles.audio;
 
 namespace alsanor.spiritbubbles
 {

@@ -5,7 +5,7 @@ using UnityEngine;
 
 namespace Alsanor.Backend
 {
-	public static class SbsServer
+	public static partial class SbsServer
 	{
 		// The server's own folder inside the data folder.
 		public static string Root

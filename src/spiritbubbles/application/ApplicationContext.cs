@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using alsanor.spiritbubbles.city;
 using alsanor.spiritbubbles.foundation;
 
 namespace alsanor.spiritbubbles.application

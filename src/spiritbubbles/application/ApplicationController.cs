@@ -5,6 +5,7 @@ using UnityEngine;
 using alsanor.spiritbubbles.foundation;
 using DG.Tweening;
 using UnityEngine.SceneManagement;
+using alsanor.spiritbubbles.city;
 
 
 namespace alsanor.spiritbubbles.application

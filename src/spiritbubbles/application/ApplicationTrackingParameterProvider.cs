@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using alsanor.spiritbubbles.foundation;
 using Alsanor.Tracking.Parameters;
+using alsanor.spiritbubbles.city;
 
 namespace alsanor.spiritbubbles.application
 {

@@ -3,7 +3,6 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Alsanor.Services.ErrorAnalytics;
-using alsanor.spiritbubbles.applicationlauncher;
 using alsanor.spiritbubbles.city;
 using alsanor.spiritbubbles.foundation;
 using Object = UnityEngine.Object;

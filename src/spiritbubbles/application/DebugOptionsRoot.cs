@@ -134,7 +134,7 @@ namespace alsanor.spiritbubbles.application
 
             var command = _commandFactory.Get<ShowModalDialogCommand<GenericListRoot, GenericListRoot.UserAction>>();
 
-            SceneCommandCoroutine coroutine = command.ExecuteAsync(root =>
+            Coroutine coroutine = command.ExecuteAsync(root =>
                                                                    {
                                                                        root.Configure(listOfLevels);
                                                                    }
@@ -204,7 +204,7 @@ namespace alsanor.spiritbubbles.application
 
             var command = _commandFactory.Get<ShowModalDialogCommand<GenericListRoot, GenericListRoot.UserAction>>();
 
-            SceneCommandCoroutine coroutine = command.ExecuteAsync(root =>
+            Coroutine coroutine = command.ExecuteAsync(root =>
                                                                    {
                                                                        root.Configure(displayListOfBackgrounds);
                                                                    }

@@ -32,7 +32,7 @@ namespace alsanor.spiritbubbles.application
             _commandFactory.Get<TrackFunnelCommand>().Execute(FunnelStep.monument_info_continue);
 
             var factoryRect = _cityEngine.ScreenRectOfBuildingNode(focusedNodePath);
-            yield return _commandFactory.Get<HighlightScreenRectCommand>().ExecuteAsync(factoryRect);
+            yield return _commandFactory.Get<HighlightScreenRectCommand>().ExecuteAsync(factoryRect, HighlightShape.RoundRect, HighlightConstants.BUILDING_SCALE);
 
             yield return _commandFactory.Get<SelectMonumentCommand>().ExecuteAsync(focusedNodePath);
 

@@ -9,6 +9,7 @@ using Alsanor.Services.InAppPurchase;
 using Alsanor.Services.InAppPurchase.Integration;
 using Alsanor.Services.Payment;
 using Alsanor.ThreadSafe.Async;
+using Configuration = Alsanor.Services.InAppPurchase.Configuration;
 namespace alsanor.spiritbubbles.application{
 	public class PaymentService : MonoBehaviour, IStoreListener, IPaymentService
 	{

@@ -1,4 +1,5 @@
 using Alsanor.Lambda.Storage;
+using alsanor.spiritbubbles.city;
 
 namespace alsanor.spiritbubbles.application
 {

@@ -1,4 +1,5 @@
 using System.Collections;
+using alsanor.spiritbubbles.city;
 
 namespace alsanor.spiritbubbles.application
 {

@@ -4,6 +4,7 @@ using TMPro;
 using UnityEngine;
 using alsanor.spiritbubbles.audio;
 using alsanor.spiritbubbles.foundation;
+using alsanor.spiritbubbles.city;
 
 namespace alsanor.spiritbubbles.application
 {

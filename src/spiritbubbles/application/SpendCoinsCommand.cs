@@ -1,7 +1,7 @@
 using System.Collections;
 using UnityEngine;
-using alsanor.spiritbubbles.bridges;
 using alsanor.spiritbubbles.foundation;
+using alsanor.spiritbubbles.city;
 
 namespace alsanor.spiritbubbles.application
 {

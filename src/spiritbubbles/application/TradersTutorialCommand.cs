@@ -33,7 +33,7 @@ namespace alsanor.spiritbubbles.application
             _commandFactory.Get<TrackFunnelCommand>().Execute(FunnelStep.shop_info_continue);
 
             var traderRect = _cityEngine.ScreenRectOfBuildingNode(focusedNodePath);
-            yield return _commandFactory.Get<HighlightScreenRectCommand>().ExecuteAsync(traderRect);
+            yield return _commandFactory.Get<HighlightScreenRectCommand>().ExecuteAsync(traderRect, HighlightShape.RoundRect, HighlightConstants.BUILDING_SCALE);
 
             yield return _commandFactory.Get<SelectTraderCommand>().ExecuteAsync(focusedNodePath);
 

@@ -3,6 +3,7 @@ using System.Collections;
 using UnityEngine;
 using alsanor.spiritbubbles.audio;
 using alsanor.spiritbubbles.foundation;
+using alsanor.spiritbubbles.city;
 
 namespace alsanor.spiritbubbles.application
 {

@@ -1,4 +1,5 @@
 using alsanor.spiritbubbles.foundation;
+using alsanor.spiritbubbles.city;
 
 namespace alsanor.spiritbubbles.application
 {

@@ -1,5 +1,6 @@
 using alsanor.spiritbubbles.foundation;
 using alsanor.spiritbubbles.city;
+using alsanor.spiritbubbles.application;
 
 namespace alsanor.spiritbubbles.city
 {

@@ -1,4 +1,5 @@
 using alsanor.spiritbubbles.foundation;
+using alsanor.spiritbubbles.application;
 
 namespace alsanor.spiritbubbles.city
 {

@@ -62,7 +62,7 @@ namespace alsanor.spiritbubbles.city
 
             nameLabel.text              = LocalizationHelpers.GetBuildingName(_cityModel, nodePath);
             roadblockIcon.sprite        = BuildingSpriteHelper.GetSprite(_nodePath, _cityModel);
-            counterLabel.text           = L.Format(LocaKeys.GENERAL_x_label, buildersCollectedForBuilding, amountOfBuildersNeededForBuilding);
+            counterLabel.text           = L.Format(LocaKeys.GENERAL_x_of_y_label, buildersCollectedForBuilding, amountOfBuildersNeededForBuilding);
             builderIcon.sprite          = _builderDescriptionsConfig.GetDescriptionForType (builderType).icon;
             standingBuilderIcon.sprite  = _builderDescriptionsConfig.GetDescriptionForType (builderType).standingIcon;
 

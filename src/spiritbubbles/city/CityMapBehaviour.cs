@@ -6,7 +6,6 @@ using TMPro;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using Alsanor.Signals;
-using alsanor.spiritbubbles.city.anim;
 using alsanor.spiritbubbles.city.config;
 using alsanor.spiritbubbles.foundation;
 

@@ -298,7 +298,7 @@ namespace alsanor.spiritbubbles.city
             LevelNodeConfig levelNodeConfig = cityConfig.GetLevelNodeConfig(tierPath.nodePath);
             BuilderTierConfig builder = levelNodeConfig.tiers[tierPath.tier - 1].builder;
             // A builder counts as uncollected while its tier has not yet been beaten.
-            if (builder != null && builder.type != Collectable.Types.None && tierPath.tier > tiersBeaten)
+            if (builder != null && builder.type != BuildingType.None && tierPath.tier > tiersBeaten)
             {
                 return builder;
             }

@@ -2,7 +2,6 @@ using System.Collections;
 using UnityEngine;
 using UnityEngine.UI;
 using alsanor.spiritbubbles.application;
-using alsanor.spiritbubbles.conversation;
 using alsanor.spiritbubbles.foundation;
 
 namespace alsanor.spiritbubbles.city

@@ -1,3 +1,4 @@
+using alsanor.spiritbubbles.application;
 using alsanor.spiritbubbles.foundation;
 using alsanor.spiritbubbles.city;
 

@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Diagnostics;
+using alsanor.spiritbubbles.application;
 using alsanor.spiritbubbles.foundation;
 
 namespace alsanor.spiritbubbles.city

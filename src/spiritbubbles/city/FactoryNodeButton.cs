@@ -65,7 +65,7 @@ namespace alsanor.spiritbubbles.city
 
           // Once collected builders reach or exceed the number needed, the site offers buying the
           // building.
-          ConstructionSite.State state = data.buildable.buildersCollected < data.buildable.buildersNeeded ? ConstructionSite.State.Normal : ConstructionSite.State.CanBuyBuilding;
+          ConstructionSite.State state = data.buildable.buildersCollected < data.buildable.buildersNeeded ? ConstructionSite.State.Normal : ConstructionSite.State.Ready;
           conscructionSite.SetupState(state);
         }
       }

@@ -25,7 +25,7 @@ namespace alsanor.spiritbubbles.city {
 		/// Throws when the saved tier index is past the configured tiers, so progress saved with
 		/// more tiers than the config now has fails loudly.
 		/// </summary>
-		public static Resource GetResource(alsanor.spiritbubbles.city.config.FactoryNodeConfig factoryConfig, alsanor.spiritbubbles.application.FactoryProgress factoryProgress, System.DateTime now) {
+		public static Resource GetResource(alsanor.spiritbubbles.city.config.FactoryNodeConfig factoryConfig, FactoryProgress factoryProgress, System.DateTime now) {
 			if (factoryProgress.upgradeTierIndex >= factoryConfig.upgradeTiers.Count) {
 				throw new UnityException("Factory config doesn't have enough tiers!");
 			}
@@ -50,7 +50,7 @@ namespace alsanor.spiritbubbles.city {
 		/// Fill level from 0 to 1 for display and tracking. Unlike GetResource, this has no tier
 		/// bounds check, and a zero capacity divides by zero before the clamp.
 		/// </summary>
-		public static float GetRatio(alsanor.spiritbubbles.city.config.FactoryNodeConfig factoryConfig, alsanor.spiritbubbles.application.FactoryProgress factoryProgress, System.DateTime now) {
+		public static float GetRatio(alsanor.spiritbubbles.city.config.FactoryNodeConfig factoryConfig, FactoryProgress factoryProgress, System.DateTime now) {
 			alsanor.spiritbubbles.city.config.FactoryUpgradeTier tier = factoryConfig.upgradeTiers[factoryProgress.upgradeTierIndex];
 			int amount = GetAmount(tier.resourcesPerMinute, tier.capacity, factoryProgress.lastTimeUsed, now);
 			float ratio = (float)amount / tier.capacity;

@@ -2,7 +2,6 @@ using System.Collections;
 using UnityEngine;
 using alsanor.spiritbubbles.city.config;
 using alsanor.spiritbubbles.foundation;
-using alsanor.spiritbubbles.tutorial;
 
 namespace alsanor.spiritbubbles.city {
 

@@ -4,7 +4,7 @@ using alsanor.spiritbubbles.application;
 using alsanor.spiritbubbles.city.config;
 using alsanor.spiritbubbles.foundation;
 using System.Collections.Generic;
-using alsanor.spiritbubbles.tutorial;
+using alsanor.spiritbubbles.audio;
 
 namespace alsanor.spiritbubbles.city {
 	/// <summary>
@@ -88,7 +88,7 @@ namespace alsanor.spiritbubbles.city {
 			// real builder appear in the dialog.
 			for (int tier = 1; tier <= levelNode.tiers.Count; tier++) {
 				var builder = levelNode.tiers[tier - 1].builder;
-				if (builder != null && builder.type != BuilderType.None) {
+				if (builder != null && builder.type != BuildingType.None) {
 					dialogData.buildersPresence[tier] = builder;
 				}
 			}

@@ -1,4 +1,5 @@
 using UnityEngine;
+using alsanor.spiritbubbles.application;
 using alsanor.spiritbubbles.foundation;
 using System;
 

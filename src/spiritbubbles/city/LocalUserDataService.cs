@@ -1,4 +1,5 @@
 using System.Diagnostics;
+using alsanor.spiritbubbles.application;
 using alsanor.spiritbubbles.foundation;
 using UnityEngine;
 using Alsanor.ThreadSafe.Unity3D;

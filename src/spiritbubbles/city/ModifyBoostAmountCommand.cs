@@ -2,7 +2,7 @@ using alsanor.spiritbubbles.foundation;
 using alsanor.spiritbubbles.gameplay;
 using alsanor.spiritbubbles.city;
 
-namespace alsanor.spiritbubbles.city
+namespace alsanor.spiritbubbles.application
 {
     public class ModifyBoostAmountCommand : BaseModifyUserDataCommand
     {
@@ -22,7 +22,7 @@ namespace alsanor.spiritbubbles.city
         /// </summary>
         protected override void ChangeData()
         {
-            if (_boostType == BoostType.NONE)
+            if (_boostType == BoostType.None)
             {
                 SBDebug.LogError("Invalid boost type. Call Setup before Execute.", _boostType.ToString());
             }

@@ -23,7 +23,7 @@ namespace alsanor.spiritbubbles.city
           conscructionSite.progressLabel.text = data.buildable.buildersCollected + "/" + data.buildable.buildersNeeded;
           conscructionSite.SetupBuilderIcon(data.buildable.builderType);
           // Reaching the needed builder count switches the site to the buy-building state.
-          ConstructionSite.State state = data.buildable.buildersCollected < data.buildable.buildersNeeded ? ConstructionSite.State.Normal : ConstructionSite.State.CanBuyBuilding;
+          ConstructionSite.State state = data.buildable.buildersCollected < data.buildable.buildersNeeded ? ConstructionSite.State.Normal : ConstructionSite.State.Ready;
           conscructionSite.SetupState(state);
         }
 

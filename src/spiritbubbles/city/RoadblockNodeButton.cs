@@ -23,7 +23,7 @@ namespace alsanor.spiritbubbles.city
           conscructionSite.progressLabel.text = data.buildable.buildersCollected + "/" + data.buildable.buildersNeeded;
           conscructionSite.SetupBuilderIcon(data.buildable.builderType);
           // The site stays Normal until collected builders reach the number needed.
-          ConstructionSite.State state = data.buildable.buildersCollected < data.buildable.buildersNeeded ? ConstructionSite.State.Normal : ConstructionSite.State.CanBuyBuilding;
+          ConstructionSite.State state = data.buildable.buildersCollected < data.buildable.buildersNeeded ? ConstructionSite.State.Normal : ConstructionSite.State.Ready;
           conscructionSite.SetupState(state);
         }
         // Tappable both while blocking and once cleared.

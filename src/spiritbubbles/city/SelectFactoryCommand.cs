@@ -2,6 +2,7 @@ using System.Collections;
 using UnityEngine;
 using alsanor.spiritbubbles.application;
 using alsanor.spiritbubbles.foundation;
+using alsanor.spiritbubbles.audio;
 
 namespace alsanor.spiritbubbles.city
 {
@@ -15,6 +16,7 @@ namespace alsanor.spiritbubbles.city
         [Inject] public CityModel _cityModel { private get; set; }
         [Inject] public ICityEngine _cityEngine { private get; set; }
         [Inject] public IBlockInputEngine _blockInputEngine { private get; set; }
+        [Inject] public CoroutineRunner _coroutineRunner { private get; set; }
 
         public Coroutine ExecuteAsync(NodePath nodePath, BuildingSelectionType selectionType)
         {

@@ -1,4 +1,5 @@
 using System.Collections;
+using alsanor.spiritbubbles.application;
 using alsanor.spiritbubbles.foundation;
 
 namespace alsanor.spiritbubbles.city

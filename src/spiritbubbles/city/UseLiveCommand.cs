@@ -1,6 +1,7 @@
 using UnityEngine;
 using alsanor.spiritbubbles.foundation;
 using System;
+using alsanor.spiritbubbles.application;
 
 namespace alsanor.spiritbubbles.city
 {

@@ -1,6 +1,7 @@
 using DG.Tweening;
 using UnityEngine;
 using UnityEngine.UI;
+using alsanor.spiritbubbles.audio;
 
 namespace alsanor.spiritbubbles.foundation
 {

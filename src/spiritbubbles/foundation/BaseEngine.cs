@@ -11,7 +11,7 @@ namespace alsanor.spiritbubbles.foundation
 	/// </summary>
 	public abstract class BaseEngine : MonoBehaviour, IBaseEngine
 	{
-		protected void AttachBehaviourToData<TBehaviour, TData>(TData data, TBehaviour behaviour)
+		protected static void AttachBehaviourToData<TBehaviour, TData>(TData data, TBehaviour behaviour)
 			where TBehaviour : DataBehaviour<TData>
 			where TData : IBehaviourData<TBehaviour>
 		{
@@ -19,12 +19,12 @@ namespace alsanor.spiritbubbles.foundation
 			behaviour.data = data;
 		}
 
-		protected TBehaviour GetBehaviourFromData<TBehaviour>(IBehaviourData<TBehaviour> data) where TBehaviour : MonoBehaviour
+		protected static TBehaviour GetBehaviourFromData<TBehaviour>(IBehaviourData<TBehaviour> data) where TBehaviour : MonoBehaviour
 		{
 			return data.Behaviour;
 		}
 
-		protected TBehaviour DetachDataBehaviour<TData, TBehaviour>(TData data)
+		protected static TBehaviour DetachDataBehaviour<TData, TBehaviour>(TData data)
 			where TBehaviour : DataBehaviour<TData>
 			where TData : IBehaviourData<TBehaviour>
 		{

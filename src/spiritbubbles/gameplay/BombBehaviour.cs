@@ -1,6 +1,7 @@
 using System.Collections;
 using DG.Tweening;
 using UnityEngine;
+using alsanor.spiritbubbles.audio;
 
 namespace alsanor.spiritbubbles.gameplay
 {

@@ -5,6 +5,7 @@ using UnityEngine.UI;
 using TMPro;
 using alsanor.spiritbubbles.application;
 using alsanor.spiritbubbles.foundation;
+using alsanor.spiritbubbles.audio;
 
 namespace alsanor.spiritbubbles.gameplay
 {

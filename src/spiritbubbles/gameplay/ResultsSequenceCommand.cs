@@ -4,6 +4,7 @@ using alsanor.spiritbubbles.application;
 using alsanor.spiritbubbles.city;
 using alsanor.spiritbubbles.foundation;
 using UnityEngine;
+using alsanor.spiritbubbles.audio;
 
 namespace alsanor.spiritbubbles.gameplay
 {

@@ -1,6 +1,7 @@
 using UnityEngine;
 using alsanor.spiritbubbles.foundation;
 using DG.Tweening;
+using alsanor.spiritbubbles.audio;
 
 namespace alsanor.spiritbubbles.gameplay
 {

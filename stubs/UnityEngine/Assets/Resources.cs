@@ -29,7 +29,7 @@ namespace UnityEngine
 			return (T)Load(path, typeof(T));
 		}
 
-		static Object Load(string path, Type type)
+		public static Object Load(string path, Type type)
 		{
 			string basePath = Path.Combine(Application.dataPath, "Resources", path);
 			foreach (string extension in s_extensions)

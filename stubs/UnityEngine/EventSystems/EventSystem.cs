@@ -144,7 +144,7 @@ namespace UnityEngine.EventSystems
 
 		// Where an object is on the screen: the centre of its rect for UI (whose world space is screen pixels), else its
 		// position through the main camera.
-		internal static Vector2 ScreenPosition(GameObject target)
+		public static Vector2 ScreenPosition(GameObject target)
 		{
 			if (IsUI(target))
 				return WorldRect(target.transform as RectTransform).center;

@@ -1,0 +1,15 @@
+using UnityEngine;
+
+namespace Alsanor.Services.ErrorAnalytics
+{
+    /// <summary>
+    /// Shows an error to the developer; here it goes to the log.
+    /// </summary>
+    public static class ErrorOverlay
+    {
+        public static void ShowException(ParsedException exception)
+        {
+            Debug.LogError("ErrorOverlay: " + exception.errorClass + ": " + exception.errorMessage + "\n" + exception.stackTrace);
+        }
+    }
+}

@@ -1,0 +1,9 @@
+using alsanor.spiritbubbles.foundation;
+
+namespace alsanor.spiritbubbles.gameplay
+{
+	public class FireObjectiveFlammableData : BehaviourData<FireObjectiveFlammableBehaviour>
+	{
+		public bool isLit;
+	}
+}
