@@ -41,7 +41,7 @@ namespace alsanor.spiritbubbles.city
 
         public CityBranchRootConfig GetBranchRootConfig(int branch)
         {
-            return cityConfig.branchRoots.Find((rootConfig) => rootConfig.root.branch == branch);
+            return cityConfig.branchRoots.Find((rootConfig) => rootConfig.branch == branch);
         }
 
         public bool IsLevelUnlocked(NodePath nodePath)

@@ -53,7 +53,7 @@ namespace alsanor.spiritbubbles.gameplay
 		private HingesPool PoolForHingeType(config.HingeType hingeType)
 		{
 			HingesPool selectedPool = null;
-			if (hingeType == config.HingeType.Default)
+			if (hingeType == config.HingeType.Normal)
 			{
 				selectedPool = hingesPool;
 			}

@@ -4,8 +4,8 @@ using alsanor.spiritbubbles.gameplay.config;
 namespace alsanor.spiritbubbles.gameplay
 {
 	/// <summary>
-	/// Turns its output line on for good once every flammable it names is lit. It looks after
-	/// each gameplay state change, and whenever Evaluate is called (after a flammable is lit).
+	/// Turns its output line on for good once every flammable it names is lit; it looks after
+	/// each gameplay state change (lighting a flammable is one).
 	/// </summary>
 	public class LitFireLogicBlock : LogicBlock
 	{
@@ -37,7 +37,7 @@ namespace alsanor.spiritbubbles.gameplay
 			_gameplaySignals.gameplayStateChangedSignal.AddListener(Evaluate);
 		}
 
-		public void Evaluate()
+		private void Evaluate()
 		{
 			if (_isLit || IsLogicDisabled)
 			{

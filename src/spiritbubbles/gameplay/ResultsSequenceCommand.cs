@@ -71,7 +71,7 @@ namespace alsanor.spiritbubbles.gameplay
         {
             switch (userAction)
             {
-                case GameplayLostDialogRoot.UserAction.Back:
+                case GameplayLostDialogRoot.UserAction.GoToCity:
                     // Funnel tracking here applies only if the result was marked complete even
                     // though the lost dialog was shown.
                     if (gameplayResultsParameters.isObjectiveComplete)

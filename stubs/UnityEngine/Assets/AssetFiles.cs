@@ -14,7 +14,8 @@ namespace UnityEngine
 {
 	internal static class AssetFiles
 	{
-		static readonly Dictionary<string, Type> s_types = new Dictionary<string, Type>();
+		static readonly Dictionary<(string, Type), Type> s_types = new Dictionary<(string, Type), Type>();
+		static readonly Dictionary<Type, Object> s_sceneAssets = new Dictionary<Type, Object>();
 		static int s_assemblyCount;
 		static readonly JsonDocumentOptions s_json = new JsonDocumentOptions { AllowTrailingCommas = true, CommentHandling = JsonCommentHandling.Skip };
 
@@ -74,15 +75,15 @@ namespace UnityEngine
 		static Type AssetType(JsonElement root, string name, Type wanted)
 		{
 			if (root.ValueKind == JsonValueKind.Object && root.TryGetProperty("$type", out var named) && named.ValueKind == JsonValueKind.String)
-				return FindType(named.GetString()) ?? throw new FormatException("no ScriptableObject class is named " + named.GetString());
-			var type = name.Length > 0 ? FindType(name) : null;
+				return FindType(named.GetString(), typeof(ScriptableObject)) ?? throw new FormatException("no ScriptableObject class is named " + named.GetString());
+			var type = name.Length > 0 ? FindType(name, typeof(ScriptableObject)) : null;
 			if (type != null)
 				return type;
 			return typeof(ScriptableObject).IsAssignableFrom(wanted) && !wanted.IsAbstract ? wanted : null;
 		}
 
-		// A concrete ScriptableObject class of the loaded assemblies, by simple or full name (looked up again when more are loaded).
-		static Type FindType(string name)
+		// A concrete class of the loaded assemblies deriving from baseType, by simple or full name (looked up again when more are loaded).
+		static Type FindType(string name, Type baseType)
 		{
 			var assemblies = AppDomain.CurrentDomain.GetAssemblies();
 			if (assemblies.Length != s_assemblyCount)
@@ -90,12 +91,12 @@ namespace UnityEngine
 				s_types.Clear();
 				s_assemblyCount = assemblies.Length;
 			}
-			if (s_types.TryGetValue(name, out var found))
+			if (s_types.TryGetValue((name, baseType), out var found))
 				return found;
 			found = assemblies
 				.SelectMany(a => { try { return a.GetTypes(); } catch (ReflectionTypeLoadException e) { return e.Types.Where(t => t != null).ToArray(); } })
-				.FirstOrDefault(t => (t.FullName == name || t.Name == name) && typeof(ScriptableObject).IsAssignableFrom(t) && !t.IsAbstract);
-			s_types[name] = found;
+				.FirstOrDefault(t => (t.FullName == name || t.Name == name) && baseType.IsAssignableFrom(t) && !t.IsAbstract);
+			s_types[(name, baseType)] = found;
 			return found;
 		}
 
@@ -181,6 +182,51 @@ namespace UnityEngine
 			return instance;
 		}
 
+		// What a scene file gives a field of this ScriptableObject or [Serializable] class type: Resources/SceneAssets/<type name>.json
+		// when it exists (one shared asset of a ScriptableObject type), else null.
+		internal static object LoadSceneAsset(Type type)
+		{
+			if (s_sceneAssets.TryGetValue(type, out var cached))
+				return cached;
+			string file = Path.Combine(Application.dataPath, "Resources", "SceneAssets", type.Name + ".json");
+			if (!File.Exists(file))
+				return null;
+			if (typeof(ScriptableObject).IsAssignableFrom(type))
+				return s_sceneAssets[type] = Load(file, type);
+			using var document = JsonDocument.Parse(File.ReadAllText(file), s_json);
+			var instance = Serialization.NewInstance(type);
+			Fill(instance, document.RootElement, type.Name);
+			return instance;
+		}
+
+		internal static void Reset()
+		{
+			s_sceneAssets.Clear();
+			s_companions = null;
+		}
+
+		static Dictionary<string, string[]> s_companions;
+
+		// The components that a scene or prefab object holding a component of this type carries beside it, as
+		// Resources/SceneAssets/Companions.json lists them by type name.
+		internal static IEnumerable<Type> Companions(Type type)
+		{
+			if (s_companions == null)
+			{
+				s_companions = new Dictionary<string, string[]>();
+				string file = Path.Combine(Application.dataPath, "Resources", "SceneAssets", "Companions.json");
+				if (File.Exists(file))
+				{
+					using var document = JsonDocument.Parse(File.ReadAllText(file), s_json);
+					foreach (var entry in document.RootElement.EnumerateObject())
+						s_companions[entry.Name] = entry.Value.EnumerateArray().Select(e => e.GetString()).ToArray();
+				}
+			}
+			if (!s_companions.TryGetValue(type.Name, out var names))
+				return Enumerable.Empty<Type>();
+			return names.Select(name => FindType(name, typeof(Component)) ?? throw new UnityException("Companions.json: no component type " + name));
+		}
+
 		// A reference to another asset: a ScriptableObject written inline, or a blank placeholder named by a string.
 		static Object Reference(JsonElement json, Type type, string where)
 		{
@@ -193,10 +239,21 @@ namespace UnityEngine
 			if (json.ValueKind != JsonValueKind.String)
 				throw new FormatException(where + ": a reference to a " + type.Name + " is a name (a string)");
 			string placeholder = json.GetString();
-			if (type == typeof(GameObject))
+			// A prefab named like a component type holds that component, its references filled as a scene's are.
+			var held = type == typeof(GameObject) ? FindType(placeholder, typeof(Component)) : type;
+			if (held == null)
 				return GameObject.CreatePrefabAsset(placeholder);
-			if (typeof(Component).IsAssignableFrom(type))
-				return type.IsAbstract ? null : GameObject.CreatePrefabAsset(placeholder).AddComponent(type);
+			if (typeof(Component).IsAssignableFrom(type) || type == typeof(GameObject))
+			{
+				if (held.IsAbstract)
+					return null;
+				var prefab = GameObject.CreatePrefabAsset(placeholder);
+				foreach (var companion in Companions(held))
+					prefab.AddComponent(companion);
+				var component = prefab.AddComponent(held);
+				SceneManagement.SceneManager.Fill(component, new List<Component>(), 0);
+				return type == typeof(GameObject) ? component.gameObject : component;
+			}
 			if (type.IsAbstract || type == typeof(Object))
 				return null;
 			var asset = typeof(ScriptableObject).IsAssignableFrom(type) ? ScriptableObject.CreateInstance(type) : (Object)Serialization.NewInstance(type);

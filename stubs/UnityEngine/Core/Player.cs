@@ -223,6 +223,7 @@ namespace UnityEngine
 			Time.Reset();
 			SceneManager.Reset();
 			Input.Reset();
+			AssetFiles.Reset();
 			s_onReset?.Invoke();
 		}
 	}

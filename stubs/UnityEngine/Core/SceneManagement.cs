@@ -1,5 +1,7 @@
 // Stand-in for the Unity engine (UnityEngine.SceneManagement): scenes are built from the root types the host registers
-// (or from a root type named like the scene); the references a scene file would set are filled with blank objects.
+// (or from a root type named like the scene); the references a scene file would set are filled with blank objects, or,
+// for a ScriptableObject or [Serializable] class type, with the asset in Resources/SceneAssets/<type name>.json; a blank
+// object also carries the components that Resources/SceneAssets/Companions.json lists for its type.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -223,10 +225,15 @@ namespace UnityEngine.SceneManagement
 					go.transform.SetParent(owner.transform, false);
 				if (type == typeof(GameObject))
 					return go;
+				foreach (var companion in AssetFiles.Companions(type))
+					Fill(go.GetComponent(companion) ?? go.AddComponent(companion), held, depth + 1);
 				var component = go.AddComponent(type);
 				Fill(component, held, depth + 1);
 				return component;
 			}
+			var sceneAsset = AssetFiles.LoadSceneAsset(type);
+			if (sceneAsset != null)
+				return sceneAsset;
 			if (typeof(ScriptableObject).IsAssignableFrom(type))
 			{
 				var asset = ScriptableObject.CreateInstance(type);

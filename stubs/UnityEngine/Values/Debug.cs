@@ -42,7 +42,7 @@ namespace UnityEngine
 
 		public static void LogException(Exception exception)
 		{
-			Write("[Exception] ", exception == null ? null : exception.GetType().FullName + ": " + exception.Message);
+			Write("[Exception] ", exception == null ? null : exception.ToString());
 		}
 
 		public static void LogException(Exception exception, Object context)

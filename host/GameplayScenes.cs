@@ -1,0 +1,242 @@
+using System;
+using System.Collections.Generic;
+using System.Reflection;
+using alsanor.spiritbubbles;
+using alsanor.spiritbubbles.application;
+using alsanor.spiritbubbles.gameplay;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+
+// The gameplay scenes. "Gameplay" holds GameplayContextBootstrap, GameplayRoot, CoroutineRunner, the hex grid and the
+// engines the bootstrap names, laid out as its scene file would lay them out; the extra shots dialog holds its
+// package buttons; each city's level backgrounds (ContentListing) hold BackgroundSceneRoot and a camera of their own.
+static class GameplayScenes
+{
+	// World units. The camera shows ScreenWidth x ScreenHeight with the screen's bottom at y = 0 before the level
+	// scrolls; the level scroller carries the camera, the cannon, the cauldrons, the sensors and the walls up with it.
+	// The grid's cell (0, 0) is at (GridLeft, 0), its cells 1 apart, ten to a row between the side walls at +-WallX.
+	const float ScreenWidth = 10.8f;
+	const float ScreenHeight = 19.2f;
+	const float WallX = 5f;
+	const float GridLeft = -4.5f;
+	const float CannonY = 2.2f;
+	// Grid bubbles in the band from ScrollBlockBottom to the screen's top hold the scrolling back.
+	const float ScrollBlockBottom = 8f;
+	const float CullingMargin = 2f;
+	const float LevelBottomY = 3.5f;
+	const float CauldronHeight = 1.5f;
+	const int ExtraShotsPackages = 4;
+
+	public static void Register()
+	{
+		var roots = new List<Type> { typeof(GameplayContextBootstrap), typeof(GameplayRoot), typeof(CoroutineRunner), typeof(HexGrid),
+			typeof(GameplayScenePrefabs) };
+		foreach (var field in typeof(GameplayContextBootstrap).GetFields(BindingFlags.Instance | BindingFlags.Public))
+			if (typeof(MonoBehaviour).IsAssignableFrom(field.FieldType) && !roots.Contains(field.FieldType))
+				roots.Add(field.FieldType);
+		Player.RegisterScene("Gameplay", roots.ToArray(), BuildGameplay);
+
+		Player.RegisterScene(nameof(GameplayExtraShotsDialogRoot), new[] { typeof(GameplayExtraShotsDialogRoot), typeof(ExtraShotsDialogParts) },
+			BuildExtraShotsDialog);
+
+		var listing = Resources.Load<ContentListingWrapper>("ContentListing");
+		foreach (var city in listing.contentListing.cities)
+			foreach (var backgroundId in city.gameplayBackgroundIds)
+			{
+				var ambience = AmbienceOf(backgroundId);
+				Player.RegisterScene(backgroundId, new[] { typeof(BackgroundSceneRoot) }, scene => BuildBackground(scene, ambience));
+			}
+	}
+
+	static BackgroundSceneRoot.AmbienceType AmbienceOf(string backgroundId)
+	{
+		if (backgroundId.Contains("water"))
+			return BackgroundSceneRoot.AmbienceType.Water;
+		if (backgroundId.Contains("forest"))
+			return BackgroundSceneRoot.AmbienceType.Forest;
+		if (backgroundId.Contains("street") || backgroundId.Contains("city"))
+			return BackgroundSceneRoot.AmbienceType.City;
+		return BackgroundSceneRoot.AmbienceType.None;
+	}
+
+	static void BuildBackground(Scene scene, BackgroundSceneRoot.AmbienceType ambience)
+	{
+		var root = Get<BackgroundSceneRoot>(scene);
+		root.ambience = ambience;
+		var camera = Child(root.transform, "BackgroundCamera", new Vector3(0f, ScreenHeight / 2f, -10f)).AddComponent<Camera>();
+		camera.orthographicSize = ScreenHeight / 2f;
+	}
+
+	// The extra shots dialog's panel holds a button for each package that ExtraShotsPanelCommand offers.
+	static void BuildExtraShotsDialog(Scene scene)
+	{
+		var panel = Get<GameplayExtraShotsDialogRoot>(scene).extraShotsPanel;
+		var parts = Get<ExtraShotsDialogParts>(scene);
+		var buttons = new ExtraShotsPackageButton[ExtraShotsPackages];
+		for (int i = 0; i < buttons.Length; i++)
+		{
+			buttons[i] = UnityEngine.Object.Instantiate(parts.packageButtonPrefab, panel.transform);
+			buttons[i].name = "package" + (i + 1);
+			buttons[i].button.name = "packageButton" + (i + 1);
+			buttons[i].transform.localPosition = new Vector3(0f, 300f - 200f * i, 0f);
+		}
+		panel.packageButtons = buttons;
+	}
+
+	static void BuildGameplay(Scene scene)
+	{
+		var scroll = Get<LevelScrollEngine>(scene);
+		Transform level = scroll.transform;
+
+		var camera = Get<GameplayCameraEngine>(scene).gameplayCamera;
+		camera.tag = "MainCamera";
+		camera.orthographicSize = ScreenHeight / 2f;
+		Place(camera.transform, level, new Vector3(0f, ScreenHeight / 2f, -10f));
+
+		Place(scroll.screenTop, level, new Vector3(0f, ScreenHeight, 0f));
+		Place(scroll.cullingTop, level, new Vector3(0f, ScreenHeight + CullingMargin, 0f));
+		foreach (var sensor in new[] { scroll.bubblesSensor, scroll.objectiveBalloonSensor, scroll.delimitersSensor, scroll.mineCartSensor })
+		{
+			sensor.isReportingTriggerStay = true;
+			Place(sensor.transform, level, new Vector3(0f, (ScrollBlockBottom + ScreenHeight) / 2f, 0f));
+			Trigger(sensor.gameObject, new Vector2(ScreenWidth, ScreenHeight - ScrollBlockBottom));
+		}
+
+		var levelBottom = Get<LevelBottomSensorEngine>(scene);
+		Place(levelBottom.transform, level, new Vector3(0f, LevelBottomY, 0f));
+		Trigger(levelBottom.gameObject, new Vector2(ScreenWidth, 0.5f));
+
+		var movingElements = Get<MovingElementsSensorEngine>(scene);
+		Place(movingElements.transform, level, new Vector3(0f, ScreenHeight / 2f, 0f));
+		movingElements.transform.localScale = new Vector3(ScreenWidth, ScreenHeight, 1f);
+
+		var onScreen = Get<BubblesOnScreenSensorEngine>(scene);
+		Place(onScreen.transform, level, new Vector3(0f, ScreenHeight / 2f, 0f));
+		Trigger(onScreen.gameObject, new Vector2(ScreenWidth, ScreenHeight));
+
+		// The collecting trigger is wide, so shards thrown sideways still fall into it.
+		var cauldrons = Get<CauldronsEngine>(scene);
+		Place(cauldrons.transform, level, new Vector3(0f, CauldronHeight / 2f, 0f));
+		Trigger(cauldrons.gameObject, new Vector2(3f * ScreenWidth, CauldronHeight));
+		cauldrons.cauldronBottom.transform.localPosition = new Vector3(0f, -CauldronHeight / 2f - 0.25f, 0f);
+		cauldrons.cauldronBottom.size = new Vector2(2f * WallX, 0.5f);
+
+		var cannon = Get<CannonEngine>(scene);
+		Place(cannon.transform, level, new Vector3(0f, CannonY, 0f));
+		cannon.loadedBubble.transform.localPosition = Vector3.zero;
+		cannon.queuedBubble.transform.localPosition = new Vector3(-1.6f, -0.9f, 0f);
+		cannon.shotsLeftLabel.transform.localPosition = new Vector3(1.6f, -0.9f, 0f);
+		cannon.swapArea.loadedBubble = cannon.loadedBubble.transform;
+		cannon.swapArea.queuedBubble = cannon.queuedBubble.transform;
+
+		var bubbles = Get<BubblesEngine>(scene);
+		Place(bubbles.leftWall.transform, level, new Vector3(-WallX - 0.5f, ScreenHeight / 2f, 0f));
+		Place(bubbles.rightWall.transform, level, new Vector3(WallX + 0.5f, ScreenHeight / 2f, 0f));
+		bubbles.leftWall.size = bubbles.rightWall.size = new Vector2(1f, 2f * ScreenHeight);
+		Place(bubbles.ceiling.transform, level, new Vector3(0f, ScreenHeight + 0.5f, 0f));
+		bubbles.ceiling.size = new Vector2(2f * WallX + 2f, 1f);
+		bubbles.ceiling.isTrigger = true;
+
+		Get<HexGrid>(scene).transform.position = new Vector3(GridLeft, 0f, 0f);
+
+		// The pools whose prefab field has a base type get their prefabs of the right kind.
+		var prefabs = Get<GameplayScenePrefabs>(scene);
+		var overlayEffects = Get<OverlayEffectsEngine>(scene);
+		overlayEffects.bubbleFlashPool.prefab = prefabs.bubbleFlashPrefab;
+		overlayEffects.bubbleExplosionPool.prefab = prefabs.bubbleExplosionPrefab;
+		overlayEffects.droppingHingePool.prefab = prefabs.droppingHingePrefab;
+		var scrollingOverlayEffects = Get<ScrollingOverlayEffectsEngine>(scene);
+		scrollingOverlayEffects.objectiveCollectiblePool.prefab = prefabs.objectiveCollectiblePrefab;
+		scrollingOverlayEffects.goldenHingePool.prefab = prefabs.goldenHingePrefab;
+		var powerUps = Get<PowerUpsEngine>(scene);
+		powerUps.bombPool.prefab = prefabs.bombPrefab;
+		powerUps.fireCrackerPool.prefab = prefabs.firecrackerPrefab;
+		powerUps.jumpingBombPool.prefab = prefabs.jumpingBombPrefab;
+
+		// The whole screen takes the presses that aim and shoot; the UI above it takes its own.
+		var input = Get<GameplayInputEngine>(scene);
+		input.gameObject.AddComponent<Image>();
+		var inputRect = (RectTransform)input.transform;
+		inputRect.sizeDelta = new Vector2(Screen.width, Screen.height);
+		inputRect.position = new Vector3(Screen.width / 2f, Screen.height / 2f, 0f);
+	}
+
+	static T Get<T>(Scene scene) where T : Component
+	{
+		foreach (var root in scene.GetRootGameObjects())
+		{
+			var found = root.GetComponentInChildren<T>(true);
+			if (found != null)
+				return found;
+		}
+		return null;
+	}
+
+	static void Place(Transform transform, Transform parent, Vector3 localPosition)
+	{
+		transform.SetParent(parent, false);
+		transform.localPosition = localPosition;
+	}
+
+	static void Trigger(GameObject go, Vector2 size)
+	{
+		var box = go.GetComponent<BoxCollider2D>() ?? go.AddComponent<BoxCollider2D>();
+		box.isTrigger = true;
+		box.size = size;
+	}
+
+	static GameObject Child(Transform parent, string name, Vector3 localPosition)
+	{
+		var go = new GameObject(name);
+		go.transform.SetParent(parent, false);
+		go.transform.localPosition = localPosition;
+		return go;
+	}
+
+	// The in-level tutorial animations: "<TutorialPopupType>GameplayTutorialPopupAnimation" (loaded by the tutorial
+	// popup, and by the boost shop for RemoveHingeBoost and FireballBoost) holds GameplayTutorialPopupAnimationSceneRoot
+	// and the animator of that clip; a clip with no animator of its own shows its frame standing still.
+	public static void RegisterTutorialScenes()
+	{
+		foreach (TutorialPopupType popupType in Enum.GetValues(typeof(TutorialPopupType)))
+		{
+			if (popupType == TutorialPopupType.None)
+				continue;
+			Type animator = popupType == TutorialPopupType.BubbleBounce ? typeof(TutorialBubbleBounceSceneAnimator)
+				: popupType == TutorialPopupType.RemoveHingeBoost ? typeof(TutorialRemoveHingeBoostSceneAnimator)
+				: typeof(StillTutorialSceneAnimator);
+			Player.RegisterScene(popupType + "GameplayTutorialPopupAnimation", new[] { typeof(GameplayTutorialPopupAnimationSceneRoot), animator },
+				scene => Get<GameplayTutorialPopupAnimationSceneRoot>(scene).sceneAnimator = Get<TutorialSceneAnimator>(scene));
+		}
+	}
+}
+
+// The prefabs of the gameplay scene's pools whose prefab field names only a base type (the scene file points each
+// pool at a prefab of its own kind); the engine stand-in fills these fields with blank prefabs of these types.
+class GameplayScenePrefabs : MonoBehaviour
+{
+	public BubbleFlashEffectBehaviour bubbleFlashPrefab;
+	public BubbleExplosionEffectBehaviour bubbleExplosionPrefab;
+	public DroppingHingeEffectBehaviour droppingHingePrefab;
+	public ObjectiveCollectibleEffectBehaviour objectiveCollectiblePrefab;
+	public GoldenHingeEffectBehaviour goldenHingePrefab;
+	public BombBehaviour bombPrefab;
+	public FirecrackerBehaviour firecrackerPrefab;
+	public JumpingBombBehaviour jumpingBombPrefab;
+}
+
+// A tutorial clip that has no animation of its own: its frame stands still.
+class StillTutorialSceneAnimator : TutorialSceneAnimator
+{
+	public override DG.Tweening.Sequence CreateAnimationSequence()
+	{
+		return DG.Tweening.DOTween.Sequence();
+	}
+}
+
+// The prefab of a package button of the extra shots dialog.
+class ExtraShotsDialogParts : MonoBehaviour
+{
+	public ExtraShotsPackageButton packageButtonPrefab;
+}

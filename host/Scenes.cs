@@ -1,0 +1,32 @@
+using System;
+using alsanor.spiritbubbles;
+using alsanor.spiritbubbles.application;
+using alsanor.spiritbubbles.audio;
+using alsanor.spiritbubbles.city;
+using alsanor.spiritbubbles.foundation;
+using alsanor.spiritbubbles.gameplay;
+using UnityEngine;
+
+// The scenes the player can load, by name: the root types each holds (the engine stand-in fills the references that
+// the scene file would set). Dialog scenes are named like their root type and need no entry.
+static class Scenes
+{
+	public static void Register()
+	{
+		Add("Application", typeof(ApplicationContextBootstrap), typeof(ApplicationRoot), typeof(CoroutineRunner),
+			typeof(FeatureFlagsContainer), typeof(ApplicationServicesHolder), typeof(TimerServiceEngine), typeof(AudioEngine),
+			typeof(BlockInputEngine), typeof(TrackingService), typeof(PaymentService), typeof(HelpshiftService),
+			typeof(SpiritBubblesEventSystem));
+		Add("Loading", typeof(LoadingRoot));
+		Add("ForceUpdate", typeof(ForceUpdateRoot));
+		Add("City", typeof(CityContextBootstrap), typeof(CityRoot), typeof(CityEngine), typeof(BlockInputEngine),
+			typeof(CoroutineRunner));
+		CityScenes.Register();
+		GameplayScenes.Register();
+	}
+
+	static void Add(string name, params Type[] roots)
+	{
+		Player.RegisterScene(name, roots);
+	}
+}
