@@ -8,22 +8,18 @@ namespace Game.Tests
 	// input and returns what it printed.
 	public sealed class GameRun : IDisposable
 	{
-		public readonly string DataPath = Path.Combine(Path.GetTempPath(), "spiritbubbles-test-" + Guid.NewGuid().ToString("N"));
-
-		public GameRun()
-		{
-			Directory.CreateDirectory(DataPath);
-		}
+		public readonly string DataPath = NewFolder("data");
+		string _programPath = AppContext.BaseDirectory;
 
 		public string Play(params string[] commands)
 		{
-			var start = new ProcessStartInfo("dotnet", "\"" + Path.Combine(AppContext.BaseDirectory, "Host.dll") + "\"")
+			var start = new ProcessStartInfo("dotnet", "\"" + Path.Combine(_programPath, "Host.dll") + "\"")
 			{
 				RedirectStandardInput = true,
 				RedirectStandardOutput = true,
 				RedirectStandardError = true,
 				UseShellExecute = false,
-				WorkingDirectory = AppContext.BaseDirectory,
+				WorkingDirectory = _programPath,
 			};
 			start.Environment["GAME_DATA_PATH"] = DataPath;
 			using var process = Process.Start(start);
@@ -40,6 +36,17 @@ namespace Game.Tests
 			return output.Result + error.Result;
 		}
 
+		// The game's shipped data as this run sees it: the first call makes a private copy of the program to change.
+		public string Asset(string relativePath)
+		{
+			if (_programPath == AppContext.BaseDirectory)
+			{
+				_programPath = NewFolder("program");
+				Copy(AppContext.BaseDirectory, _programPath);
+			}
+			return Path.Combine(_programPath, "Assets", relativePath);
+		}
+
 		public string DataFile(string name)
 		{
 			return Path.Combine(DataPath, name);
@@ -48,6 +55,21 @@ namespace Game.Tests
 		public void Dispose()
 		{
 			Directory.Delete(DataPath, true);
+			if (_programPath != AppContext.BaseDirectory)
+				Directory.Delete(_programPath, true);
+		}
+
+		static string NewFolder(string kind)
+		{
+			return Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "spiritbubbles-test-" + kind + "-" + Guid.NewGuid().ToString("N"))).FullName;
+		}
+
+		static void Copy(string from, string to)
+		{
+			foreach (var directory in Directory.GetDirectories(from, "*", SearchOption.AllDirectories))
+				Directory.CreateDirectory(Path.Combine(to, Path.GetRelativePath(from, directory)));
+			foreach (var file in Directory.GetFiles(from, "*", SearchOption.AllDirectories))
+				File.Copy(file, Path.Combine(to, Path.GetRelativePath(from, file)));
 		}
 	}
 }

@@ -1,0 +1,41 @@
+using System.IO;
+using System.Text.RegularExpressions;
+using Xunit;
+
+namespace Game.Tests
+{
+	public class StartTests
+	{
+		[Fact]
+		public void StartsToTheCityAndASecondStartLoadsTheSavedPlayer()
+		{
+			using var game = new GameRun();
+			string first = game.Play("wait 5", "screen", "quit");
+			Assert.Contains("Show Loading screen", first);
+			Assert.Contains("SBS: config request answered", first);
+			Assert.Contains("Dismiss Loading screen", first);
+			Assert.Contains("settingsButton", first);
+			Assert.True(File.Exists(game.DataFile("user_inventory")));
+			Assert.True(File.Exists(game.DataFile("user_progress")));
+			Assert.Contains("\"step_name\":\"loading_100\"", File.ReadAllText(game.DataFile("tracking.log")));
+
+			// The saved player is loaded: a backup that says 123 coins shows when the signed file is gone.
+			File.Delete(game.DataFile("user_inventory"));
+			string prefs = File.ReadAllText(game.DataFile("PlayerPrefs.json"));
+			File.WriteAllText(game.DataFile("PlayerPrefs.json"), new Regex("coins([^:]*):0,").Replace(prefs, "coins$1:123,", 1));
+			string second = game.Play("wait 5", "screen", "quit");
+			Assert.Contains("\"123\"", second);
+		}
+
+		[Fact]
+		public void ANewerForcedVersionShowsTheForceUpdateScreenInsteadOfTheCity()
+		{
+			using var game = new GameRun();
+			string configs = game.Asset("Resources/Config/Configs.json");
+			File.WriteAllText(configs, File.ReadAllText(configs).Replace("\"forceUpdateTo\": \"0.0.0\"", "\"forceUpdateTo\": \"9.0.0\""));
+			string output = game.Play("wait 5", "screen", "tap updateButton", "quit");
+			Assert.DoesNotContain("settingsButton", output);
+			Assert.Contains("Application.OpenURL", output);
+		}
+	}
+}
