@@ -1,6 +1,8 @@
 using System;
 using System.Diagnostics;
+using System.Collections.Generic;
 using System.IO;
+using System.Text.Json;
 
 namespace Game.Tests
 {
@@ -45,6 +47,18 @@ namespace Game.Tests
 				Copy(AppContext.BaseDirectory, _programPath);
 			}
 			return Path.Combine(_programPath, "Assets", relativePath);
+		}
+
+		// A saved player, as the game reads it when the signed files are absent: the PlayerPrefs backup of the inventory
+		// and of the progress (UserInventory and UserProgress as JSON; null leaves that one out).
+		public void SeedPlayer(string inventoryJson, string progressJson)
+		{
+			var prefs = new Dictionary<string, object>();
+			if (inventoryJson != null)
+				prefs["PPBACKUP_user_inventory"] = JsonSerializer.Serialize(new { formatVersion = 1, data = inventoryJson });
+			if (progressJson != null)
+				prefs["PPBACKUP_user_progress"] = JsonSerializer.Serialize(new { formatVersion = 1, data = progressJson });
+			File.WriteAllText(DataFile("PlayerPrefs.json"), JsonSerializer.Serialize(prefs));
 		}
 
 		public string DataFile(string name)
