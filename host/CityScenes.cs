@@ -1,15 +1,18 @@
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using alsanor.spiritbubbles;
 using alsanor.spiritbubbles.application;
 using alsanor.spiritbubbles.city;
 using alsanor.spiritbubbles.city.config;
 using alsanor.spiritbubbles.world;
 using UnityEngine;
 using UnityEngine.SceneManagement;
+using UnityEngine.UI;
 
 // The city's scenes: each city's background (ContentListing), holding CityBackgroundRoot and the markers that its
-// scene file would hold, one per node of the city config, at placeholder places; and "World".
+// scene file would hold, one per node of the city config, at placeholder places; "World"; and the city dialogs whose
+// scene files hold parts that the game reaches only through lists or fixed texts.
 static class CityScenes
 {
 	// World units: levels climb a branch, branches stand side by side, a building stands right of its level.
@@ -18,6 +21,8 @@ static class CityScenes
 	const float BuildingOffset = 1.5f;
 	const float ProgressBarHeight = 0.8f;
 	const float PlaneMargin = 3f;
+	// The dialogs show up to three tiers (levels, factory upgrades) and up to three entries a trader side.
+	const int Tiers = 3;
 
 	public static void Register()
 	{
@@ -25,9 +30,102 @@ static class CityScenes
 		foreach (var city in listing.contentListing.cities)
 		{
 			string cityId = city.cityId;
-			Player.RegisterScene(city.cityBackgroundId, new[] { typeof(CityBackgroundRoot) }, scene => BuildMarkers(scene, cityId));
+			Player.RegisterScene(city.cityBackgroundId, new[] { typeof(CityBackgroundRoot), typeof(CityBuildingArt) }, scene => BuildMarkers(scene, cityId));
 		}
 		Player.RegisterScene("World", typeof(WorldContextBootstrap), typeof(WorldRoot));
+
+		Player.RegisterScene(nameof(CityStartLevelDialogRoot), new[] { typeof(CityStartLevelDialogRoot), typeof(CityDialogParts) },
+			scene => BuildStartLevelDialog(Get<CityStartLevelDialogRoot>(scene), Get<CityDialogParts>(scene)));
+		Player.RegisterScene(nameof(CityStartLevelDialogNoTiersRoot), new[] { typeof(CityStartLevelDialogNoTiersRoot), typeof(CityDialogParts) },
+			scene => BuildStartLevelDialog(Get<CityStartLevelDialogNoTiersRoot>(scene), Get<CityDialogParts>(scene)));
+		Player.RegisterScene(nameof(UpgradeFactoryDialogRoot), new[] { typeof(UpgradeFactoryDialogRoot), typeof(CityDialogParts) }, BuildUpgradeFactoryDialog);
+		Player.RegisterScene(nameof(TraderDialogRoot), new[] { typeof(TraderDialogRoot), typeof(CityDialogParts) }, BuildTraderDialog);
+		Player.RegisterScene(nameof(BuildMonumentDialogRoot), new[] { typeof(BuildMonumentDialogRoot), typeof(CityDialogParts) },
+			scene => MarkMissingResources(Get<BuildMonumentDialogRoot>(scene).notEnoughPanelResourceList, Get<CityDialogParts>(scene)));
+		Player.RegisterScene(nameof(MapSettingsDialogRoot), new[] { typeof(MapSettingsDialogRoot) }, BuildSettingsDialog);
+		Player.RegisterScene(nameof(DebugListOfScreensRoot), new[] { typeof(DebugListOfScreensRoot) },
+			scene => Child(Get<DebugListOfScreensRoot>(scene).buttonPrefab.transform, "label", Vector3.zero).AddComponent<Text>());
+		Player.RegisterScene(nameof(DebugOptionsRoot), new[] { typeof(DebugOptionsRoot) }, BuildDebugOptions);
+		Player.RegisterScene(nameof(EndOfContentDialogRoot), new[] { typeof(EndOfContentDialogRoot) },
+			scene => Get<EndOfContentDialogRoot>(scene).label.text = L.Format(LocaKeys.CITY_end_of_content_dialog));
+	}
+
+	// The rewards panel holds an entry per tier; its lock and check marks are drawn.
+	static void BuildStartLevelDialog(CityStartLevelDialogRoot root, CityDialogParts parts)
+	{
+		var panel = root.rewardsPanel;
+		for (int tier = 1; tier <= Tiers; tier++)
+		{
+			var entry = Object.Instantiate(parts.rewardsEntryPrefab, panel.transform);
+			entry.name = "rewardsTier" + tier;
+			Draw(entry.lockIcon, parts);
+			Draw(entry.checkmarkIcon, parts);
+			panel.entries.Add(entry);
+		}
+	}
+
+	// A panel per upgrade tier, its purchase check mark drawn.
+	static void BuildUpgradeFactoryDialog(Scene scene)
+	{
+		var root = Get<UpgradeFactoryDialogRoot>(scene);
+		var parts = Get<CityDialogParts>(scene);
+		for (int tier = 1; tier <= Tiers; tier++)
+		{
+			var panel = Object.Instantiate(parts.tierPanelPrefab, root.transform);
+			panel.name = "upgradeTier" + tier;
+			Draw(panel.checkmark, parts);
+			root.tierPanels.Add(panel);
+		}
+	}
+
+	// Left and right panels for one to three entries a side; the request list marks what is missing.
+	static void BuildTraderDialog(Scene scene)
+	{
+		var root = Get<TraderDialogRoot>(scene);
+		root.leftPanels = new RectTransform[Tiers];
+		root.rightPanels = new RectTransform[Tiers];
+		for (int i = 0; i < Tiers; i++)
+		{
+			root.leftPanels[i] = (RectTransform)Child(root.transform, "leftPanel" + (i + 1), Vector3.zero).transform;
+			root.rightPanels[i] = (RectTransform)Child(root.transform, "rightPanel" + (i + 1), Vector3.zero).transform;
+		}
+		MarkMissingResources(root.requestResourceList, Get<CityDialogParts>(scene));
+	}
+
+	// Each element of the list carries a mark that shows while its resource is missing.
+	static void MarkMissingResources(ResourceListPanel list, CityDialogParts parts)
+	{
+		var mark = Child(list.elementPrefab.transform, "missingMark", Vector3.zero);
+		Draw(mark, parts);
+		list.elementPrefab.showIfMissingElements = new[] { mark };
+	}
+
+	static void Draw(GameObject go, CityDialogParts parts)
+	{
+		go.AddComponent<Image>().sprite = parts.markSprite;
+	}
+
+	// The help buttons sit on the help panel and the language button on the language panel, which the flags hide.
+	static void BuildSettingsDialog(Scene scene)
+	{
+		var root = Get<MapSettingsDialogRoot>(scene);
+		root.helpshiftFaqButton.transform.SetParent(root.helpshiftPanel, false);
+		root.helpshiftHelpButton.transform.SetParent(root.helpshiftPanel, false);
+		root.languageButton.transform.SetParent(root.languagePanel, false);
+		root.languageButtonLabel.transform.SetParent(root.languageButton.transform, false);
+	}
+
+	// A button per resource type gives 100 of it (Common, Rare, Epic).
+	static void BuildDebugOptions(Scene scene)
+	{
+		var root = Get<DebugOptionsRoot>(scene);
+		foreach (var type in new[] { "Common", "Rare", "Epic" })
+			root.resourceCheatsButtons.Add(Child(root.transform, "give" + type + "Button", Vector3.zero).AddComponent<Button>());
+	}
+
+	static T Get<T>(Scene scene) where T : Component
+	{
+		return scene.GetRootGameObjects().Select(go => go.GetComponentInChildren<T>(true)).First(c => c != null);
 	}
 
 	// The city config from its bundle folder, read now through the engine's bundle loading (WWW opens the folder at once).
@@ -44,7 +142,9 @@ static class CityScenes
 
 	static void BuildMarkers(Scene scene, string cityId)
 	{
-		var root = scene.GetRootGameObjects().Select(go => go.GetComponent<CityBackgroundRoot>()).First(r => r != null);
+		LayOutProgressBar(Get<CityBuildingArt>(scene));
+		var root = Get<CityBackgroundRoot>(scene);
+		var art = Get<CityBuildingArt>(scene);
 		CityConfig config = LoadCityConfig(cityId);
 		if (config == null)
 		{
@@ -76,7 +176,9 @@ static class CityScenes
 			var setup = setupObject.AddComponent<BuildingNodeSetupBehaviour>();
 			setup.branchName = BranchName(config, building.path.branch);
 			setup.level = building.path.level;
-			setup.buildingRenderer = Child(setupObject.transform, "building", Vector3.zero).AddComponent<SpriteRenderer>();
+			setup.buildingRenderer = Child(setupObject.transform, building.kind + "Building_" + building.path, Vector3.zero).AddComponent<SpriteRenderer>();
+			setup.buildingRenderer.sprite = art.buildingSprite;
+			setup.usedBuildingSprite = art.usedBuildingSprite;
 			foreach (var type in building.elements)
 			{
 				var offset = type == BuildingElementType.ResourceProgressBar ? new Vector3(0f, ProgressBarHeight, 0f) : Vector3.zero;
@@ -84,6 +186,22 @@ static class CityScenes
 				elementGizmo.type = type;
 				setup.gizmos.Add(elementGizmo);
 			}
+		}
+	}
+
+	// The factories' progress bar (a prefab of the City scene's building elements) marks the capacity of each tier but the
+	// last with a separator: the first drawn as reached, the second as locked until the last tier.
+	static void LayOutProgressBar(CityBuildingArt art)
+	{
+		var map = Object.FindObjectOfType<CityMapBehaviour>();
+		var bar = map.buildingElementsConfig.GetEntryForType(BuildingElementType.ResourceProgressBar).prefab.GetComponent<ResourceProgressBar>();
+		if (bar.capacitySeparators.Count > 0)
+			return;
+		foreach (var sprite in new[] { art.separatorSprite, art.lockedSeparatorSprite })
+		{
+			var separator = Child(bar.transform, "capacitySeparator", Vector3.zero).AddComponent<SpriteRenderer>();
+			separator.sprite = sprite;
+			bar.capacitySeparators.Add(separator);
 		}
 	}
 
@@ -126,4 +244,22 @@ static class CityScenes
 		go.transform.localPosition = localPosition;
 		return go;
 	}
+}
+
+// The art of the background's buildings: each building's own sprite, a trader's once used, and the factory bar's
+// separators.
+class CityBuildingArt : MonoBehaviour
+{
+	public Sprite buildingSprite;
+	public Sprite usedBuildingSprite;
+	public Sprite separatorSprite;
+	public Sprite lockedSeparatorSprite;
+}
+
+// The prefabs of the city dialogs' tier entries and the sprite of their marks (lock, check, missing).
+class CityDialogParts : MonoBehaviour
+{
+	public EpisodeRewardsPanelEntry rewardsEntryPrefab;
+	public UpgradeFactoryTierPanel tierPanelPrefab;
+	public Sprite markSprite;
 }

@@ -8,7 +8,7 @@ using UnityEngine.EventSystems;
 using UnityEngine.UI;
 
 // The host's commands: screen, tap NAME [N], press X Y, move X Y, release, back, wait SECONDS, quit.
-class Commands
+public class Commands
 {
 	Vector2 _pointer;
 	bool _pointerDown;

@@ -27,15 +27,29 @@ static class GameplayScenes
 	const float LevelBottomY = 3.5f;
 	const float CauldronHeight = 1.5f;
 	const int ExtraShotsPackages = 4;
+	const float BalloonRadius = 0.9f;
+	const int BoostShopItems = 3;
 
 	public static void Register()
 	{
 		var roots = new List<Type> { typeof(GameplayContextBootstrap), typeof(GameplayRoot), typeof(CoroutineRunner), typeof(HexGrid),
-			typeof(GameplayScenePrefabs) };
+			typeof(GameplayScenePrefabs), typeof(LevelElementParts) };
 		foreach (var field in typeof(GameplayContextBootstrap).GetFields(BindingFlags.Instance | BindingFlags.Public))
 			if (typeof(MonoBehaviour).IsAssignableFrom(field.FieldType) && !roots.Contains(field.FieldType))
 				roots.Add(field.FieldType);
 		Player.RegisterScene("Gameplay", roots.ToArray(), BuildGameplay);
+
+		Player.RegisterScene(nameof(GameplayUIRoot), new[] { typeof(GameplayUIRoot) }, BuildGameplayUI);
+
+		// The out-of-shots skip button shows and hides with its canvas group.
+		Player.RegisterScene(nameof(GameplayOutOfShotsRoot), new[] { typeof(GameplayOutOfShotsRoot) }, scene =>
+		{
+			var root = Get<GameplayOutOfShotsRoot>(scene);
+			root.skipButton.transform.SetParent(root.skipButtonCanvas.transform, false);
+		});
+
+		Player.RegisterScene(nameof(GameplayBoostShopDialogRoot), new[] { typeof(GameplayBoostShopDialogRoot), typeof(BoostShopDialogParts) },
+			BuildBoostShopDialog);
 
 		Player.RegisterScene(nameof(GameplayExtraShotsDialogRoot), new[] { typeof(GameplayExtraShotsDialogRoot), typeof(ExtraShotsDialogParts) },
 			BuildExtraShotsDialog);
@@ -47,6 +61,8 @@ static class GameplayScenes
 				var ambience = AmbienceOf(backgroundId);
 				Player.RegisterScene(backgroundId, new[] { typeof(BackgroundSceneRoot) }, scene => BuildBackground(scene, ambience));
 			}
+
+		RegisterTutorialScenes();
 	}
 
 	static BackgroundSceneRoot.AmbienceType AmbienceOf(string backgroundId)
@@ -66,6 +82,33 @@ static class GameplayScenes
 		root.ambience = ambience;
 		var camera = Child(root.transform, "BackgroundCamera", new Vector3(0f, ScreenHeight / 2f, -10f)).AddComponent<Camera>();
 		camera.orthographicSize = ScreenHeight / 2f;
+	}
+
+	// Each boost button of the interface's bottom bar is set to its boost, as the scene file sets it.
+	static void BuildGameplayUI(Scene scene)
+	{
+		var bottomView = Get<GameplayUIRoot>(scene).bottomView;
+		bottomView.removeHingeButton.boostType = BoostType.RemoveHinge;
+		bottomView.fireballButton.boostType = BoostType.Fireball;
+		bottomView.bombRushButton.boostType = BoostType.BombRush;
+		bottomView.removeHingeButton.button.name = "removeHingeBoost";
+		bottomView.fireballButton.button.name = "fireballBoost";
+		bottomView.bombRushButton.button.name = "bombRushBoost";
+	}
+
+	// The boost shop holds an item for each of the offers of a boost that BoostShopConfig lists.
+	static void BuildBoostShopDialog(Scene scene)
+	{
+		var dialog = Get<GameplayBoostShopDialogRoot>(scene);
+		var parts = Get<BoostShopDialogParts>(scene);
+		for (int i = 0; i < BoostShopItems; i++)
+		{
+			var item = UnityEngine.Object.Instantiate(parts.shopItemPrefab, dialog.transform);
+			item.name = "boostOffer" + (i + 1);
+			item.button.name = "buyBoostButton" + (i + 1);
+			item.transform.localPosition = new Vector3(0f, 300f - 200f * i, 0f);
+			dialog.shopItems.Add(item);
+		}
 	}
 
 	// The extra shots dialog's panel holds a button for each package that ExtraShotsPanelCommand offers.
@@ -101,11 +144,13 @@ static class GameplayScenes
 			sensor.isReportingTriggerStay = true;
 			Place(sensor.transform, level, new Vector3(0f, (ScrollBlockBottom + ScreenHeight) / 2f, 0f));
 			Trigger(sensor.gameObject, new Vector2(ScreenWidth, ScreenHeight - ScrollBlockBottom));
+			Kinematic(sensor.gameObject);
 		}
 
 		var levelBottom = Get<LevelBottomSensorEngine>(scene);
 		Place(levelBottom.transform, level, new Vector3(0f, LevelBottomY, 0f));
 		Trigger(levelBottom.gameObject, new Vector2(ScreenWidth, 0.5f));
+		Kinematic(levelBottom.gameObject);
 
 		var movingElements = Get<MovingElementsSensorEngine>(scene);
 		Place(movingElements.transform, level, new Vector3(0f, ScreenHeight / 2f, 0f));
@@ -129,6 +174,7 @@ static class GameplayScenes
 		cannon.shotsLeftLabel.transform.localPosition = new Vector3(1.6f, -0.9f, 0f);
 		cannon.swapArea.loadedBubble = cannon.loadedBubble.transform;
 		cannon.swapArea.queuedBubble = cannon.queuedBubble.transform;
+		Place(Get<FireballCannonEngine>(scene).transform, level, new Vector3(0f, CannonY, 0f));
 
 		var bubbles = Get<BubblesEngine>(scene);
 		Place(bubbles.leftWall.transform, level, new Vector3(-WallX - 0.5f, ScreenHeight / 2f, 0f));
@@ -137,6 +183,7 @@ static class GameplayScenes
 		Place(bubbles.ceiling.transform, level, new Vector3(0f, ScreenHeight + 0.5f, 0f));
 		bubbles.ceiling.size = new Vector2(2f * WallX + 2f, 1f);
 		bubbles.ceiling.isTrigger = true;
+		bubbles.ceiling.gameObject.layer = LayerMask.NameToLayer(Layers.SCREEN_TOP);
 
 		Get<HexGrid>(scene).transform.position = new Vector3(GridLeft, 0f, 0f);
 
@@ -154,12 +201,127 @@ static class GameplayScenes
 		powerUps.fireCrackerPool.prefab = prefabs.firecrackerPrefab;
 		powerUps.jumpingBombPool.prefab = prefabs.jumpingBombPrefab;
 
+		// The hinges and the collectibles draw their look; a collectible is a grid node with a solid collider of its own.
+		var hinges = Get<HingesEngine>(scene);
+		Look(hinges.hingesPool.prefab.gameObject, "Hinge", prefabs.hingeSprite);
+		Look(hinges.goldenHingesPool.prefab.gameObject, "GoldenHinge", prefabs.goldenHingeSprite);
+		var collectible = Get<ObjectiveCollectibleEngine>(scene).collectiblePrefab;
+		Look(collectible.gameObject, "ObjectiveCollectible", prefabs.collectibleSprite);
+		collectible.gameObject.tag = Tags.OBJECTIVE_COLLECTIBLE;
+		collectible.gameObject.AddComponent<GridNodeBehaviour>();
+		UnityEngine.Object.DestroyImmediate(collectible.circleCollider.gameObject);
+		collectible.circleCollider = collectible.gameObject.AddComponent<CircleCollider2D>();
+		collectible.circleCollider.radius = 0.5f;
+
+		BuildLevelElements(scene);
+
 		// The whole screen takes the presses that aim and shoot; the UI above it takes its own.
 		var input = Get<GameplayInputEngine>(scene);
 		input.gameObject.AddComponent<Image>();
 		var inputRect = (RectTransform)input.transform;
 		inputRect.sizeDelta = new Vector2(Screen.width, Screen.height);
 		inputRect.position = new Vector3(Screen.width / 2f, Screen.height / 2f, 0f);
+	}
+
+	// The prefabs of the level elements, laid out as their prefab files lay them out: colliders, tags and looks.
+	static void BuildLevelElements(Scene scene)
+	{
+		var parts = Get<LevelElementParts>(scene);
+		Sprite art = parts.placeholderSprite;
+
+		// The objective balloon: a body that its burner lifts (its weight is the burner's force at rest), a solid hull
+		// tagged as the balloon, a sensor above it for the grid bubbles in its way and one below for those it passes.
+		var balloon = parts.objectiveBalloonPrefab;
+		UnityEngine.Object.DestroyImmediate(balloon.topBalloonRigidBody.gameObject);
+		balloon.topBalloonRigidBody = balloon.gameObject.AddComponent<Rigidbody2D>();
+		balloon.topBalloonRigidBody.mass = balloon.equilibriumForce / -Physics2D.gravity.y;
+		balloon.gameObject.tag = Tags.OBJECTIVE_BALLOON;
+		balloon.gameObject.AddComponent<CircleCollider2D>().radius = BalloonRadius;
+		Trigger(balloon.obstaclesSensorStayReporter.gameObject, new Vector2(2f * BalloonRadius, 1.2f));
+		balloon.obstaclesSensorStayReporter.transform.localPosition = new Vector3(0f, BalloonRadius + 0.6f, 0f);
+		balloon.obstaclesSensorStayReporter.isReportingTriggerStay = true;
+		UnityEngine.Object.DestroyImmediate(balloon.passedBubblesSensor.objectiveBalloon.gameObject);
+		balloon.passedBubblesSensor.objectiveBalloon = balloon;
+		Trigger(balloon.passedBubblesSensor.gameObject, new Vector2(6f * BalloonRadius, 0.2f));
+		balloon.passedBubblesSensor.transform.localPosition = new Vector3(0f, -BalloonRadius, 0f);
+		balloon.sideFlameParticlesPrefab.gameObject.AddComponent<ParticleSystem>();
+		Child(balloon.transform, "ObjectiveBalloon", Vector3.zero).AddComponent<SpriteRenderer>().sprite = art;
+		Get<ObjectiveBalloonEngine>(scene).balloonPrefab = balloon.gameObject;
+
+		// The elements that show under the names their engines give them.
+		Look(Get<SpikesEngine>(scene).spikesPrefab.gameObject, "Spikes", art);
+		Look(Get<FireObjectiveEngine>(scene).flammablePrefab.gameObject, "Flammable", art);
+		Look(Get<MineCartObjectiveEngine>(scene).mineCartPrefab.gameObject, "MineCart", art);
+		Look(Get<LiftingBalloonEngine>(scene).balloonPrefab.gameObject, "LiftingBalloon", art);
+
+		// Bouncers are solid, on their own layer, tagged for the level bottom; a string is a thin box from one pin to the
+		// other.
+		var bouncers = Get<BouncersEngine>(scene).prefabs;
+		foreach (var bouncer in new[] { bouncers.rectBouncerPrefab, bouncers.roundBouncerPrefab, bouncers.squareBouncerPrefab, bouncers.triangleBouncerPrefab })
+		{
+			bouncer.spriteRenderer = Bouncer(bouncer, bouncer.spriteRenderer, art);
+			if (bouncer == bouncers.roundBouncerPrefab)
+				bouncer.gameObject.AddComponent<CircleCollider2D>();
+			else
+				bouncer.gameObject.AddComponent<BoxCollider2D>();
+		}
+		var pin = bouncers.stringBouncerPinPrefab;
+		pin.spriteRenderer = Bouncer(pin, pin.spriteRenderer, art);
+		pin.gameObject.AddComponent<CircleCollider2D>().radius = 0.15f;
+		var connection = bouncers.stringBouncerConnectionPrefab;
+		connection.gameObject.layer = LayerMask.NameToLayer(Layers.BOUNCERS);
+		connection.boxCollider.gameObject.layer = connection.gameObject.layer;
+		connection.boxCollider.size = new Vector2(0.1f, 1f);
+		connection.boxCollider.transform.localPosition = new Vector3(0f, 0.5f, 0f);
+		connection.spriteRenderer.name = "String";
+		connection.spriteRenderer.transform.localPosition = connection.boxCollider.transform.localPosition;
+
+		// Story elements: the arrow, three exclamation marks, and a scroll block that holds the level's scrolling.
+		var storyElements = Get<GameplayStoryElementEngine>(scene);
+		storyElements.aimingArrowPrefab.arrow.sprite.name = "AimingArrow";
+		storyElements.aimingArrowPrefab.arrow.shadow.name = "AimingArrowShadow";
+		for (int i = 0; i < 3; i++)
+		{
+			var mark = Child(storyElements.exclamationMarksPrefab.transform, "ExclamationMark", new Vector3(0.4f * (i - 1), 0f, 0f)).AddComponent<SpriteShadowPair>();
+			mark.sprite = Child(mark.transform, "ExclamationMark", Vector3.zero).AddComponent<SpriteRenderer>();
+			mark.shadow = Child(mark.transform, "ExclamationMarkShadow", new Vector3(0f, -0.1f, 0f)).AddComponent<SpriteRenderer>();
+			mark.sprite.sprite = mark.shadow.sprite = art;
+			storyElements.exclamationMarksPrefab.exclamationMarks.Add(mark);
+		}
+		var scrollBlock = storyElements.scrollBlockPrefab;
+		scrollBlock.gameObject.tag = Tags.GAMEPLAY_STORY_ELEMENT;
+		scrollBlock.gameObject.AddComponent<BoxCollider2D>().isTrigger = true;
+		Look(scrollBlock.gameObject, "ScrollBlock", art);
+
+		// The power-ups fly on bodies of their own and show their look.
+		var powerUps = Get<PowerUpsEngine>(scene);
+		var bomb = (BombBehaviour)powerUps.bombPool.prefab;
+		Look(bomb.appearance, "Bomb", art);
+		var firecracker = (FirecrackerBehaviour)powerUps.fireCrackerPool.prefab;
+		UnityEngine.Object.DestroyImmediate(firecracker.rigidbody.gameObject);
+		UnityEngine.Object.DestroyImmediate(firecracker.collider.gameObject);
+		firecracker.rigidbody = firecracker.gameObject.AddComponent<Rigidbody2D>();
+		firecracker.collider = firecracker.gameObject.AddComponent<CircleCollider2D>();
+		firecracker.collider.radius = 0.3f;
+		Look(firecracker.appearance.gameObject, "Firecracker", art);
+		var jumpingBomb = (JumpingBombBehaviour)powerUps.jumpingBombPool.prefab;
+		UnityEngine.Object.DestroyImmediate(jumpingBomb.rigidbodyHere.gameObject);
+		jumpingBomb.rigidbodyHere = jumpingBomb.gameObject.AddComponent<Rigidbody2D>();
+		var jumpingBombCollider = jumpingBomb.gameObject.AddComponent<CircleCollider2D>();
+		jumpingBombCollider.radius = 0.3f;
+		jumpingBomb.colliderHere = jumpingBombCollider;
+		Look(jumpingBomb.appearance, "JumpingBomb", art);
+	}
+
+	// A bouncer's look is on its own object, which is solid, on the bouncers' layer and tagged for the level bottom.
+	static SpriteRenderer Bouncer(Component prefab, SpriteRenderer childLook, Sprite art)
+	{
+		UnityEngine.Object.DestroyImmediate(childLook.gameObject);
+		prefab.gameObject.tag = Tags.BOUNCER;
+		prefab.gameObject.layer = LayerMask.NameToLayer(Layers.BOUNCERS);
+		var look = prefab.gameObject.AddComponent<SpriteRenderer>();
+		look.sprite = art;
+		return look;
 	}
 
 	static T Get<T>(Scene scene) where T : Component
@@ -184,6 +346,20 @@ static class GameplayScenes
 		var box = go.GetComponent<BoxCollider2D>() ?? go.AddComponent<BoxCollider2D>();
 		box.isTrigger = true;
 		box.size = size;
+	}
+
+	// A sensor that touches static colliders (grid bubbles, level elements) carries a kinematic body, as in the scene file.
+	static void Kinematic(GameObject go)
+	{
+		var body = go.GetComponent<Rigidbody2D>() ?? go.AddComponent<Rigidbody2D>();
+		body.isKinematic = true;
+		body.gravityScale = 0f;
+	}
+
+	static void Look(GameObject prefab, string name, Sprite sprite)
+	{
+		prefab.name = name;
+		prefab.AddComponent<SpriteRenderer>().sprite = sprite;
 	}
 
 	static GameObject Child(Transform parent, string name, Vector3 localPosition)
@@ -213,7 +389,8 @@ static class GameplayScenes
 }
 
 // The prefabs of the gameplay scene's pools whose prefab field names only a base type (the scene file points each
-// pool at a prefab of its own kind); the engine stand-in fills these fields with blank prefabs of these types.
+// pool at a prefab of its own kind), and the sprites of the prefabs' looks; the engine stand-in fills these fields
+// with blank prefabs of these types and blank sprites.
 class GameplayScenePrefabs : MonoBehaviour
 {
 	public BubbleFlashEffectBehaviour bubbleFlashPrefab;
@@ -224,6 +401,9 @@ class GameplayScenePrefabs : MonoBehaviour
 	public BombBehaviour bombPrefab;
 	public FirecrackerBehaviour firecrackerPrefab;
 	public JumpingBombBehaviour jumpingBombPrefab;
+	public Sprite hingeSprite;
+	public Sprite goldenHingeSprite;
+	public Sprite collectibleSprite;
 }
 
 // A tutorial clip that has no animation of its own: its frame stands still.
@@ -239,4 +419,17 @@ class StillTutorialSceneAnimator : TutorialSceneAnimator
 class ExtraShotsDialogParts : MonoBehaviour
 {
 	public ExtraShotsPackageButton packageButtonPrefab;
+}
+
+// The objective balloon's prefab (the engine's prefab field names no component) and the level elements' placeholder art.
+class LevelElementParts : MonoBehaviour
+{
+	public ObjectiveBalloonBehaviour objectiveBalloonPrefab;
+	public Sprite placeholderSprite;
+}
+
+// The prefab of an offer of the boost shop.
+class BoostShopDialogParts : MonoBehaviour
+{
+	public GameplayBoostShopItem shopItemPrefab;
 }

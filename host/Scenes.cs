@@ -9,7 +9,7 @@ using UnityEngine;
 
 // The scenes the player can load, by name: the root types each holds (the engine stand-in fills the references that
 // the scene file would set). Dialog scenes are named like their root type and need no entry.
-static class Scenes
+public static class Scenes
 {
 	public static void Register()
 	{

@@ -43,9 +43,10 @@ namespace alsanor.spiritbubbles.application
 				
 				toggle.onValueChanged.AddListener((_) =>
 				{
-					// Reports the first toggle that is on.
-					var groupKey = _toggles.Find(t => t.isOn).name;
-					GroupChangedSignal.Dispatch(groupKey);
+					// Reports the first toggle that is on; none is while SetActiveGroup switches them.
+					var activeToggle = _toggles.Find(t => t.isOn);
+					if (activeToggle != null)
+						GroupChangedSignal.Dispatch(activeToggle.name);
 				});
 			}
 			

@@ -18,6 +18,7 @@ namespace alsanor.spiritbubbles.application
         public bool dontUseLives;
         public bool infiniteShots;
         public bool forceBundledConfigs;
+        public string abTestGroups = string.Empty;
         public FeatureFlagsConfig featureFlagsOverrideEnable = new FeatureFlagsConfig();
         public FeatureFlagsConfig featureFlagsOverrideDisable = new FeatureFlagsConfig();
     }

@@ -31,11 +31,17 @@ namespace alsanor.spiritbubbles.application
 		{
 			togglePrefab.gameObject.SetActive(false);
 		}
+
+		public override void OnPostConstruct()
+		{
+			CI_Setup();
+		}
 		
 		[System.Diagnostics.Conditional("SPIRIT_BUBBLES_CI")]
 		void CI_Setup()
 		{
 			dismissButton.onClick.AddListener(HandleDismissButtonPressed);
+			_modifiedABGroups = DebugOptions.Instance.abTestGroups;
 			var abTests = _configService.GetAbTests();
 
 			foreach (var abTest in abTests)
@@ -94,6 +100,9 @@ namespace alsanor.spiritbubbles.application
 		void ChangeGroup(int position, string groupKey)
 		{
 			var sb = new StringBuilder(_modifiedABGroups);
+			// Tests without a chosen group yet read as group "0".
+			while (sb.Length <= position)
+				sb.Append('0');
 			sb.Remove(position, 1);
 			sb.Insert(position, groupKey);
 			_modifiedABGroups = sb.ToString();
@@ -105,6 +114,7 @@ namespace alsanor.spiritbubbles.application
 			string prevABGroups = null;
 			if (_modifiedABGroups != prevABGroups)
 			{
+				DebugOptions.Set("abTestGroups", _modifiedABGroups);
 				ApplicationController.Reset();
 			}
 			else

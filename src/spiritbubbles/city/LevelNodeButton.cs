@@ -67,7 +67,7 @@ namespace alsanor.spiritbubbles.city
         {
             button.interactable = data.isUnlocked;
 
-            builderIcon.gameObject.SetActive(false);
+            builderIcon.gameObject.SetActive(data.hasBuildersToCollect);
             if (data.hasBuildersToCollect)
             {
                 builderIcon.sprite = data.builderSpriteToUse;

@@ -305,6 +305,14 @@ namespace alsanor.spiritbubbles.gameplay
 					}
 					return;
 				}
+				// A grid node that is no bubble (a collectible) holds the shot as the grid does:
+				// it snaps next to it, beside the node's bubble nearest to it.
+				var nodeBubble = NearestAdjacentGridBubble(collision.collider, bubble.transform.position);
+				if (nodeBubble != null)
+				{
+					PreCollide(bubble, nodeBubble);
+					return;
+				}
 				Bounce(bubble, collision);
 				if (collision.collider != leftWall && collision.collider != rightWall)
 				{
@@ -316,6 +324,41 @@ namespace alsanor.spiritbubbles.gameplay
 			{
 				BubbleBubbleCollidesSignal.Dispatch(bubble.data, otherBubble.data);
 			}
+		}
+
+		/// <summary>
+		/// For a collider of a grid node in the grid, the bubble of the grid next to that node
+		/// nearest to the position; else null.
+		/// </summary>
+		private static BubbleBehaviour NearestAdjacentGridBubble(Collider2D nodeCollider, Vector2 position)
+		{
+			var node = nodeCollider.GetComponent<GridNodeBehaviour>();
+			if (node == null || node.data == null || node.data.isDropped || !TagsHelper.IsConnectableToGrid(nodeCollider.tag))
+			{
+				return null;
+			}
+			BubbleBehaviour nearest = null;
+			float nearestDistance = float.MaxValue;
+			foreach (GridNodeData adjacentNode in node.data.adjacentNodes)
+			{
+				BubbleData adjacentBubble = adjacentNode.BubbleData;
+				if (adjacentBubble == null || adjacentBubble.state != BubbleState.Grid || adjacentNode.isDropped)
+				{
+					continue;
+				}
+				var behaviour = BehaviourOf(adjacentBubble);
+				if (behaviour == null)
+				{
+					continue;
+				}
+				float distance = ((Vector2)behaviour.transform.position - position).sqrMagnitude;
+				if (distance < nearestDistance)
+				{
+					nearestDistance = distance;
+					nearest = behaviour;
+				}
+			}
+			return nearest;
 		}
 
 		private void PreCollide(BubbleBehaviour shot, BubbleBehaviour target)

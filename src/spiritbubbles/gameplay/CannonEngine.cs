@@ -38,7 +38,11 @@ namespace alsanor.spiritbubbles.gameplay
 
 		private CannonBubbleData _currentBubble;
 		private CannonBubbleData _nextBubble;
-		private bool _isLocked;
+		/// <summary>
+		/// Locked until the shooting state starts, so the level overview and the objective dialog
+		/// fire no shots.
+		/// </summary>
+		private bool _isLocked = true;
 		private bool _isHidden;
 		private bool _isAiming;
 		private float _aimAngle;
@@ -237,6 +241,8 @@ namespace alsanor.spiritbubbles.gameplay
 			view.gameObject.SetActive(bubble != null);
 			if (bubble != null)
 			{
+				// Named like a bubble of the grid, as its look is what shows on the screen.
+				view.name = "Bubble" + bubble.color;
 				view.Setup(bubble.color);
 			}
 		}

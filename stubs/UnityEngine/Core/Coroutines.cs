@@ -132,6 +132,14 @@ namespace UnityEngine
 					c.Step();
 		}
 
+		// What the engine does when a load or a nested coroutine ends: the coroutines waiting on it go on at once.
+		internal static void ResumeWaitingOn(object awaited)
+		{
+			foreach (var c in s_running.ToArray())
+				if (!c.m_Finished && c.m_Waiting == awaited)
+					c.Step();
+		}
+
 		internal static void StopAll()
 		{
 			foreach (var c in s_running.ToArray())
@@ -202,7 +210,10 @@ namespace UnityEngine
 				return;
 			}
 			if (!m_Finished)
+			{
 				Stop();
+				ResumeWaitingOn(this);
+			}
 		}
 	}
 }

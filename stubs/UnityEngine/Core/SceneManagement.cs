@@ -111,6 +111,7 @@ namespace UnityEngine.SceneManagement
 				s_queue.RemoveAt(0);
 				Load(load.name, load.mode);
 				load.operation.Complete();
+				Coroutine.ResumeWaitingOn(load.operation);
 			}
 		}
 

@@ -1,0 +1,303 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Text.Json;
+using System.Text.RegularExpressions;
+using Xunit;
+
+namespace Game.Tests
+{
+	// The city: its map, levels, buildings, results, tutorials, quit dialog and world map, each from the start on a seeded
+	// player. A level node's tap target is its button, the Nth "button" for level N (level nodes are made in order).
+	public class CityTests
+	{
+		const int AllFeatures = 11;
+
+		[Fact]
+		public void TheMapShowsLevelsUpToTheFirstUnbuiltMonumentAndBuildingsAndLockedOnesTakeNoTap()
+		{
+			using var game = new GameRun();
+			game.SeedPlayer(Inventory(), Progress(4, lastTier: 1));
+			string output = game.Play("wait 5", "screen", "tap button 6", "wait 1", "tap Monument_001-001-012", "wait 1",
+				"tap button 5", "wait 1", "quit");
+			string map = Screens(output)[0];
+			Assert.Contains("\"12\"", map);
+			Assert.DoesNotContain("\"13\"", map);
+			// Level 4's uncollected builders show on it.
+			string level4 = Regex.Match(map, "labelFront (\\(-?\\d+, -?\\d+\\)) \"4\"").Groups[1].Value;
+			Assert.Contains("builderIcon " + level4, map);
+			foreach (string building in new[] { "Monument_001-001-012", "Restaurant_001-001-008", "Trader_001-001-010", "Roadblock_001-001-015", "Factory_001-001-018" })
+				Assert.Contains(building + " (", map);
+			Assert.Contains("progressLabel", map);
+			Assert.DoesNotContain("HandleLevelSelected 001-001-006", output);
+			Assert.DoesNotContain("HandleBuildingSelected", output);
+			Assert.Contains("HandleLevelSelected 001-001-005", output);
+		}
+
+		// Scroll and pinch are not covered: the host raises neither (no scroll wheel, a single pointer).
+		[Fact]
+		public void DraggingTheMapMovesItWithThePointer()
+		{
+			using var game = new GameRun();
+			game.SeedPlayer(Inventory(), Progress(4));
+			string output = game.Play("wait 5", "screen", "press 300 1500", "move 300 1400", "move 300 1300", "move 300 1200", "release",
+				"wait 2", "screen", "quit");
+			var screens = Screens(output);
+			Assert.True(Y(screens[1], "Restaurant_001-001-008") < Y(screens[0], "Restaurant_001-001-008") - 300);
+		}
+
+		[Fact]
+		public void ALevelsStartDialogShowsItsTiersAndRewardsAndStartSpendsALifeOrOpensTheLivesShop()
+		{
+			// Before the tiers tutorial: one tier; Start spends a life and loads the level.
+			using var game = new GameRun();
+			game.SeedPlayer(Inventory(lives: 5), Progress(4, features: 2));
+			string output = game.Play("wait 5", "tap button 5", "wait 2", "screen", "tap playButton", "wait 2", "quit");
+			string dialog = Screens(output)[0];
+			Assert.Contains("titleLabel (0, 0) \"Level 5\"", dialog);
+			Assert.Contains("objectiveIcon", dialog);
+			Assert.Contains("tierLabel (0, 0) \"1.\"", dialog);
+			Assert.Contains("coinsLabel (0, 0) \"10\"", dialog);
+			Assert.DoesNotContain("\"2.\"", dialog);
+			Assert.Contains("image (0, 0)", dialog);
+			Assert.Contains("Loading level: balloon_1, nodePath: 001-001-005, tier: 1", output);
+			Assert.Contains("\"lives\":4", Saved(game, "user_inventory"));
+
+			// With tiers: level 4's first tier beaten, its second current with a builder, its third locked; no lives left.
+			using var noLives = new GameRun();
+			noLives.SeedPlayer(Inventory(lives: 0), Progress(4, lastTier: 1));
+			output = noLives.Play("wait 5", "tap button 4", "wait 2", "screen", "tap playButton", "wait 2", "quit");
+			dialog = Screens(output)[0];
+			Assert.Matches("(?s)\"1\\.\".*checkmarkIcon.*\"2\\.\".*builderIcon.*\"3\\.\".*builderIcon.*lockIcon", dialog);
+			Assert.Contains("coinsLabel (0, 0) \"30\"", dialog);
+			Assert.Contains("Show Modal: ShopLivesRoot", output);
+			Assert.DoesNotContain("Loading level", output);
+		}
+
+		[Fact]
+		public void ARestaurantIsBuiltWithItsBuildersAndItsRewardsClaimedElseTheNotEnoughBuildersDialogShows()
+		{
+			using var game = new GameRun();
+			game.SeedPlayer(Inventory(coins: 500), Progress(4, common: 50));
+			string output = game.Play("wait 5", "tap Restaurant_001-001-008", "wait 2", "screen", "tap claimButton", "wait 5", "screen", "quit");
+			var screens = Screens(output);
+			Assert.Contains("nameLabel (0, 0) \"Restaurant 1\"", screens[0]);
+			Assert.Contains("City build_restaurant 001-001-008", output);
+			Assert.Contains("coinsLabel (0, 0) \"550\"", screens[1]);
+			Assert.Contains("label (0, 0) \"80\"", screens[1]);
+			Assert.Contains("\"coins\":550", Saved(game, "user_inventory"));
+			Assert.Contains("\"001-001-008\":{\"factoryProgress\":null,\"resourcesSpent\":{\"resources\":[]},\"resourcesEarned\":{\"resources\":[{\"type\":0,\"amount\":30}]}}",
+				Saved(game, "user_progress"));
+			// After a restart the restaurant stands built.
+			string map = Screens(game.Play("wait 5", "screen", "quit"))[0];
+			Assert.Contains("RestaurantBuilding_001-001-008", map);
+			Assert.Contains("coinsLabel (0, 0) \"550\"", map);
+
+			using var oneBuilder = new GameRun();
+			oneBuilder.SeedPlayer(Inventory(), Progress(4, lastTier: 2));
+			output = oneBuilder.Play("wait 5", "tap Restaurant_001-001-008", "wait 2", "screen", "quit");
+			Assert.Contains("Show Modal: NotEnoughBuildersDialogRoot", output);
+			Assert.Contains("counterLabel (0, 0) \"1/2\"", Screens(output)[0]);
+		}
+
+		[Fact]
+		public void AMonumentShowsTheResourcesItMissesAndBuiltWithThemTheLastOneEndsTheContent()
+		{
+			using var game = new GameRun();
+			game.SeedPlayer(Inventory(), Progress(12, common: 10));
+			string output = game.Play("wait 5", "tap Monument_001-001-012", "wait 2", "screen", "tap buildButton", "wait 2", "quit");
+			Assert.Equal(2, Regex.Matches(Screens(output)[0], "missingMark").Count);
+			Assert.DoesNotContain("build_monument", output);
+
+			using var rich = new GameRun();
+			rich.SeedPlayer(Inventory(), Progress(20, Built(12) + "," + Built(15), 50, 10, 5));
+			output = rich.Play("wait 5", "tap Monument_001-001-020", "wait 2", "screen", "tap buildButton", "wait 6", "screen", "quit");
+			var screens = Screens(output);
+			Assert.DoesNotContain("missingMark", screens[0]);
+			Assert.Contains("City build_monument 001-001-020", output);
+			Assert.Contains("Show Modal: EndOfContentDialogRoot", output);
+			Assert.Contains("\"You have rebuilt everything for now. More is coming soon!\"", screens[1]);
+			Assert.Contains("\"001-001-020\":{\"factoryProgress\":null,\"resourcesSpent\":{\"resources\":[{\"type\":0,\"amount\":50},{\"type\":1,\"amount\":10},{\"type\":2,\"amount\":5}]}",
+				Saved(rich, "user_progress"));
+		}
+
+		[Fact]
+		public void ClearingARoadblockShowsTheLevelsBehindIt()
+		{
+			using var game = new GameRun();
+			game.SeedPlayer(Inventory(), Progress(15, Built(12)));
+			string output = game.Play("wait 5", "screen", "tap Roadblock_001-001-015", "wait 2", "screen", "tap buildButton", "wait 6", "screen", "quit");
+			var screens = Screens(output);
+			Assert.DoesNotContain("\"16\"", screens[0]);
+			Assert.Contains("counterLabel (0, 0) \"2/2\"", screens[1]);
+			Assert.Contains("City build_roadblock 001-001-015", output);
+			Assert.Contains("\"16\"", screens[2]);
+			Assert.Contains("\"001-001-015\":{", Saved(game, "user_progress"));
+		}
+
+		[Fact]
+		public void AFactoryIsBuiltCollectsUpToItsCapacityAndIsUpgradedWithCoinsUntilTheyRunOut()
+		{
+			using var game = new GameRun();
+			game.SeedPlayer(Inventory(coins: 150), Progress(17, Built(12) + "," + Built(15)));
+			string output = game.Play("wait 5", "tap Factory_001-001-018", "wait 2", "tap buildButton", "wait 6", "tap Factory_001-001-018",
+				"wait 0.5", "screen", "wait 2", "tap upgradeButtonRenderer", "wait 2", "screen", "tap upgradeButton", "wait 4",
+				"tap upgradeButtonRenderer", "wait 2", "tap upgradeButton", "wait 2", "quit");
+			var screens = Screens(output);
+			Assert.Contains("City build_factory 001-001-018", output);
+			Assert.Matches("label \\(\\d+, \\d+\\) \"\\+[1-9]\\d*\"", screens[0]);
+			Assert.Contains("upgradeButtonLabel (0, 0) \"Upgrade 100\"", screens[1]);
+			Assert.Contains("City upgrade_factory 001-001-018", output);
+			Assert.Contains("Show Modal: OutOfCoinsRoot", output);
+			Assert.Contains("\"coins\":50", Saved(game, "user_inventory"));
+			Assert.Contains("\"001-001-018\":{\"factoryProgress\":{\"upgradeTierIndex\":1,", Saved(game, "user_progress"));
+
+			// Left for years, a factory holds no more than its capacity.
+			using var full = new GameRun();
+			full.SeedPlayer(Inventory(), Progress(18, Built(12) + "," + Built(15) + "," + Built(18, "{\"upgradeTierIndex\":0,\"lastTimeUsed\":\"01/01/2000 00:00:00\"}")));
+			output = full.Play("wait 5", "tap Factory_001-001-018", "wait 0.5", "screen", "quit");
+			Assert.Contains("\"+20\"", Screens(output)[0]);
+			Assert.Contains("\"resourcesEarned\":{\"resources\":[{\"type\":0,\"amount\":20}]}", Saved(full, "user_progress"));
+		}
+
+		[Fact]
+		public void ATraderTradesOnce()
+		{
+			using var game = new GameRun();
+			game.SeedPlayer(Inventory(coins: 500), Progress(10, common: 50));
+			string output = game.Play("wait 5", "tap Trader_001-001-010", "wait 2", "tap tradeButton", "wait 5", "screen",
+				"tap Trader_001-001-010", "wait 2", "screen", "quit");
+			var screens = Screens(output);
+			Assert.Contains("City trader_deal 001-001-010", output);
+			Assert.Contains("coinsLabel (0, 0) \"520\"", screens[0]);
+			Assert.Contains("label (0, 0) \"30\"", screens[0]);
+			Assert.Contains("\"The trader has nothing more to offer.\"", screens[1]);
+			Assert.Contains("\"coins\":520", Saved(game, "user_inventory"));
+			Assert.Contains("\"001-001-010\":{\"factoryProgress\":null,\"resourcesSpent\":{\"resources\":[{\"type\":0,\"amount\":20}]},\"resourcesEarned\":{\"resources\":[{\"type\":1,\"amount\":5}]}}",
+				Saved(game, "user_progress"));
+		}
+
+		[Fact]
+		public void AFinishedBuildingShowsTheAlreadyBuiltDialog()
+		{
+			using var game = new GameRun();
+			game.SeedPlayer(Inventory(), Progress(12, Built(8) + "," + Built(12)));
+			string output = game.Play("wait 5", "tap Restaurant_001-001-008", "wait 2", "screen", "tap closeButton", "wait 1",
+				"tap Monument_001-001-012", "wait 2", "screen", "quit");
+			var screens = Screens(output);
+			Assert.Contains("\"This restaurant is already built.\"", screens[0]);
+			Assert.Contains("\"This monument is already built.\"", screens[1]);
+		}
+
+		[Fact]
+		public void TheMetagameTutorialsShowInOrderAndEachIsSavedAsUnlocked()
+		{
+			// The first: the map leads into level 1.
+			using var game = new GameRun();
+			string output = game.Play(Tutorial(new[] { "wait 5" }, 3).Concat(new[] { "quit" }).ToArray());
+			Assert.Contains("Starting tutorial for feature: CityMap", output);
+			Assert.Contains("Loading level: hinges_1, nodePath: 001-001-001, tier: 1", output);
+			Assert.Contains("\"unlockedFeatures\":[1]", Saved(game, "user_progress"));
+
+			// The rest, each at the next start of the city (here from the world map).
+			using var later = new GameRun();
+			later.SeedPlayer(Inventory(), Progress(18, Built(12) + "," + Built(15), 60, 12, 6, features: 1));
+			var commands = new List<string> { "wait 5" };
+			for (int i = 0; i < 5; i++)
+				commands = Tutorial(commands, 8).Concat(new[] { "tap closeButton", "wait 2", "tap worldButton", "wait 2", "tap city1", "wait 5" }).ToList();
+			output = later.Play(commands.Concat(new[] { "quit" }).ToArray());
+			Assert.Matches("ResourceCollection(.|\\n)*ConstructionSites(.|\\n)*Traders(.|\\n)*Monuments(.|\\n)*Factories",
+				string.Join("\n", Regex.Matches(output, "Starting tutorial for feature: (\\w+)").Select(m => m.Groups[1].Value)));
+			Assert.Equal(5, Regex.Matches(output, "Finished tutorial").Count);
+			Assert.Contains("\"unlockedFeatures\":[1,2,5,4,6,7,8,9]", Saved(later, "user_progress"));
+		}
+
+		[Fact]
+		public void TheBackButtonOpensTheQuitDialog()
+		{
+			using var game = new GameRun();
+			game.SeedPlayer(Inventory(), Progress(1));
+			string output = game.Play("wait 5", "back", "wait 2", "screen", "back", "wait 2", "screen", "back", "wait 2", "tap quitButton", "wait 2", "quit");
+			var screens = Screens(output);
+			Assert.Contains("quitButton", screens[0]);
+			Assert.DoesNotContain("quitButton", screens[1]);
+			Assert.Contains("Application.Quit", output);
+		}
+
+		[Fact]
+		public void TheWorldMapListsTheOpenCitiesAndPickingOneOpensIt()
+		{
+			using var game = new GameRun();
+			game.SeedPlayer(Inventory(), Progress(1));
+			string output = game.Play("wait 5", "tap worldButton", "wait 3", "screen", "tap city1", "wait 5", "screen", "quit");
+			var screens = Screens(output);
+			Assert.Contains("city1 (0, 0) [tap]", screens[0]);
+			Assert.Contains("nameLabel (0, 0) \"City 1\"", screens[0]);
+			Assert.Contains("World: city 1 picked", output);
+			Assert.Contains("worldButton", screens[1]);
+			Assert.Contains("\"currentCity\":1", Saved(game, "user_progress"));
+		}
+
+		// The commands so far, then a tutorial's speech and highlights tapped through: `taps` times the continue button.
+		static List<string> Tutorial(IEnumerable<string> before, int taps)
+		{
+			var commands = before.ToList();
+			for (int i = 0; i < taps; i++)
+				commands.AddRange(new[] { "tap continueButton", "wait 2" });
+			return commands;
+		}
+
+		// The height on the screen of the object of that name.
+		static float Y(string screen, string name)
+		{
+			return float.Parse(Regex.Match(screen, "^" + name + " \\(-?\\d+, (-?\\d+)\\)", RegexOptions.Multiline).Groups[1].Value);
+		}
+
+		// Seeds: an inventory and a progress as the game writes them.
+		static string Inventory(int coins = 500, int lives = 5)
+		{
+			return "{\"coins\":" + coins + ",\"removeHingeBoostAmount\":3,\"fireballBoostAmount\":0,\"bombRushBoostAmount\":0,"
+				+ "\"livesModel\":{\"nextIncrementTime\":\"" + DateTime.Now.AddHours(1).ToString("MM/dd/yyyy HH:mm:ss") + "\",\"lives\":" + lives + "}}";
+		}
+
+		// City 1 with levels 1..beaten beaten at every tier (the last at lastTier), the buildings given (buildingsProgress
+		// entries), the resources gathered, and the first `features` tutorial features unlocked.
+		static string Progress(int beaten, string buildings = "", int common = 0, int rare = 0, int epic = 0, int lastTier = 3,
+			int features = AllFeatures)
+		{
+			var levels = Enumerable.Range(1, beaten).Select(level => "\"001-001-" + level.ToString("000") + "\":{\"highestBeatenTier\":"
+				+ (level == beaten ? lastTier : 3) + ",\"highscore\":100}");
+			var resources = new[] { common, rare, epic }.Select((amount, type) => "{\"type\":" + type + ",\"amount\":" + amount + "}")
+				.Where((resource, type) => new[] { common, rare, epic }[type] > 0);
+			return "{\"citiesOpen\":1,\"currentCity\":1,\"cityProgresses\":{\"1\":{\"levelsProgress\":{" + string.Join(",", levels)
+				+ "},\"buildingsProgress\":{" + buildings + "},\"gatheredResources\":{\"_resourceCollections\":{\"device\":{\"resources\":["
+				+ string.Join(",", resources) + "]}}}}},\"tutorialsProgress\":{\"unlockedFeatures\":["
+				+ string.Join(",", Enumerable.Range(1, features)) + "]}}";
+		}
+
+		// A built building's buildingsProgress entry at that level.
+		static string Built(int level, string factoryProgress = "null")
+		{
+			return "\"001-001-" + level.ToString("000") + "\":{\"factoryProgress\":" + factoryProgress
+				+ ",\"resourcesSpent\":{\"resources\":[]},\"resourcesEarned\":{\"resources\":[]}}";
+		}
+
+		// What each "screen" command printed, in order.
+		static List<string> Screens(string output)
+		{
+			return Regex.Split(output, "^> ", RegexOptions.Multiline).Where(part => part.StartsWith("screen")).ToList();
+		}
+
+		// The saved data (user_progress or user_inventory): the signed file's, which the PlayerPrefs backup must match; without
+		// the resource collections' counts that LitJSON writes beside their resources.
+		static string Saved(GameRun game, string name)
+		{
+			string signed = File.ReadAllLines(game.DataFile(name))[2];
+			using var prefs = JsonDocument.Parse(File.ReadAllText(game.DataFile("PlayerPrefs.json")));
+			using var backup = JsonDocument.Parse(prefs.RootElement.GetProperty("PPBACKUP_" + name).GetString());
+			Assert.Equal(signed, backup.RootElement.GetProperty("data").GetString());
+			return Regex.Replace(signed, "\"Count\":\\d+,", "");
+		}
+	}
+}

@@ -1,0 +1,305 @@
+using System.IO;
+using System.Linq;
+using System.Text.RegularExpressions;
+using Xunit;
+
+namespace Game.Tests
+{
+	// Levels from the city, played through the host's presses. Screen positions: 100 pixels a world unit, the cannon's
+	// current bubble at (540, 220) and its next one at (380, 130); grid rows 86.6 pixels apart.
+	public class GameplayTests
+	{
+		// A new player: the city's first tutorial leads to level 1's Play button (hinges_1).
+		static readonly string[] FirstLevelFromTheTutorial =
+		{
+			"wait 5", "tap continueButton", "wait 1", "tap continueButton", "wait 2", "tap continueButton",
+		};
+
+		[Fact]
+		public void StartingALevelShowsItsOverviewThenTheObjectiveWhoseContinueStartsPlay()
+		{
+			using var game = new GameRun();
+			string output = game.Play(FirstLevelFromTheTutorial.Concat(new[]
+			{
+				"wait 1", "screen",
+				// A tap ends the overview at once; it fires nothing.
+				"press 540 960", "release", "wait 0.5", "screen",
+				"wait 1", "tap continueButton", "wait 0.5", "press 540 600", "move 240 779", "release", "wait 2", "screen", "quit",
+			}).ToArray());
+
+			Assert.Contains("Loading level: hinges_1, nodePath: 001-001-001, tier: 1", output);
+			string overview = Screen(output, 1);
+			Assert.Equal("Tap to speed up", Text(overview, "tapToSpeedUpLabel"));
+
+			string objective = Screen(output, 2);
+			Assert.Null(Text(objective, "tapToSpeedUpLabel"));
+			Assert.Equal("Free the golden hinges:", Text(objective, "objectiveTopLabel"));
+			Assert.Equal("2", Text(objective, "objectiveBottomLabel"));
+			Assert.Equal("8", Text(objective, "shotsLeftLabel"));
+			Assert.Equal("0/2", Text(objective, "progressLabel"));
+			Assert.StartsWith("Bubble", At(objective, 540, 220));
+			Assert.StartsWith("Bubble", At(objective, 380, 130));
+			Assert.StartsWith("Bubble", At(objective, 190, 866));
+			Assert.True(Regex.Matches(objective, @"^Bubble\w+ ", RegexOptions.Multiline).Count > 100);
+			Assert.Equal(4, Regex.Matches(objective, @"^GoldenHinge\S* ", RegexOptions.Multiline).Count);
+
+			// After Continue a shot into the left pocket flies and frees a golden hinge.
+			string play = Screen(output, 3);
+			Assert.Null(Text(play, "objectiveTopLabel"));
+			Assert.Equal("7", Text(play, "shotsLeftLabel"));
+			Assert.Equal("1/2", Text(play, "progressLabel"));
+			Assert.DoesNotContain("[Exception]", output);
+		}
+
+		[Fact]
+		public void AShotBouncesOffTheWallAndSnapsNextToTheBubbleItHitsAndTheNextBubbleLoads()
+		{
+			using var game = new GameRun();
+			SeedPlayer(game, coins: 0, lives: 5, levelsBeaten: 1, tier: 2);
+			// Level 1's third tier (hinges_3): aimed at the left wall, the shot comes off it into the curtain's lower left.
+			string output = game.Play("wait 5", "tap button", "wait 2", "tap playButton", "wait 5", "tap continueButton", "wait 1", "screen",
+				"press 540 600", "move 213 457", "release", "wait 0.1", "screen", "wait 2", "screen", "quit");
+
+			Assert.Contains("Loading level: hinges_3", output);
+			string before = Screen(output, 1);
+			string current = At(before, 540, 220);
+			string next = At(before, 380, 130);
+			Assert.Equal("4", Text(before, "shotsLeftLabel"));
+			Assert.Null(At(before, 190, 693));
+
+			// In flight: still on the line it was aimed along, short of the wall.
+			string flying = Screen(output, 2);
+			Assert.Equal(current, At(flying, 394, 326));
+			Assert.Equal("3", Text(flying, "shotsLeftLabel"));
+			Assert.Equal(next, At(flying, 540, 220));
+
+			// Straight on it would have left through the wall; it snapped into the cell left of the curtain's corner.
+			string landed = Screen(output, 3);
+			Assert.Equal(current, At(landed, 190, 693));
+			Assert.Null(At(landed, 394, 326));
+			Assert.StartsWith("Bubble", At(landed, 290, 693));
+			Assert.Equal("3", Text(landed, "shotsLeftLabel"));
+			Assert.DoesNotContain("[Exception]", output);
+		}
+
+		[Fact]
+		public void TappingTheCannonsBubblesSwapsTheCurrentAndTheNextBubble()
+		{
+			// The cannon deals at random; a deal of two colours shows the swap, so the level is played until one comes.
+			for (int attempt = 0; ; attempt++)
+			{
+				using var game = new GameRun();
+				string output = game.Play(FirstLevelFromTheTutorial.Concat(new[]
+				{
+					"wait 4", "tap continueButton", "wait 1", "screen", "press 380 130", "release", "wait 0.2", "screen",
+					"press 540 220", "release", "wait 0.2", "screen", "quit",
+				}).ToArray());
+				string before = Screen(output, 1);
+				string current = At(before, 540, 220);
+				string next = At(before, 380, 130);
+				if (current == next && attempt < 5)
+					continue;
+
+				string swapped = Screen(output, 2);
+				Assert.Equal(next, At(swapped, 540, 220));
+				Assert.Equal(current, At(swapped, 380, 130));
+				Assert.Equal("8", Text(swapped, "shotsLeftLabel"));
+				string swappedBack = Screen(output, 3);
+				Assert.Equal(current, At(swappedBack, 540, 220));
+				Assert.Equal(next, At(swappedBack, 380, 130));
+				Assert.NotEqual(current, next);
+				return;
+			}
+		}
+
+		[Fact]
+		public void AMatchPopsAndWhatHungOnItDropsIntoTheCauldronsForTheLevelsResources()
+		{
+			using var game = new GameRun();
+			SeedPlayer(game, coins: 0, lives: 5, levelsBeaten: 6, tier: 1);
+			// Level 7 (collectibles_1) gathers Common from the bubbles of Group_0. Under each pair of a pocket hangs a
+			// collectible, and under those of the left pocket two bubbles of Group_0.
+			string output = game.Play("wait 5", "tap button 7", "wait 2", "tap playButton", "wait 5", "tap continueButton", "wait 1", "screen",
+				"press 540 600", "move 240 779", "release", "wait 3", "screen",
+				"press 540 600", "move 840 779", "release", "wait 0.5", "screen", "quit");
+
+			Assert.Contains("Loading level: collectibles_1, nodePath: 001-001-007", output);
+			string before = Screen(output, 1);
+			int[] pairs = { 90, 190, 290, 390 };
+			Assert.All(pairs, x => Assert.NotNull(At(before, x, 866)));
+			Assert.Equal(4, Regex.Matches(before, @"^ObjectiveCollectible\S* ", RegexOptions.Multiline).Count);
+			Assert.Equal("0", Text(before, "scoreLabel"));
+
+			// The shot and a pair of its colour pop (3 x 10); a collectible and two bubbles drop (2 x 20) and are caught.
+			string popped = Screen(output, 2);
+			Assert.Equal(2, pairs.Count(x => At(popped, x, 866) != null));
+			Assert.Equal(3, Regex.Matches(popped, @"^ObjectiveCollectible\S* ", RegexOptions.Multiline).Count);
+			Assert.Equal(2, new[] { (90, 693), (140, 606), (490, 693), (540, 606) }.Count(p => At(popped, p.Item1, p.Item2) == null));
+			Assert.Equal("70", Text(popped, "scoreLabel"));
+			Assert.Equal("1/2", Text(popped, "progressLabel"));
+			Assert.Equal("1", Text(popped, "label"));
+
+			// The second scoring shot in a row scores its pop one and a half times (3 x 10 x 1.5).
+			Assert.Equal("45", Text(Screen(output, 3), "EarnedScore"));
+			Assert.DoesNotContain("[Exception]", output);
+		}
+
+		[Fact]
+		public void WinningPlaysTheFireworksShowsTheResultsAndTheCityKeepsTheRewards()
+		{
+			using var game = new GameRun();
+			SeedPlayer(game, coins: 20, lives: 3, levelsBeaten: 6, tier: 1);
+			string output = game.Play("wait 5", "screen", "tap button 7", "wait 2", "tap playButton", "wait 5", "tap continueButton", "wait 1",
+				"press 540 600", "move 240 779", "release", "wait 3", "press 540 600", "move 840 779", "release", "wait 1", "screen",
+				"wait 12", "screen", "tap quitButton", "wait 5", "screen", "quit");
+
+			Assert.StartsWith("3", Text(Screen(output, 1), "livesLabel"));
+			string complete = Screen(output, 2);
+			Assert.Equal("Objective complete!", Text(complete, "objectiveCompleteLabel"));
+			Assert.Equal("2/2", Text(complete, "progressLabel"));
+			Assert.Equal("6", Text(complete, "shotsLeftLabel"));
+
+			// The fireworks used up the six shots left; the results show the score and the coins of the tier.
+			string results = Screen(output, 3);
+			Assert.Equal("0", Text(results, "shotsLeftLabel"));
+			Assert.Equal("Level 7", Text(results, "titleLabel"));
+			Assert.Equal("10", Text(results, "coinsLabel"));
+			string score = Regex.Matches(results, @"^scoreLabel \S+ \S+ ""(.*)""$", RegexOptions.Multiline)[1].Groups[1].Value.Replace(",", "");
+			Assert.Contains("Leave Gameplay: GoToCity", output);
+
+			// The city: the life spent on Play is back, the coins added.
+			string city = Screen(output, 4);
+			Assert.StartsWith("3", Text(city, "livesLabel"));
+			Assert.Equal("30", Text(city, "coinsLabel"));
+			string progress = File.ReadAllText(game.DataFile("user_progress"));
+			Assert.Contains("\"001-001-007\":{\"highestBeatenTier\":1,\"highscore\":" + score + "}", progress);
+			Assert.Matches(@"""resources"":\[\{""type"":0,""amount"":[1-9]", progress);
+			Assert.Contains("\"coins\":30,", File.ReadAllText(game.DataFile("user_inventory")));
+			Assert.DoesNotContain("[Exception]", output);
+		}
+
+		[Fact]
+		public void OutOfShotsOffersExtraShotsForCoinsAndDecliningLosesTheLevelToReplayOrLeave()
+		{
+			using var game = new GameRun();
+			SeedPlayer(game, coins: 500, lives: 5, levelsBeaten: 1, tier: 2);
+			// Level 1's third tier (hinges_3) has four shots; shots into the curtain free no golden hinge.
+			var commands = new[] { "wait 5", "tap button", "wait 2", "tap playButton", "wait 5", "tap continueButton", "wait 1" }.ToList();
+			commands.AddRange(CurtainShots(440, 540, 640, 490, 606));
+			commands.AddRange(new[] { "wait 3", "screen", "tap packageButton1", "wait 1", "screen" });
+			commands.AddRange(CurtainShots(590, 440, 540, 640, 520));
+			commands.AddRange(new[] { "wait 3", "tap cancelButton", "wait 2", "screen", "tap replayButton", "wait 6", "screen", "tap continueButton", "wait 1" });
+			commands.AddRange(CurtainShots(440, 540, 640, 490, 606));
+			commands.AddRange(new[] { "wait 3", "tap cancelButton", "wait 2", "tap quitButton", "wait 5", "screen", "quit" });
+			string output = game.Play(commands.ToArray());
+
+			string offer = Screen(output, 1);
+			Assert.Equal("Out of shots!", Text(offer, "headerLabel"));
+			Assert.Equal("0", Text(offer, "shotsLeftLabel"));
+			Assert.Equal("100", Text(offer, "label"));
+
+			// Bought: four more shots, and play goes on.
+			string bought = Screen(output, 2);
+			Assert.Equal("4", Text(bought, "shotsLeftLabel"));
+			Assert.Null(Text(bought, "headerLabel"));
+			Assert.Equal("0/2", Text(bought, "progressLabel"));
+
+			// Out again and declined: the level is lost.
+			string lost = Screen(output, 3);
+			Assert.Contains("replayButton", lost);
+			Assert.Equal("4", Text(lost, "livesLabel").Substring(0, 1));
+
+			// Replay starts the level again for a life.
+			Assert.Contains("Leave Gameplay: Restart", output);
+			Assert.Equal(2, Regex.Matches(output, "Loading level: hinges_3").Count);
+			string replayed = Screen(output, 4);
+			Assert.Equal("4", Text(replayed, "shotsLeftLabel"));
+			Assert.Equal("Free the golden hinges:", Text(replayed, "objectiveTopLabel"));
+
+			// Lost again; the other choice goes back to the city.
+			string city = Screen(output, 5);
+			Assert.Contains("Leave Gameplay: GoToCity", output);
+			Assert.Equal("400", Text(city, "coinsLabel"));
+			Assert.StartsWith("3", Text(city, "livesLabel"));
+			Assert.DoesNotContain("001-001-001\":{\"highestBeatenTier\":3", File.ReadAllText(game.DataFile("user_progress")));
+			Assert.DoesNotContain("[Exception]", output);
+		}
+
+		[Fact]
+		public void ThePauseDialogContinuesRestartsOrQuitsTheLevel()
+		{
+			using var game = new GameRun();
+			string output = game.Play(FirstLevelFromTheTutorial.Concat(new[]
+			{
+				"wait 4", "tap continueButton", "wait 1",
+				"tap pauseButton", "wait 1", "screen", "tap continueButton", "wait 1",
+				"press 540 600", "move 240 779", "release", "wait 2", "screen",
+				"tap pauseButton", "wait 1", "tap restartButton", "wait 6", "screen",
+				"tap continueButton", "wait 1", "tap pauseButton", "wait 1", "tap quitButton", "wait 5", "screen", "quit",
+			}).ToArray());
+
+			string paused = Screen(output, 1);
+			Assert.Equal("Free the golden hinges: 2", Text(paused, "objectiveText"));
+			Assert.Contains("restartButton", paused);
+
+			// Continued: a shot flies and frees a golden hinge.
+			string continued = Screen(output, 2);
+			Assert.Null(Text(continued, "objectiveText"));
+			Assert.Equal("1/2", Text(continued, "progressLabel"));
+
+			// Restarted: the level again from its start, for a life.
+			string restarted = Screen(output, 3);
+			Assert.Equal(2, Regex.Matches(output, "Loading level: hinges_1").Count);
+			Assert.Equal("8", Text(restarted, "shotsLeftLabel"));
+			Assert.Equal("0/2", Text(restarted, "progressLabel"));
+
+			// Quit: the city, the level not beaten.
+			string city = Screen(output, 4);
+			Assert.Contains("Leave Gameplay: GoToCity", output);
+			Assert.StartsWith("4", Text(city, "livesLabel"));
+			Assert.DoesNotContain("001-001-001", File.ReadAllText(game.DataFile("user_progress")));
+			Assert.DoesNotContain("[Exception]", output);
+		}
+
+		// Four shots at points of a row under the curtain of hinges_3, each left to land.
+		static string[] CurtainShots(int x1, int x2, int x3, int x4, int y)
+		{
+			return new[] { x1, x2, x3, x4 }.SelectMany(x => new[] { "press 540 600", "move " + x + " " + y, "release", "wait 2" }).ToArray();
+		}
+
+		// A saved player who has seen the city's tutorials, with the first levels of the first branch beaten up to a tier;
+		// no life comes back with time.
+		static void SeedPlayer(GameRun game, int coins, int lives, int levelsBeaten, int tier)
+		{
+			string levels = string.Join(",", Enumerable.Range(1, levelsBeaten)
+				.Select(i => "\"001-001-" + i.ToString("000") + "\":{\"highestBeatenTier\":" + tier + ",\"highscore\":100}"));
+			game.SeedPlayer(
+				"{\"coins\":" + coins + ",\"removeHingeBoostAmount\":0,\"fireballBoostAmount\":0,\"bombRushBoostAmount\":0,"
+				+ "\"livesModel\":{\"nextIncrementTime\":\"01/01/2100 00:00:00\",\"lives\":" + lives + "}}",
+				"{\"citiesOpen\":1,\"currentCity\":1,\"cityProgresses\":{\"1\":{\"levelsProgress\":{" + levels + "},\"buildingsProgress\":{},"
+				+ "\"gatheredResources\":{\"_resourceCollections\":{}}}},\"tutorialsProgress\":{\"unlockedFeatures\":[1,2,3,4,5,6,7,8,9,10,11]}}");
+		}
+
+		// What the Nth "screen" command printed (from 1).
+		static string Screen(string output, int n)
+		{
+			string block = output.Split("> screen\n")[n];
+			int end = block.IndexOf("\n> ");
+			return end < 0 ? block : block.Substring(0, end + 1);
+		}
+
+		// The name of the object drawn at a screen position (a bubble's carries its colour), or null.
+		static string At(string screen, int x, int y)
+		{
+			var match = Regex.Match(screen, "^(\\S+) \\(" + x + ", " + y + "\\)", RegexOptions.Multiline);
+			return match.Success ? match.Groups[1].Value : null;
+		}
+
+		// The text of the first object of that name, or null.
+		static string Text(string screen, string name)
+		{
+			var match = Regex.Match(screen, "^" + Regex.Escape(name) + " \\(-?\\d+, -?\\d+\\)(?: \\[tap\\])? \"(.*)\"$", RegexOptions.Multiline);
+			return match.Success ? match.Groups[1].Value : null;
+		}
+	}
+}

@@ -1,0 +1,260 @@
+using System;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Text.Json;
+using System.Text.RegularExpressions;
+using Xunit;
+
+namespace Game.Tests
+{
+	// Lives, the shops, the settings, the progress sync, tracking and the debug options, each from the start.
+	public class ServicesTests
+	{
+		// A player past the first tutorial, so that the city opens with nothing in the way.
+		internal const string PROGRESS = "{\"citiesOpen\":1,\"currentCity\":1,\"cityProgresses\":{},\"tutorialsProgress\":{\"unlockedFeatures\":[1]}}";
+
+		// An inventory as the game writes it (LitJSON writes dates in the invariant culture).
+		static string Inventory(int coins, int lives, DateTime nextLife, int fireballs = 0)
+		{
+			return "{\"coins\":" + coins + ",\"removeHingeBoostAmount\":0,\"fireballBoostAmount\":" + fireballs + ",\"bombRushBoostAmount\":0,\"livesModel\":{\"nextIncrementTime\":\""
+				+ nextLife.ToString(CultureInfo.InvariantCulture) + "\",\"lives\":" + lives + "}}";
+		}
+
+		static string Saved(GameRun game, string name)
+		{
+			return File.ReadAllText(game.DataFile(name));
+		}
+
+		[Fact]
+		public void BelowTheMaximumALifeComesBackEachIntervalAndTheTimerShowsTheNextOne()
+		{
+			using var game = new GameRun();
+			// One life, and the next one was due 350 s ago: with one life every 300 s two have come back since.
+			game.SeedPlayer(Inventory(0, 1, DateTime.UtcNow.AddSeconds(-350)), PROGRESS);
+			string output = game.Play("wait 5", "screen", "quit");
+			Assert.Matches("livesLabel \\(0, 0\\) \"3\\(04:[01]\\d\\)\"", output);
+			Assert.Contains("\"lives\":3", Saved(game, "user_inventory"));
+		}
+
+		[Fact]
+		public void AtNoLivesTheLivesShopRefillsThemForCoinsAndTooFewCoinsOpenTheOutOfCoinsDialog()
+		{
+			using var game = new GameRun();
+			game.SeedPlayer(Inventory(50, 0, DateTime.UtcNow.AddSeconds(100)), PROGRESS);
+			string poor = game.Play("wait 5", "tap buyButton", "wait 1", "screen", "tap refillLivesButton", "wait 1", "screen", "quit");
+			Assert.Contains("refillPriceLabel (0, 0) \"Refill for 100\"", poor);
+			Assert.Contains("Show Modal: OutOfCoinsRoot", poor);
+			Assert.Contains("shopButton", poor.Substring(poor.LastIndexOf("> screen")));
+			Assert.Contains("\"lives\":0", Saved(game, "user_inventory"));
+
+			using var rich = new GameRun();
+			rich.SeedPlayer(Inventory(150, 0, DateTime.UtcNow.AddSeconds(100)), PROGRESS);
+			string output = rich.Play("wait 5", "tap buyButton", "wait 1", "tap refillLivesButton", "wait 1", "screen", "quit");
+			Assert.Contains("livesLabel (0, 0) \"5\"", output);
+			Assert.Contains("coinsLabel (0, 0) \"50\"", output);
+			Assert.Contains("\"coins\":50", Saved(rich, "user_inventory"));
+			Assert.Contains("\"lives\":5", Saved(rich, "user_inventory"));
+		}
+
+		[Fact]
+		public void TheCoinShopShowsThePackagesAndAnUnpaidPurchaseFailsWithoutCoins()
+		{
+			using var game = new GameRun();
+			game.SeedPlayer(Inventory(50, 5, DateTime.UtcNow), PROGRESS);
+			string output = game.Play("wait 5", "tap buyButton 2", "wait 1", "screen", "tap buyButton 4", "wait 1", "screen", "quit");
+			Assert.Contains("priceLabel (0, 0) \"€4.99\"", output);
+			Assert.Contains("extraCoinsLabel (0, 0) \"+50 extra\"", output);
+			Assert.Contains("bestOfferLabel (0, 0) \"Best offer\"", output);
+			Assert.Contains("purchase of coins_small failed: PaymentDeclined", output);
+			Assert.Contains("Show Modal: PurchaseFailedRoot", output);
+			Assert.DoesNotContain("Show Modal: PurchaseSuccessfulRoot", output);
+			Assert.Contains("\"coins\":50", Saved(game, "user_inventory"));
+		}
+
+		[Fact]
+		public void TheSettingsKeepTheSoundChoicesOpenHelpAndPickALanguage()
+		{
+			using var game = new GameRun();
+			game.SeedPlayer(Inventory(0, 5, DateTime.UtcNow), PROGRESS);
+			string output = game.Play("wait 5", "tap settingsButton", "wait 1", "screen", "tap musicToggle", "tap sfxToggle",
+				"tap helpshiftFaqButton", "tap helpshiftHelpButton", "tap languageButton", "wait 1", "screen", "tap startButton", "wait 1", "quit");
+			Assert.Contains("userIdLabel (0, 0) \"User ID: " + Saved(game, "sbs_session") + "\"", output);
+			Assert.Contains("versionLabel (0, 0) \"Version: 1.0.0", output);
+			Assert.Contains("[Helpshift] showFAQs", output);
+			Assert.Contains("[Helpshift] showConversation", output);
+			Assert.Contains("label (0, 0) \"English\"", output);
+			Assert.Contains("\"PREFERRED_LANGUAGE\": \"en\"", Saved(game, "PlayerPrefs.json"));
+
+			// The next start remembers that music and sound are off.
+			string next = game.Play("wait 5", "quit");
+			Assert.Contains("Audio: music music_main_theme (music off)", next);
+			Assert.Contains("\"AUDIO_SFX_ON\": 0", Saved(game, "PlayerPrefs.json"));
+		}
+
+		[Fact]
+		public void ProgressFromAnotherDeviceIsMergedWithThisOneAndKept()
+		{
+			using var game = new GameRun();
+			game.SeedPlayer(Inventory(0, 5, DateTime.UtcNow), Progress("\"001-001-001\":{\"highestBeatenTier\":1,\"highscore\":1200}", "1,3"));
+			game.Play("wait 5", "quit");
+			string bucket = Directory.GetFiles(game.DataFile("sbs-server"), "user_progress.json", SearchOption.AllDirectories).Single();
+			Assert.Contains("highscore\\u0022:1200", File.ReadAllText(bucket));
+
+			// Another device signed in as this user has beaten levels 1 and 2 and written its progress in between.
+			string theirs = Progress("\"001-001-001\":{\"highestBeatenTier\":1,\"highscore\":900},\"001-001-002\":{\"highestBeatenTier\":1,\"highscore\":700}", "1,2");
+			File.WriteAllText(bucket, JsonSerializer.Serialize(new { Json = theirs, FormatVersion = 1, ETag = "written-by-another-device" }));
+
+			// Level 3 opens once the merge is in: locked at the first city visit, it opens at the next.
+			string output = game.Play("wait 5", "tap button 3", "wait 1", "tap worldButton", "wait 3", "tap city1", "wait 3", "tap button 3", "wait 1", "screen", "quit");
+			Assert.Contains("bucket user_progress not written, stale ETag", output);
+			Assert.Single(Regex.Matches(output, "HandleLevelSelected 001-001-003"));
+			Assert.Contains("titleLabel (0, 0) \"Level 3\"", output);
+			var merged = JsonDocument.Parse(JsonDocument.Parse(File.ReadAllText(bucket)).RootElement.GetProperty("Json").GetString()).RootElement;
+			var levels = merged.GetProperty("cityProgresses").GetProperty("1").GetProperty("levelsProgress");
+			Assert.Equal(1200, levels.GetProperty("001-001-001").GetProperty("highscore").GetInt32());
+			Assert.Equal(700, levels.GetProperty("001-001-002").GetProperty("highscore").GetInt32());
+			Assert.Equal(new[] { 1, 2, 3 }, merged.GetProperty("tutorialsProgress").GetProperty("unlockedFeatures").EnumerateArray().Select(f => f.GetInt32()).OrderBy(f => f));
+		}
+
+		[Fact]
+		public void TheStartFunnelStepsARoundABoostAndCoinSpendingAreTracked()
+		{
+			using var game = new GameRun();
+			// One life left, three fireballs (the fireball boost unlocked) and coins for a refill.
+			game.SeedPlayer(Inventory(150, 1, DateTime.UtcNow.AddSeconds(100), 3),
+				"{\"citiesOpen\":1,\"currentCity\":1,\"cityProgresses\":{},\"tutorialsProgress\":{\"unlockedFeatures\":[1,10]}}");
+			game.Play("wait 5", "tap button", "wait 1", "tap playButton", "wait 8", "tap continueButton", "wait 2",
+				"tap fireballBoost", "wait 1", "press 540 1500", "release", "wait 3", "tap pauseButton", "wait 1", "tap quitButton", "wait 3",
+				"tap buyButton", "wait 1", "tap refillLivesButton", "wait 1", "quit");
+			var calls = File.ReadAllLines(game.DataFile("tracking.log")).Select(line => JsonDocument.Parse(line).RootElement).ToList();
+			string Field(JsonElement call, string name) => call.TryGetProperty(name, out var value) ? value.ToString() : null;
+			Assert.Equal("apa", Field(calls[0], "call"));
+			Assert.Contains(calls, c => Field(c, "call") == "funnel" && Field(c, "step_name") == "level1_tapped_play");
+			Assert.Contains(calls, c => Field(c, "call") == "sor" && Field(c, "lvl_name") == "hinges_1");
+			Assert.Contains(calls, c => Field(c, "call") == "event" && Field(c, "ev") == "use_boost" && Field(c, "boosts_left") == "2");
+			Assert.Contains(calls, c => Field(c, "call") == "eor" && Field(c, "lvl_name") == "hinges_1");
+			Assert.Contains(calls, c => Field(c, "call") == "hact" && Field(c, "type") == "refill_lives" && Field(c, "hc_spent") == "100");
+		}
+
+		[Fact]
+		public void TheDebugOptionsKeepTheirOverridesAndTheirLevelListStartsALevel()
+		{
+			using var game = new GameRun();
+			game.SeedPlayer(Inventory(0, 5, DateTime.UtcNow), PROGRESS);
+			// The sixth flag row is helpshift; the second background row is bg_forest, the tenth level row hinges_1.
+			string output = game.Play("wait 5", "tap debugOptionsButton", "wait 1", "tap showFeatureFlagsButton", "wait 1", "tap toggleForceDisabled 6",
+				"tap dismissButton", "wait 1", "tap showListOfBackgroundsButton", "wait 1", "tap startButton 2", "wait 1",
+				"tap showListOfLevelsButton", "wait 1", "screen", "tap startButton 10", "wait 3", "quit");
+			Assert.Contains("label (0, -900) \"hinges_1\"", output);
+			Assert.Contains("Loading level: hinges_1", output);
+			Assert.Contains("Gameplay start", output);
+			var prefs = JsonDocument.Parse(Saved(game, "PlayerPrefs.json")).RootElement;
+			Assert.Equal(0, prefs.GetProperty("PLAYER_PREFS_BACKGROUND_OVERRIDE").GetInt32());
+			var debugOptions = JsonDocument.Parse(prefs.GetProperty("SPIRIT_BUBBLES_DEBUG_OPTIONS").GetString()).RootElement;
+			Assert.True(debugOptions.GetProperty("featureFlagsOverrideDisable").GetProperty("helpshift").GetBoolean());
+
+			string next = game.Play("wait 5", "tap debugOptionsButton", "wait 1", "tap showListOfBackgroundsButton", "wait 1", "screen", "quit");
+			Assert.Contains("\"bg_forest (Current)\"", next);
+		}
+
+		[Fact]
+		public void TheDebugResourceButtonsGiveResourcesAndTheListOfScreensOpensEachScreen()
+		{
+			using var game = new GameRun();
+			game.SeedPlayer(Inventory(0, 5, DateTime.UtcNow), PROGRESS);
+			string output = game.Play("wait 5", "tap debugOptionsButton", "wait 1", "tap giveRareButton", "wait 1", "tap showScreensButton", "wait 1", "screen",
+				"tap buttonPrefab(Clone) 1", "wait 2", "tap buttonPrefab(Clone) 2", "wait 3", "tap buttonPrefab(Clone) 3", "wait 2",
+				"tap buttonPrefab(Clone) 5", "wait 2", "tap buttonPrefab(Clone) 6", "wait 2", "tap buttonPrefab(Clone) 7", "wait 2",
+				"tap buttonPrefab(Clone) 4", "wait 1", "screen", "quit");
+			Assert.Contains("{\"type\":1,\"amount\":100}", Saved(game, "user_progress"));
+			foreach (var screen in new[] { "Quit", "PurchaseSuccessful", "PurchaseFailed", "ForceUpdate", "SoftUpdate", "Error", "EndOfContent" })
+				Assert.Contains("label (0, 0) \"" + screen + "\"", output);
+			foreach (var dialog in new[] { "QuitDialogRoot", "PurchaseSuccessfulRoot", "PurchaseFailedRoot", "SoftUpdateRoot", "EndOfContentDialogRoot" })
+				Assert.Contains("Show Modal: " + dialog, output);
+			Assert.Contains("ErrorOverlay: errorClass: errorMessage", output);
+			Assert.Contains("updateButton (0, 0) [tap]", output.Substring(output.LastIndexOf("> screen")));
+		}
+
+		[Fact]
+		public void ClosingAChangedABTestsScreenKeepsTheGroupsAndRestartsTheApplication()
+		{
+			using var game = new GameRun();
+			string configs = game.Asset("Resources/Config/Configs.json");
+			File.WriteAllText(configs, File.ReadAllText(configs).Replace("\"abTests\": []",
+				"\"abTests\": [{\"name\": \"refill_price\", \"position\": 0, \"groups\": [{\"key\": \"a\", \"name\": \"cheap\"}, {\"key\": \"b\", \"name\": \"dear\"}]}]"));
+			game.SeedPlayer(Inventory(0, 5, DateTime.UtcNow), PROGRESS);
+			string output = game.Play("wait 5", "tap debugOptionsButton", "wait 1", "tap showAbTestsButton", "wait 1", "screen", "tap b", "tap dismissButton",
+				"wait 5", "screen", "quit");
+			Assert.Contains("descriptionLabel (0, 0) \"dear\"", output);
+			string restart = output.Substring(output.IndexOf("ApplicationController::Reset"));
+			Assert.Contains("PaymentService initialized", restart);
+			Assert.Contains("SBS: config request answered", restart);
+			Assert.Contains("settingsButton (0, 0) [tap]", restart);
+			var debugOptions = JsonDocument.Parse(JsonDocument.Parse(Saved(game, "PlayerPrefs.json")).RootElement.GetProperty("SPIRIT_BUBBLES_DEBUG_OPTIONS").GetString()).RootElement;
+			Assert.Equal("b", debugOptions.GetProperty("abTestGroups").GetString());
+		}
+
+		static string Progress(string levels, string features)
+		{
+			return "{\"citiesOpen\":1,\"currentCity\":1,\"cityProgresses\":{\"1\":{\"levelsProgress\":{" + levels
+				+ "},\"buildingsProgress\":{},\"gatheredResources\":{\"_resourceCollections\":{}}}},\"tutorialsProgress\":{\"unlockedFeatures\":[" + features + "]}}";
+		}
+	}
+
+	// The paid purchase: the store's pay switch is a static of the game's process, so this game runs inside the test
+	// process, and never beside another test that does.
+	[CollectionDefinition("In-process game", DisableParallelization = true)]
+	public class InProcessGameCollection
+	{
+	}
+
+	[Collection("In-process game")]
+	public class PaidPurchaseTests
+	{
+		[Fact]
+		public void APaidCoinPackageIsValidatedAndItsCoinsWithTheExtraCoinsAreAddedAndSaved()
+		{
+			using var game = new GameRun();
+			game.SeedPlayer("{\"coins\":50}", ServicesTests.PROGRESS);
+			string output = InProcess.Play(game.DataPath, () => AppStore.PlayStore.paysPurchases = true,
+				"wait 5", "tap buyButton 2", "wait 1", "tap buyButton 4", "wait 1", "screen", "quit");
+			Assert.Matches("receipt of order GPA\\.[-\\d]+ validated for user", output);
+			Assert.Contains("Show Modal: PurchaseSuccessfulRoot", output);
+			Assert.Contains("coinsLabel (0, 0) \"600\"", output);
+			Assert.Contains("\"coins\":600", File.ReadAllText(game.DataFile("user_inventory")));
+		}
+	}
+
+	// Runs the game in this process as host/Program.cs does for piped input, and returns what it printed.
+	static class InProcess
+	{
+		public static string Play(string dataPath, Action setUp, params string[] commands)
+		{
+			var console = Console.Out;
+			var output = new StringWriter();
+			Environment.SetEnvironmentVariable("GAME_DATA_PATH", dataPath);
+			UnityEngine.Player.Reset();
+			Console.SetOut(output);
+			try
+			{
+				Scenes.Register();
+				setUp();
+				UnityEngine.SceneManagement.SceneManager.LoadScene("Application");
+				var host = new Commands();
+				foreach (var command in commands)
+				{
+					if (UnityEngine.Application.quitRequested || !host.Run(command))
+						break;
+				}
+			}
+			finally
+			{
+				UnityEngine.Player.Reset();
+				Console.SetOut(console);
+				Environment.SetEnvironmentVariable("GAME_DATA_PATH", null);
+			}
+			return output.ToString();
+		}
+	}
+}
