@@ -142,9 +142,9 @@ static class CityScenes
 
 	static void BuildMarkers(Scene scene, string cityId)
 	{
-		LayOutProgressBar(Get<CityBuildingArt>(scene));
 		var root = Get<CityBackgroundRoot>(scene);
 		var art = Get<CityBuildingArt>(scene);
+		LayOutProgressBar(art);
 		CityConfig config = LoadCityConfig(cityId);
 		if (config == null)
 		{

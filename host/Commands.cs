@@ -72,6 +72,9 @@ public class Commands
 	static void Tap(string name, int index)
 	{
 		var target = ActiveObjects().Where(go => go.name == name).Skip(index - 1).FirstOrDefault();
+		// A named object whose button is a child of it (a map node, say) takes the tap through that button.
+		if (target != null && ExecuteEvents.GetEventHandler<IPointerClickHandler>(target) == null)
+			target = target.GetComponentsInChildren<IPointerClickHandler>().Select(handler => ((Component)handler).gameObject).FirstOrDefault() ?? target;
 		if (target == null)
 			Console.WriteLine("tap: no active object named " + name + (index > 1 ? " #" + index : ""));
 		else if (!EventSystem.Click(target))

@@ -276,7 +276,7 @@ static class GameplayScenes
 		connection.spriteRenderer.name = "String";
 		connection.spriteRenderer.transform.localPosition = connection.boxCollider.transform.localPosition;
 
-		// Story elements: the arrow, three exclamation marks, and a scroll block that holds the level's scrolling.
+		// Story elements: the arrow and three exclamation marks.
 		var storyElements = Get<GameplayStoryElementEngine>(scene);
 		storyElements.aimingArrowPrefab.arrow.sprite.name = "AimingArrow";
 		storyElements.aimingArrowPrefab.arrow.shadow.name = "AimingArrowShadow";
@@ -288,10 +288,6 @@ static class GameplayScenes
 			mark.sprite.sprite = mark.shadow.sprite = art;
 			storyElements.exclamationMarksPrefab.exclamationMarks.Add(mark);
 		}
-		var scrollBlock = storyElements.scrollBlockPrefab;
-		scrollBlock.gameObject.tag = Tags.GAMEPLAY_STORY_ELEMENT;
-		scrollBlock.gameObject.AddComponent<BoxCollider2D>().isTrigger = true;
-		Look(scrollBlock.gameObject, "ScrollBlock", art);
 
 		// The power-ups fly on bodies of their own and show their look.
 		var powerUps = Get<PowerUpsEngine>(scene);

@@ -75,6 +75,32 @@ namespace Game.Tests
 			Assert.DoesNotContain("Loading level", output);
 		}
 
+		// Level 17's first tier (collectibles_1) is won with two shots (as in GameplayTests) and holds a builder of the factory.
+		[Fact]
+		public void BackFromAWonLevelTheResourcesCountUpItsBuilderFliesToItsBuildingAndTheNextLevelIsFocused()
+		{
+			using var game = new GameRun();
+			game.SeedPlayer(Inventory(), Progress(16, Built(12) + "," + Built(15)));
+			var commands = new List<string> { "wait 5", "screen", "tap button 17", "wait 2", "tap playButton", "wait 5", "tap continueButton", "wait 1",
+				"press 540 600", "move 240 779", "release", "wait 3", "press 540 600", "move 840 779", "release", "wait 13", "tap quitButton" };
+			for (int i = 0; i < 12; i++)
+				commands.AddRange(new[] { "wait 0.1", "screen" });
+			string output = game.Play(commands.Concat(new[] { "wait 3", "screen", "quit" }).ToArray());
+			var screens = Screens(output);
+			Assert.Contains("\"1/2\"", screens[0]);
+			Assert.Contains("Leave Gameplay: GoToCity", output);
+			// The resources gathered count up from none once the city shows.
+			var city = Screens(output.Substring(output.IndexOf("Dismiss Loading screen", output.IndexOf("Leave Gameplay"))));
+			int gathered = Resource(city[city.Count - 1]);
+			Assert.True(gathered > 0 && Resource(city[0]) < gathered);
+			Assert.Contains("Audio: sound city_beaver_walk", output);
+			Assert.Contains("progressLabel (828, 960) \"2/2\"", city[city.Count - 1]);
+			Assert.Contains("labelFront (540, 960) \"18\"", city[city.Count - 1]);
+			string progress = Saved(game, "user_progress");
+			Assert.Contains("\"001-001-017\":{\"highestBeatenTier\":1,", progress);
+			Assert.Contains("{\"type\":0,\"amount\":" + gathered + "}", progress);
+		}
+
 		[Fact]
 		public void ARestaurantIsBuiltWithItsBuildersAndItsRewardsClaimedElseTheNotEnoughBuildersDialogShows()
 		{
@@ -202,7 +228,7 @@ namespace Game.Tests
 
 			// The rest, each at the next start of the city (here from the world map).
 			using var later = new GameRun();
-			later.SeedPlayer(Inventory(), Progress(18, Built(12) + "," + Built(15), 60, 12, 6, features: 1));
+			later.SeedPlayer(Inventory(), Progress(18, Built(12) + "," + Built(15), features: 1));
 			var commands = new List<string> { "wait 5" };
 			for (int i = 0; i < 5; i++)
 				commands = Tutorial(commands, 8).Concat(new[] { "tap closeButton", "wait 2", "tap worldButton", "wait 2", "tap city1", "wait 5" }).ToList();
@@ -246,6 +272,13 @@ namespace Game.Tests
 			for (int i = 0; i < taps; i++)
 				commands.AddRange(new[] { "tap continueButton", "wait 2" });
 			return commands;
+		}
+
+		// The common resource shown on the resource bar (none shows as 0).
+		static int Resource(string screen)
+		{
+			var match = Regex.Match(screen, "^label \\(0, 0\\) \"(\\d+)\"", RegexOptions.Multiline);
+			return match.Success ? int.Parse(match.Groups[1].Value) : 0;
 		}
 
 		// The height on the screen of the object of that name.

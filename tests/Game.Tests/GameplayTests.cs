@@ -40,7 +40,8 @@ namespace Game.Tests
 			Assert.StartsWith("Bubble", At(objective, 540, 220));
 			Assert.StartsWith("Bubble", At(objective, 380, 130));
 			Assert.StartsWith("Bubble", At(objective, 190, 866));
-			Assert.True(Regex.Matches(objective, @"^Bubble\w+ ", RegexOptions.Multiline).Count > 100);
+			// The level's 70 bubbles and the cannon's two.
+			Assert.Equal(72, Regex.Matches(objective, @"^Bubble\w+ ", RegexOptions.Multiline).Count);
 			Assert.Equal(4, Regex.Matches(objective, @"^GoldenHinge\S* ", RegexOptions.Multiline).Count);
 
 			// After Continue a shot into the left pocket flies and frees a golden hinge.
@@ -49,6 +50,7 @@ namespace Game.Tests
 			Assert.Equal("7", Text(play, "shotsLeftLabel"));
 			Assert.Equal("1/2", Text(play, "progressLabel"));
 			Assert.DoesNotContain("[Exception]", output);
+			Assert.DoesNotContain("[Error]", output);
 		}
 
 		[Fact]
@@ -145,6 +147,34 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void AShotThatTouchesACollectibleSticksNextToIt()
+		{
+			using var game = new GameRun();
+			SeedPlayer(game, coins: 0, lives: 5, levelsBeaten: 6, tier: 1);
+			// Level 7 (collectibles_1): aimed at the left collectible, the shot meets it before any bubble.
+			string output = game.Play("wait 5", "tap button 7", "wait 2", "tap playButton", "wait 5", "tap continueButton", "wait 1", "screen",
+				"press 540 600", "move 140 779", "release", "wait 2", "screen", "quit");
+
+			string before = Screen(output, 1);
+			string current = At(before, 540, 220);
+			string after = Screen(output, 2);
+			Assert.Equal("7", Text(after, "shotsLeftLabel"));
+			Assert.StartsWith("ObjectiveCollectible", At(after, 140, 779));
+			if (current == At(before, 90, 693))
+			{
+				// Stuck below the collectible beside the two bubbles of its colour that hang there, it popped them.
+				Assert.Equal("30", Text(after, "scoreLabel"));
+				Assert.Null(At(after, 90, 693));
+				Assert.Null(At(after, 140, 606));
+			}
+			else
+			{
+				Assert.Equal(current, At(after, 190, 693));
+			}
+			Assert.DoesNotContain("[Exception]", output);
+		}
+
+		[Fact]
 		public void WinningPlaysTheFireworksShowsTheResultsAndTheCityKeepsTheRewards()
 		{
 			using var game = new GameRun();
@@ -162,6 +192,9 @@ namespace Game.Tests
 			// The fireworks used up the six shots left; the results show the score and the coins of the tier.
 			string results = Screen(output, 3);
 			Assert.Equal("0", Text(results, "shotsLeftLabel"));
+			// Every firework landed before the results paused the game: no bubble stands still in the air.
+			Assert.All(Regex.Matches(results, @"^Bubble\w+ \((-?\d+), (-?\d+)\)", RegexOptions.Multiline),
+				match => Assert.True(IsGridCell(int.Parse(match.Groups[1].Value), int.Parse(match.Groups[2].Value)), match.Value));
 			Assert.Equal("Level 7", Text(results, "titleLabel"));
 			Assert.Equal("10", Text(results, "coinsLabel"));
 			string score = Regex.Matches(results, @"^scoreLabel \S+ \S+ ""(.*)""$", RegexOptions.Multiline)[1].Groups[1].Value.Replace(",", "");
@@ -186,11 +219,12 @@ namespace Game.Tests
 			// Level 1's third tier (hinges_3) has four shots; shots into the curtain free no golden hinge.
 			var commands = new[] { "wait 5", "tap button", "wait 2", "tap playButton", "wait 5", "tap continueButton", "wait 1" }.ToList();
 			commands.AddRange(CurtainShots(440, 540, 640, 490, 606));
-			commands.AddRange(new[] { "wait 3", "screen", "tap packageButton1", "wait 1", "screen" });
+			// Whatever pops and falls settles before the offer comes.
+			commands.AddRange(new[] { "wait 5", "screen", "tap packageButton1", "wait 1", "screen" });
 			commands.AddRange(CurtainShots(590, 440, 540, 640, 520));
-			commands.AddRange(new[] { "wait 3", "tap cancelButton", "wait 2", "screen", "tap replayButton", "wait 6", "screen", "tap continueButton", "wait 1" });
+			commands.AddRange(new[] { "wait 5", "tap cancelButton", "wait 2", "screen", "tap replayButton", "wait 6", "screen", "tap continueButton", "wait 1" });
 			commands.AddRange(CurtainShots(440, 540, 640, 490, 606));
-			commands.AddRange(new[] { "wait 3", "tap cancelButton", "wait 2", "tap quitButton", "wait 5", "screen", "quit" });
+			commands.AddRange(new[] { "wait 5", "tap cancelButton", "wait 2", "tap quitButton", "wait 5", "screen", "quit" });
 			string output = game.Play(commands.ToArray());
 
 			string offer = Screen(output, 1);
@@ -261,10 +295,18 @@ namespace Game.Tests
 			Assert.DoesNotContain("[Exception]", output);
 		}
 
+		// Whether a screen position is the centre of a grid cell.
+		static bool IsGridCell(int x, int y)
+		{
+			int row = (int)System.Math.Round(y / 86.6);
+			double column = (x - 90 - (row % 2 != 0 ? 50 : 0)) / 100.0;
+			return System.Math.Abs(y - row * 86.6) < 1 && System.Math.Abs(column - System.Math.Round(column)) < 0.01;
+		}
+
 		// Four shots at points of a row under the curtain of hinges_3, each left to land.
 		static string[] CurtainShots(int x1, int x2, int x3, int x4, int y)
 		{
-			return new[] { x1, x2, x3, x4 }.SelectMany(x => new[] { "press 540 600", "move " + x + " " + y, "release", "wait 2" }).ToArray();
+			return new[] { x1, x2, x3, x4 }.SelectMany(x => new[] { "press 540 600", "move " + x + " " + y, "release", "wait 1" }).ToArray();
 		}
 
 		// A saved player who has seen the city's tutorials, with the first levels of the first branch beaten up to a tier;
