@@ -3,6 +3,7 @@ using System.Diagnostics;
 using System.Collections.Generic;
 using System.IO;
 using System.Text.Json;
+using System.Text.RegularExpressions;
 
 namespace Game.Tests
 {
@@ -71,6 +72,28 @@ namespace Game.Tests
 			Directory.Delete(DataPath, true);
 			if (_programPath != AppContext.BaseDirectory)
 				Directory.Delete(_programPath, true);
+		}
+
+		// What the Nth "screen" command printed (from 1).
+		public static string Screen(string output, int n)
+		{
+			string block = output.Split("> screen\n")[n];
+			int end = block.IndexOf("\n> ");
+			return end < 0 ? block : block.Substring(0, end + 1);
+		}
+
+		// The name of the object drawn at a screen position (a bubble's carries its colour), or null.
+		public static string At(string screen, int x, int y)
+		{
+			var match = Regex.Match(screen, "^(\\S+) \\(" + x + ", " + y + "\\)", RegexOptions.Multiline);
+			return match.Success ? match.Groups[1].Value : null;
+		}
+
+		// The text of the first object of that name, or null.
+		public static string Text(string screen, string name)
+		{
+			var match = Regex.Match(screen, "^" + Regex.Escape(name) + " \\(-?\\d+, -?\\d+\\)(?: \\[tap\\])? \"(.*)\"$", RegexOptions.Multiline);
+			return match.Success ? match.Groups[1].Value : null;
 		}
 
 		static string NewFolder(string kind)

@@ -2,6 +2,7 @@ using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
 using Xunit;
+using static Game.Tests.GameRun;
 
 namespace Game.Tests
 {
@@ -289,32 +290,10 @@ namespace Game.Tests
 				"{\"citiesOpen\":1,\"currentCity\":1,\"cityProgresses\":{},\"tutorialsProgress\":{\"unlockedFeatures\":[1,3,10,11]}}");
 		}
 
-		// What the Nth "screen" command printed (from 1).
-		static string Screen(string output, int n)
-		{
-			string block = output.Split("> screen\n")[n];
-			int end = block.IndexOf("\n> ");
-			return end < 0 ? block : block.Substring(0, end + 1);
-		}
-
-		// The name of the object drawn at a screen position (a bubble's carries its colour), or null.
-		static string At(string screen, int x, int y)
-		{
-			var match = Regex.Match(screen, "^(\\S+) \\(" + x + ", " + y + "\\)", RegexOptions.Multiline);
-			return match.Success ? match.Groups[1].Value : null;
-		}
-
 		// Whether an object whose name matches the pattern is drawn at a screen position.
 		static bool Has(string screen, string name, int x, int y)
 		{
 			return Regex.IsMatch(screen, "^" + name + " \\(" + x + ", " + y + "\\)", RegexOptions.Multiline);
-		}
-
-		// The text of the first object of that name, or null.
-		static string Text(string screen, string name)
-		{
-			var match = Regex.Match(screen, "^" + Regex.Escape(name) + " \\(-?\\d+, -?\\d+\\)(?: \\[tap\\])? \"(.*)\"$", RegexOptions.Multiline);
-			return match.Success ? match.Groups[1].Value : null;
 		}
 
 		static int X(string screen, string name)

@@ -2,6 +2,7 @@ using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
 using Xunit;
+using static Game.Tests.GameRun;
 
 namespace Game.Tests
 {
@@ -320,28 +321,6 @@ namespace Game.Tests
 				+ "\"livesModel\":{\"nextIncrementTime\":\"01/01/2100 00:00:00\",\"lives\":" + lives + "}}",
 				"{\"citiesOpen\":1,\"currentCity\":1,\"cityProgresses\":{\"1\":{\"levelsProgress\":{" + levels + "},\"buildingsProgress\":{},"
 				+ "\"gatheredResources\":{\"_resourceCollections\":{}}}},\"tutorialsProgress\":{\"unlockedFeatures\":[1,2,3,4,5,6,7,8,9,10,11]}}");
-		}
-
-		// What the Nth "screen" command printed (from 1).
-		static string Screen(string output, int n)
-		{
-			string block = output.Split("> screen\n")[n];
-			int end = block.IndexOf("\n> ");
-			return end < 0 ? block : block.Substring(0, end + 1);
-		}
-
-		// The name of the object drawn at a screen position (a bubble's carries its colour), or null.
-		static string At(string screen, int x, int y)
-		{
-			var match = Regex.Match(screen, "^(\\S+) \\(" + x + ", " + y + "\\)", RegexOptions.Multiline);
-			return match.Success ? match.Groups[1].Value : null;
-		}
-
-		// The text of the first object of that name, or null.
-		static string Text(string screen, string name)
-		{
-			var match = Regex.Match(screen, "^" + Regex.Escape(name) + " \\(-?\\d+, -?\\d+\\)(?: \\[tap\\])? \"(.*)\"$", RegexOptions.Multiline);
-			return match.Success ? match.Groups[1].Value : null;
 		}
 	}
 }
