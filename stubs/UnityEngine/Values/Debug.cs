@@ -5,17 +5,7 @@ namespace UnityEngine
 {
 	public static class Debug
 	{
-		public static bool isDebugBuild
-		{
-			get { return true; }
-		}
-
 		public static void Log(object message)
-		{
-			Write("[Log] ", message);
-		}
-
-		public static void Log(object message, Object context)
 		{
 			Write("[Log] ", message);
 		}
@@ -25,17 +15,7 @@ namespace UnityEngine
 			Write("[Warning] ", message);
 		}
 
-		public static void LogWarning(object message, Object context)
-		{
-			Write("[Warning] ", message);
-		}
-
 		public static void LogError(object message)
-		{
-			Write("[Error] ", message);
-		}
-
-		public static void LogError(object message, Object context)
 		{
 			Write("[Error] ", message);
 		}
@@ -43,19 +23,6 @@ namespace UnityEngine
 		public static void LogException(Exception exception)
 		{
 			Write("[Exception] ", exception == null ? null : exception.ToString());
-		}
-
-		public static void LogException(Exception exception, Object context)
-		{
-			LogException(exception);
-		}
-
-		public static void DrawLine(Vector3 start, Vector3 end)
-		{
-		}
-
-		public static void DrawLine(Vector3 start, Vector3 end, Color color)
-		{
 		}
 
 		public static void DrawLine(Vector3 start, Vector3 end, Color color, float duration)

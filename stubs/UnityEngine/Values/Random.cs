@@ -7,11 +7,6 @@ namespace UnityEngine
 	{
 		static System.Random s_Generator = new System.Random();
 
-		public static void InitState(int seed)
-		{
-			s_Generator = new System.Random(seed);
-		}
-
 		public static float value
 		{
 			get { return (float)s_Generator.NextDouble(); }
