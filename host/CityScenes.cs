@@ -9,6 +9,7 @@ using alsanor.spiritbubbles.world;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
+using static Scenes;
 
 // The city's scenes: each city's background (ContentListing), holding CityBackgroundRoot and the markers that its
 // scene file would hold, one per node of the city config, at placeholder places; "World"; and the city dialogs whose
@@ -122,12 +123,6 @@ static class CityScenes
 		foreach (var type in new[] { "Common", "Rare", "Epic" })
 			root.resourceCheatsButtons.Add(Child(root.transform, "give" + type + "Button", Vector3.zero).AddComponent<Button>());
 	}
-
-	static T Get<T>(Scene scene) where T : Component
-	{
-		return scene.GetRootGameObjects().Select(go => go.GetComponentInChildren<T>(true)).First(c => c != null);
-	}
-
 	// The city config from its bundle folder, read now through the engine's bundle loading (WWW opens the folder at once).
 	static CityConfig LoadCityConfig(string cityId)
 	{
@@ -235,14 +230,6 @@ static class CityScenes
 		var branchRoot = config.branchRoots.Find(b => b.branch == path.branch);
 		float rootHeight = branchRoot != null && branchRoot.root.branch != path.branch ? Position(config, branchRoot.root).y : 0f;
 		return new Vector3((path.branch - 1) * BranchSpacing, rootHeight + path.level * LevelSpacing, 0f);
-	}
-
-	static GameObject Child(Transform parent, string name, Vector3 localPosition)
-	{
-		var go = new GameObject(name);
-		go.transform.SetParent(parent, false);
-		go.transform.localPosition = localPosition;
-		return go;
 	}
 }
 

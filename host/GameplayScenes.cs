@@ -7,6 +7,7 @@ using alsanor.spiritbubbles.gameplay;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
+using static Scenes;
 
 // The gameplay scenes. "Gameplay" holds GameplayContextBootstrap, GameplayRoot, CoroutineRunner, the hex grid and the
 // engines the bootstrap names, laid out as its scene file would lay them out; the extra shots dialog holds its
@@ -319,18 +320,6 @@ static class GameplayScenes
 		look.sprite = art;
 		return look;
 	}
-
-	static T Get<T>(Scene scene) where T : Component
-	{
-		foreach (var root in scene.GetRootGameObjects())
-		{
-			var found = root.GetComponentInChildren<T>(true);
-			if (found != null)
-				return found;
-		}
-		return null;
-	}
-
 	static void Place(Transform transform, Transform parent, Vector3 localPosition)
 	{
 		transform.SetParent(parent, false);
@@ -357,15 +346,6 @@ static class GameplayScenes
 		prefab.name = name;
 		prefab.AddComponent<SpriteRenderer>().sprite = sprite;
 	}
-
-	static GameObject Child(Transform parent, string name, Vector3 localPosition)
-	{
-		var go = new GameObject(name);
-		go.transform.SetParent(parent, false);
-		go.transform.localPosition = localPosition;
-		return go;
-	}
-
 	// The in-level tutorial animations: "<TutorialPopupType>GameplayTutorialPopupAnimation" (loaded by the tutorial
 	// popup, and by the boost shop for RemoveHingeBoost and FireballBoost) holds GameplayTutorialPopupAnimationSceneRoot
 	// and the animator of that clip; a clip with no animator of its own shows its frame standing still.

@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using alsanor.spiritbubbles;
 using alsanor.spiritbubbles.application;
 using alsanor.spiritbubbles.audio;
@@ -6,6 +7,7 @@ using alsanor.spiritbubbles.city;
 using alsanor.spiritbubbles.foundation;
 using alsanor.spiritbubbles.gameplay;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 
 // The scenes the player can load, by name: the root types each holds (the engine stand-in fills the references that
 // the scene file would set). Dialog scenes are named like their root type and need no entry.
@@ -28,5 +30,20 @@ public static class Scenes
 	static void Add(string name, params Type[] roots)
 	{
 		Player.RegisterScene(name, roots);
+	}
+
+	// The first component of this type in the scene, inactive objects included.
+	public static T Get<T>(Scene scene) where T : Component
+	{
+		return scene.GetRootGameObjects().Select(go => go.GetComponentInChildren<T>(true)).First(c => c != null);
+	}
+
+	// A new object under parent, at a local position, as a scene file would place it.
+	public static GameObject Child(Transform parent, string name, Vector3 localPosition)
+	{
+		var go = new GameObject(name);
+		go.transform.SetParent(parent, false);
+		go.transform.localPosition = localPosition;
+		return go;
 	}
 }
