@@ -3,7 +3,7 @@ using System.Collections.Generic;
 namespace alsanor.spiritbubbles.gameplay
 {
 	/// <summary>
-	/// A shot bubble that collides with a bubble it cannot stick to (one falling, or another shot)
+	/// A shot bubble that collides with a bubble it cannot stick to (one falling)
 	/// counts the collision; when its count runs out it dissolves, so it cannot stay in flight for
 	/// good.
 	/// </summary>

@@ -226,7 +226,7 @@ namespace UnityEngine
 				for (int j = i + 1; j < live.Count; j++)
 				{
 					Live a = live[i], b = live[j];
-					if ((a.body == null && b.body == null) || ReferenceEquals(a.body, b.body))
+					if ((a.body == null && b.body == null) || ReferenceEquals(a.body, b.body) || LayersIgnoreEachOther(a.collider, b.collider))
 						continue;
 					Vector2 ea = a.shape.Extents, eb = b.shape.Extents, d = b.shape.centre - a.shape.centre;
 					if (Mathf.Abs(d.x) > ea.x + eb.x + Skin || Mathf.Abs(d.y) > ea.y + eb.y + Skin)
@@ -248,6 +248,13 @@ namespace UnityEngine
 					Resolve(live, a, b, dynamicA, dynamicB, normal, depth);
 				}
 			}
+		}
+
+		// The project's layer collision matrix: shots in flight pass through each other.
+		static bool LayersIgnoreEachOther(Collider2D a, Collider2D b)
+		{
+			int projectiles = LayerMask.NameToLayer("Projectiles");
+			return a.gameObject.layer == projectiles && b.gameObject.layer == projectiles;
 		}
 
 		static void Resolve(List<Live> live, Live a, Live b, bool dynamicA, bool dynamicB, Vector2 normal, float depth)
