@@ -7,11 +7,13 @@ using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
 
-// The host's commands: screen, tap NAME [N], press X Y, move X Y, release, back, wait SECONDS, quit.
+// The host's commands: screen, tap NAME [N], press X Y, move X Y, release, scroll DELTA, type TEXT, back, wait SECONDS,
+// quit. A press while the pointer is down puts a second finger down (a pinch); move then moves that finger.
 public class Commands
 {
 	Vector2 _pointer;
 	bool _pointerDown;
+	bool _secondDown;
 
 	// False when the host should stop.
 	public bool Run(string line)
@@ -36,17 +38,36 @@ public class Commands
 				Tap(string.Join(" ", words.Skip(1).Take(words.Length - 1 - (index > 0 ? 1 : 0))), Math.Max(index, 1));
 				break;
 			case "press":
+				_secondDown = _pointerDown;
+				if (_secondDown)
+				{
+					Player.SetSecondPointer(Number(words, 1, 0f), Number(words, 2, 0f), true);
+					break;
+				}
 				_pointer = new Vector2(Number(words, 1, 0f), Number(words, 2, 0f));
 				_pointerDown = true;
 				Player.SetPointer(_pointer.x, _pointer.y, true);
 				break;
 			case "move":
+				if (_secondDown)
+				{
+					Player.SetSecondPointer(Number(words, 1, 0f), Number(words, 2, 0f), true);
+					break;
+				}
 				_pointer = new Vector2(Number(words, 1, 0f), Number(words, 2, 0f));
 				Player.SetPointer(_pointer.x, _pointer.y, _pointerDown);
 				break;
 			case "release":
-				_pointerDown = false;
+				_pointerDown = _secondDown = false;
+				Player.SetSecondPointer(0f, 0f, false);
 				Player.SetPointer(_pointer.x, _pointer.y, false);
+				break;
+			case "scroll":
+				Player.Scroll(Number(words, 1, 0f));
+				break;
+			case "type":
+				// The text, then Enter.
+				Player.TypeText(line.Trim().Substring(4).Trim() + "\n");
 				break;
 			case "back":
 				Player.PressKey(KeyCode.Escape);

@@ -35,16 +35,22 @@ namespace Game.Tests
 			Assert.Contains("HandleLevelSelected 001-001-005", output);
 		}
 
-		// Scroll and pinch are not covered: the host raises neither (no scroll wheel, a single pointer).
 		[Fact]
-		public void DraggingTheMapMovesItWithThePointer()
+		public void DraggingTheMapMovesItAndScrollingOrPinchingZoomsIt()
 		{
 			using var game = new GameRun();
 			game.SeedPlayer(Inventory(), Progress(4));
 			string output = game.Play("wait 5", "screen", "press 300 1500", "move 300 1400", "move 300 1300", "move 300 1200", "release",
-				"wait 2", "screen", "quit");
+				"wait 2", "screen", "scroll -2", "wait 1", "screen", "press 300 1200", "press 300 1500", "move 300 1900", "release", "wait 1",
+				"screen", "quit");
 			var screens = Screens(output);
 			Assert.True(Y(screens[1], "Restaurant_001-001-008") < Y(screens[0], "Restaurant_001-001-008") - 300);
+			// Zoomed out by the wheel, the levels stand closer together; spreading two fingers zooms back in.
+			var spacing = screens.Select(screen => Regex.Matches(screen, @"^button \(\d+, (-?\d+)\)", RegexOptions.Multiline)
+				.Select(match => int.Parse(match.Groups[1].Value)).Take(2).Aggregate((first, second) => second - first)).ToList();
+			Assert.Equal(288, spacing[1]);
+			Assert.InRange(spacing[2], 150, 250);
+			Assert.Equal(288, spacing[3]);
 		}
 
 		[Fact]

@@ -159,15 +159,17 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void TheDebugResourceButtonsGiveResourcesAndTheListOfScreensOpensEachScreen()
+		public void TheDebugResourceButtonsAndCoinsFieldChangeTheInventoryAndTheListOfScreensOpensEachScreen()
 		{
 			using var game = new GameRun();
 			game.SeedPlayer(Inventory(0, 5, DateTime.UtcNow), PROGRESS);
-			string output = game.Play("wait 5", "tap debugOptionsButton", "wait 1", "tap giveRareButton", "wait 1", "tap showScreensButton", "wait 1", "screen",
+			string output = game.Play("wait 5", "tap debugOptionsButton", "wait 1", "tap giveRareButton", "tap coinsField", "type 750", "wait 1",
+				"tap showScreensButton", "wait 1", "screen",
 				"tap buttonPrefab(Clone) 1", "wait 2", "tap buttonPrefab(Clone) 2", "wait 3", "tap buttonPrefab(Clone) 3", "wait 2",
 				"tap buttonPrefab(Clone) 5", "wait 2", "tap buttonPrefab(Clone) 6", "wait 2", "tap buttonPrefab(Clone) 7", "wait 2",
 				"tap buttonPrefab(Clone) 4", "wait 1", "screen", "quit");
 			Assert.Contains("{\"type\":1,\"amount\":100}", Saved(game, "user_progress"));
+			Assert.Contains("coinsLabel (0, 0) \"750\"", GameRun.Screen(output, 1));
 			foreach (var screen in new[] { "Quit", "PurchaseSuccessful", "PurchaseFailed", "ForceUpdate", "SoftUpdate", "Error", "EndOfContent" })
 				Assert.Contains("label (0, 0) \"" + screen + "\"", output);
 			foreach (var dialog in new[] { "QuitDialogRoot", "PurchaseSuccessfulRoot", "PurchaseFailedRoot", "SoftUpdateRoot", "EndOfContentDialogRoot" })

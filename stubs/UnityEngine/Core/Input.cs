@@ -14,6 +14,11 @@ namespace UnityEngine
 		static bool s_mouseDown;
 		static int s_downFrame = -1, s_upFrame = -1;
 		static readonly Dictionary<KeyCode, int> s_keyFrames = new Dictionary<KeyCode, int>();
+		// A second finger beside the mouse's (a pinch), the wheel and the typed text of one frame.
+		static Vector2? s_secondTouch;
+		static Vector2 s_scrollDelta;
+		static string s_typed = "";
+		static int s_scrollFrame = -1, s_typedFrame = -1;
 
 		public static bool mousePresent
 		{
@@ -25,14 +30,28 @@ namespace UnityEngine
 			get { return s_mousePosition; }
 		}
 
+		// The mouse's finger and a second one while that is down, else none.
 		public static int touchCount
 		{
-			get { return 0; }
+			get { return s_secondTouch.HasValue ? 2 : 0; }
 		}
 
 		public static Touch GetTouch(int index)
 		{
-			throw new UnityException("Index out of bounds.");
+			if (index < 0 || index >= touchCount)
+				throw new UnityException("Index out of bounds.");
+			return new Touch { position = index == 0 ? (Vector2)s_mousePosition : s_secondTouch.Value };
+		}
+
+		internal static Vector2 mouseScrollDelta
+		{
+			get { return s_scrollFrame == Time.frameCount ? s_scrollDelta : Vector2.zero; }
+		}
+
+		// The characters typed in this frame ('\n' for Enter).
+		internal static string inputString
+		{
+			get { return s_typedFrame == Time.frameCount ? s_typed : ""; }
 		}
 
 		public static bool GetMouseButton(int button)
@@ -79,12 +98,30 @@ namespace UnityEngine
 			s_keyFrames[key] = Time.frameCount + 1;
 		}
 
+		internal static void SetSecondTouch(Vector2? position)
+		{
+			s_secondTouch = position;
+		}
+
+		internal static void Scroll(float delta)
+		{
+			s_scrollDelta = new Vector2(0f, delta);
+			s_scrollFrame = Time.frameCount + 1;
+		}
+
+		internal static void Type(string text)
+		{
+			s_typed = text;
+			s_typedFrame = Time.frameCount + 1;
+		}
+
 		internal static void Reset()
 		{
 			s_mousePosition = Vector3.zero;
 			s_mouseDown = false;
-			s_downFrame = s_upFrame = -1;
+			s_downFrame = s_upFrame = s_scrollFrame = s_typedFrame = -1;
 			s_keyFrames.Clear();
+			s_secondTouch = null;
 		}
 	}
 

@@ -200,6 +200,24 @@ namespace UnityEngine
 			Input.SetMouse(new Vector3(x, y, 0f), down);
 		}
 
+		// A second finger down at (x, y) while the mouse's is, or lifted.
+		public static void SetSecondPointer(float x, float y, bool down)
+		{
+			Input.SetSecondTouch(down ? new Vector2(x, y) : (Vector2?)null);
+		}
+
+		// The mouse wheel turned by delta (up is positive) in the next frame.
+		public static void Scroll(float delta)
+		{
+			Input.Scroll(delta);
+		}
+
+		// Keys typed in the next frame ('\n' for Enter).
+		public static void TypeText(string text)
+		{
+			Input.Type(text);
+		}
+
 		// A key held for the next frame (the device's back key is Escape).
 		public static void PressKey(KeyCode key)
 		{

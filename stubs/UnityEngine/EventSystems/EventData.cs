@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine (UnityEngine.EventSystems): the data passed to event handlers.
+// Stand-in for the Unity engine (UnityEngine.EventSystems): the data passed to event handlers, and a raycast's hit.
 namespace UnityEngine.EventSystems
 {
 	public class BaseEventData
@@ -30,5 +30,10 @@ namespace UnityEngine.EventSystems
 		public int clickCount { get; set; }
 		public bool dragging { get; set; }
 		public bool useDragThreshold { get; set; } = true;
+	}
+
+	public struct RaycastResult
+	{
+		public GameObject gameObject;
 	}
 }

@@ -1,5 +1,6 @@
 // Stand-in for the Unity engine (UnityEngine.EventSystems): the EventSystem, which turns the host's mouse into pointer and
-// drag events on the topmost object under the pointer, and taps an object for the host (Click).
+// drag events on the topmost object under the pointer, the wheel into scroll events, has its input modules process
+// (BaseInputModule), and taps an object for the host (Click).
 using System;
 using System.Collections.Generic;
 using UnityEngine.UI;
@@ -70,6 +71,21 @@ namespace UnityEngine.EventSystems
 				Release(data);
 			if (data.delta != Vector2.zero && m_Drag != null)
 				Drag(data);
+			data.scrollDelta = Input.mouseScrollDelta;
+			if (data.scrollDelta != Vector2.zero)
+				ExecuteEvents.ExecuteHierarchy(Raycast(position), data, ExecuteEvents.scrollHandler);
+			foreach (var module in GetComponents<BaseInputModule>())
+				if (module.isActiveAndEnabled)
+					module.Process();
+		}
+
+		// The topmost object under the event's position, if any.
+		public void RaycastAll(PointerEventData eventData, List<RaycastResult> raycastResults)
+		{
+			raycastResults.Clear();
+			var hit = Raycast(eventData.position);
+			if (hit != null)
+				raycastResults.Add(new RaycastResult { gameObject = hit });
 		}
 
 		void Press(PointerEventData data)
@@ -236,5 +252,16 @@ namespace UnityEngine.EventSystems
 						return false;
 			return true;
 		}
+	}
+
+	// An input module on the EventSystem's object: the EventSystem has it process input each frame.
+	public abstract class BaseInputModule : MonoBehaviour
+	{
+		protected EventSystem eventSystem
+		{
+			get { return GetComponent<EventSystem>(); }
+		}
+
+		public abstract void Process();
 	}
 }

@@ -109,8 +109,12 @@ namespace UnityEngine.UI
 		}
 	}
 
-	public class InputField : Selectable
+	public class InputField : Selectable, IPointerClickHandler
 	{
+		// The field that takes the typed keys: the last one tapped, its text selected, until Enter.
+		static InputField s_focused;
+		[NonSerialized] bool m_Selected;
+
 		[Serializable]
 		public class SubmitEvent : UnityEvent<string>
 		{
@@ -149,6 +153,32 @@ namespace UnityEngine.UI
 		{
 			get { return m_OnValueChanged; }
 			set { m_OnValueChanged = value; }
+		}
+
+		public void OnPointerClick(PointerEventData eventData)
+		{
+			if (!IsInteractable())
+				return;
+			s_focused = this;
+			m_Selected = true;
+		}
+
+		// A typed character replaces the selected text or goes after the text; Enter ends the edit.
+		void Update()
+		{
+			if (s_focused != this)
+				return;
+			foreach (char c in Input.inputString)
+			{
+				if (c == '\n')
+				{
+					s_focused = null;
+					m_OnEndEdit.Invoke(m_Text);
+					return;
+				}
+				text = (m_Selected ? "" : m_Text) + c;
+				m_Selected = false;
+			}
 		}
 	}
 }
