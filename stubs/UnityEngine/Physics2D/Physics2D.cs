@@ -251,10 +251,11 @@ namespace UnityEngine
 		}
 
 		// The project's layer collision matrix: shots in flight pass through each other.
+		static readonly int s_projectiles = LayerMask.NameToLayer("Projectiles");
+
 		static bool LayersIgnoreEachOther(Collider2D a, Collider2D b)
 		{
-			int projectiles = LayerMask.NameToLayer("Projectiles");
-			return a.gameObject.layer == projectiles && b.gameObject.layer == projectiles;
+			return a.gameObject.layer == s_projectiles && b.gameObject.layer == s_projectiles;
 		}
 
 		static void Resolve(List<Live> live, Live a, Live b, bool dynamicA, bool dynamicB, Vector2 normal, float depth)
