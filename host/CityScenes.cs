@@ -116,12 +116,23 @@ static class CityScenes
 		root.languageButtonLabel.transform.SetParent(root.languageButton.transform, false);
 	}
 
-	// A button per resource type gives 100 of it (Common, Rare, Epic).
+	// A button per resource type gives 100 of it (Common, Rare, Epic); a button per tier count beats the typed levels with
+	// that many tiers; a toggle per debug option that the game reads; the build info and the backend's user id.
 	static void BuildDebugOptions(Scene scene)
 	{
 		var root = Get<DebugOptionsRoot>(scene);
 		foreach (var type in new[] { "Common", "Rare", "Epic" })
 			root.resourceCheatsButtons.Add(Child(root.transform, "give" + type + "Button", Vector3.zero).AddComponent<Button>());
+		for (int tiers = 1; tiers <= Tiers; tiers++)
+			root.beatLevelsButtons.Add(Child(root.transform, "beatLevelsTier" + tiers + "Button", Vector3.zero).AddComponent<Button>());
+		foreach (var option in new[] { "skipMetagameTutorials", "dontUseLives" })
+		{
+			var toggle = Child(root.transform, option + "Toggle", Vector3.zero);
+			toggle.AddComponent<Toggle>();
+			toggle.AddComponent<DebugOptionsUIToggle>().propertyName = option;
+		}
+		Child(root.transform, "buildInfoLabel", Vector3.zero).AddComponent<Text>().gameObject.AddComponent<DebugOptionsBuildInfoLabel>();
+		Child(root.transform, "sbsUserIdInput", Vector3.zero).AddComponent<InputField>().gameObject.AddComponent<DebugOptionsSBSUserIdInput>();
 	}
 	// The city config from its bundle folder, read now through the engine's bundle loading (WWW opens the folder at once).
 	static CityConfig LoadCityConfig(string cityId)

@@ -107,7 +107,7 @@ public class Commands
 	{
 		foreach (var go in ActiveObjects())
 		{
-			string text = go.GetComponent<TMP_Text>()?.text ?? go.GetComponent<Text>()?.text;
+			string text = go.GetComponent<TMP_Text>()?.text ?? go.GetComponent<Text>()?.text ?? go.GetComponent<InputField>()?.text;
 			bool taps = go.GetComponent<IPointerClickHandler>() != null || go.GetComponent<IPointerDownHandler>() != null;
 			var image = go.GetComponent<Image>();
 			var sprite = go.GetComponent<SpriteRenderer>();

@@ -30,6 +30,8 @@ static class GameplayScenes
 	const int ExtraShotsPackages = 4;
 	const float BalloonRadius = 0.9f;
 	const int BoostShopItems = 3;
+	// Screen pixels.
+	const float SkipButtonSize = 120f;
 
 	public static void Register()
 	{
@@ -85,10 +87,15 @@ static class GameplayScenes
 		camera.orthographicSize = ScreenHeight / 2f;
 	}
 
-	// Each boost button of the interface's bottom bar is set to its boost, as the scene file sets it.
+	// Each boost button of the interface's bottom bar is set to its boost, as the scene file sets it; the skip button, held
+	// down, takes the pointer in the screen's bottom right corner.
 	static void BuildGameplayUI(Scene scene)
 	{
 		var bottomView = Get<GameplayUIRoot>(scene).bottomView;
+		bottomView.skipButton.gameObject.AddComponent<Image>();
+		var skipRect = (RectTransform)bottomView.skipButton.transform;
+		skipRect.sizeDelta = new Vector2(SkipButtonSize, SkipButtonSize);
+		skipRect.position = new Vector3(Screen.width - SkipButtonSize / 2f, SkipButtonSize / 2f, 0f);
 		bottomView.removeHingeButton.boostType = BoostType.RemoveHinge;
 		bottomView.fireballButton.boostType = BoostType.Fireball;
 		bottomView.bombRushButton.boostType = BoostType.BombRush;

@@ -22,6 +22,7 @@ public class ShootingState : alsanor.spiritbubbles.gameplay.foundation.State
     {
         _gameplayUISignals.fromUI.boostButtonPressed.AddListener(HandleBoostButton);
         _gameplaySignals.gameplayStateChangedSignal.AddListener(HandleGameplayStateChanged);
+        CI_AddDebugButtonListener();
 
         _gameplayUISignals.toUI.setPauseButtonEnabled.Dispatch(true);
 
@@ -39,6 +40,7 @@ public class ShootingState : alsanor.spiritbubbles.gameplay.foundation.State
 
         _gameplayUISignals.fromUI.boostButtonPressed.RemoveListener(HandleBoostButton);
         _gameplaySignals.gameplayStateChangedSignal.RemoveListener(HandleGameplayStateChanged);
+        CI_RemoveDebugButtonListener();
     }
 
     void HandleBoostButton(alsanor.spiritbubbles.gameplay.BoostType boostType)
@@ -122,10 +124,12 @@ public class ShootingState : alsanor.spiritbubbles.gameplay.foundation.State
 
     void HandleSkipButtonDown()
     {
+        CI_HandleSkipButtonDown();
     }
 
     void HandleBeatLevel()
     {
+        CI_HandleBeatLevel();
     }
 
     [System.Diagnostics.Conditional("SPIRIT_BUBBLES_CI")]

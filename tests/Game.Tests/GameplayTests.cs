@@ -260,6 +260,28 @@ namespace Game.Tests
 			Assert.DoesNotContain("[Exception]", output);
 		}
 
+		// This build's cheats: the skip button, held, pops the lowest bubble; beat level wins the level.
+		[Fact]
+		public void TheCheatButtonsPopTheLowestBubbleAndBeatTheLevel()
+		{
+			using var game = new GameRun();
+			string output = game.Play(FirstLevelFromTheTutorial.Concat(new[]
+			{
+				"wait 4", "tap continueButton", "wait 1", "screen", "press 1020 60", "wait 0.05", "release", "wait 1", "screen",
+				"tap beatLevelButton", "wait 10", "screen", "quit",
+			}).ToArray());
+
+			string before = Screen(output, 1), skipped = Screen(output, 2);
+			Assert.Contains("beatLevelButton (0, 0) [tap]", before);
+			Assert.Equal(72, Regex.Matches(before, @"^Bubble\w+ ", RegexOptions.Multiline).Count);
+			Assert.Equal(71, Regex.Matches(skipped, @"^Bubble\w+ ", RegexOptions.Multiline).Count);
+			Assert.Equal(3, Regex.Matches(skipped, @"^Bubble\w+ \(\d+, 779\)", RegexOptions.Multiline).Count);
+			Assert.Equal("8", Text(skipped, "shotsLeftLabel"));
+
+			Assert.Contains("Show Modal: GameplayResultsRoot", output);
+			Assert.Equal("Level 1", Text(Screen(output, 3), "titleLabel"));
+		}
+
 		[Fact]
 		public void ThePauseDialogContinuesRestartsOrQuitsTheLevel()
 		{

@@ -149,6 +149,8 @@ namespace Game.Tests
 			Assert.Contains("label (0, -900) \"hinges_1\"", output);
 			Assert.Contains("Loading level: hinges_1", output);
 			Assert.Contains("Gameplay start", output);
+			// The level from the list stands on the background picked as the override.
+			Assert.Contains("CityScene city1:bg_forest", output);
 			var prefs = JsonDocument.Parse(Saved(game, "PlayerPrefs.json")).RootElement;
 			Assert.Equal(0, prefs.GetProperty("PLAYER_PREFS_BACKGROUND_OVERRIDE").GetInt32());
 			var debugOptions = JsonDocument.Parse(prefs.GetProperty("SPIRIT_BUBBLES_DEBUG_OPTIONS").GetString()).RootElement;
@@ -156,6 +158,46 @@ namespace Game.Tests
 
 			string next = game.Play("wait 5", "tap debugOptionsButton", "wait 1", "tap showListOfBackgroundsButton", "wait 1", "screen", "quit");
 			Assert.Contains("\"bg_forest (Current)\"", next);
+		}
+
+		[Fact]
+		public void ResetProgressStartsTheGameAgainAsANewPlayer()
+		{
+			using var game = new GameRun();
+			string output = game.Play("wait 5", "tap continueButton", "wait 1", "tap debugOptionsButton", "wait 1", "tap giveRareButton", "wait 1",
+				"screen", "tap resetProgressButton", "wait 6", "quit");
+			string debug = GameRun.Screen(output, 1);
+			Assert.StartsWith("net.example.berrybandits.ci\\n1.0.0", GameRun.Text(debug, "buildInfoLabel"));
+			string firstUser = GameRun.Text(debug, "sbsUserIdInput");
+			Assert.Contains("SBS: registered user " + firstUser, output);
+			string restart = output.Substring(output.IndexOf("ApplicationController::Reset"));
+			Assert.Matches("SBS: registered user (?!" + firstUser + ")", restart);
+			Assert.Contains("Starting tutorial for feature: CityMap", restart);
+			// The progress was made anew, and the counter of such recreations started again.
+			Assert.DoesNotContain("Creating new UserProgress again", output);
+			Assert.Contains("\"cityProgresses\":{},\"tutorialsProgress\":{\"unlockedFeatures\":[]}", Saved(game, "user_progress"));
+		}
+
+		// With no lives, and the next level's tutorial due once levels 1 to 4 are beaten.
+		[Fact]
+		public void BeatLevelsRecordsTheTypedLevelsAndTheDebugTogglesSkipTutorialsAndLives()
+		{
+			using var game = new GameRun();
+			game.SeedPlayer(Inventory(0, 0, DateTime.UtcNow.AddHours(1)), PROGRESS);
+			string output = game.Play("wait 5", "tap debugOptionsButton", "wait 1", "tap skipMetagameTutorialsToggle", "tap dontUseLivesToggle",
+				"tap beatLevelsBranchField", "type 1", "tap beatLevelsFromField", "type 1", "tap beatLevelsToField", "type 4", "tap beatLevelsTier1Button",
+				"wait 6", "tap button 5", "wait 2", "screen", "tap playButton", "wait 3", "quit");
+			Assert.Contains("ApplicationController::Reset", output);
+			Assert.Equal("Will launch: balloon_1", GameRun.Text(GameRun.Screen(output, 1), "CI_levelToLaunchLabel"));
+			Assert.Contains("Loading level: balloon_1, nodePath: 001-001-005, tier: 1", output);
+			Assert.DoesNotContain("Starting tutorial", output);
+			string progress = Saved(game, "user_progress");
+			Assert.Contains("\"001-001-004\":{\"highestBeatenTier\":1,\"highscore\":99999}", progress);
+			Assert.DoesNotContain("001-001-005", progress);
+			Assert.Contains("\"unlockedFeatures\":[1,0,2,3,4,5,6,7,8,9,10,11]", progress);
+			// The first tier's one-time coins of each of the four levels; no life spent.
+			Assert.Contains("\"coins\":40,", Saved(game, "user_inventory"));
+			Assert.Contains("\"lives\":0", Saved(game, "user_inventory"));
 		}
 
 		[Fact]

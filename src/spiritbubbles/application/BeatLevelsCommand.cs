@@ -26,6 +26,9 @@ namespace alsanor.spiritbubbles.application
 			for (int level = from; level <= to; ++level)
 			{
 				NodePath nodePath = new NodePath(city, branch, level);
+				CI_UnlockBlockingNodeIfNeeded(nodePath, to);
+				CI_GetRewards(nodePath, tiers);
+				CI_BeatLevel(nodePath, tiers);
 			}
 
 			_commandFactory.Get<SaveUserDataCommand>().Execute();

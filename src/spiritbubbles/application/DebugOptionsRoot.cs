@@ -153,6 +153,14 @@ namespace alsanor.spiritbubbles.application
 
                 data.levelName = selectedItem;
 
+                // An override of 0 or more picks that background of the list offered above; one that
+                // points past the current city's backgrounds, as there, picks none.
+                var backgrounds = _contentService.GetCurrentCityContent().GetGameplayBackgrounds();
+                if (CurrentBackgroundsOverride >= 0 && CurrentBackgroundsOverride < backgrounds.Count)
+                {
+                    data.backgroundId = backgrounds[CurrentBackgroundsOverride];
+                }
+
                 _applicationSignals.loadGameplaySignal.Dispatch(data);
             }
         }
@@ -240,6 +248,7 @@ namespace alsanor.spiritbubbles.application
 
         private void HandleResetProgressButtonClicked()
         {
+            _commandFactory.Get<ResetUserCommand>().CI_Execute();
         }
 
         private void HandleBeatLevelsButton(Button sender)
@@ -250,6 +259,7 @@ namespace alsanor.spiritbubbles.application
             var toLevel = int.Parse(beatLevelsToField.text);
 
             var jumpToLevel = beatLevelsButtons.IndexOf(sender) + 1;
+            _commandFactory.Get<BeatLevelsCommand>().CI_Execute(currentCity, fixedBranch, fromLevel, toLevel, jumpToLevel);
         }
 
         protected override bool HandleBackButton()

@@ -16,6 +16,8 @@ namespace alsanor.spiritbubbles.application
 		[System.Diagnostics.Conditional("SPIRIT_BUBBLES_CI")]
 		public void CI_Execute()
 		{
+			_localUserDataService.CI_Reset();
+			CreateNewUserProgressCommand.CI_ResetWasEverCreatedFlag();
 			Authentication.Logout();
 			ApplicationController.Reset();
 		}

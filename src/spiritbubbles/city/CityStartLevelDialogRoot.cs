@@ -86,6 +86,7 @@ namespace alsanor.spiritbubbles.city
             // The CI label is always hidden here; only the conditional CI method shows it, and
             // calls to it are removed unless SPIRIT_BUBBLES_CI is defined.
             CI_levelToLaunchLabel.gameObject.SetActive(false);
+            CI_ShowLevelToLaunchName(data.CI_levelToLaunchName);
         }
 
         private void SetupForTutorial(Data data)

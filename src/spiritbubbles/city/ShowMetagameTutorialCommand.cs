@@ -28,6 +28,8 @@ namespace alsanor.spiritbubbles.city
 
         protected override IEnumerator Run()
         {
+            CI_SkipTutorials();
+
             // The checks run in order and the first match wins, so earlier features always take
             // precedence over later ones.
             var featureToShowTutorialFor = GameFeatureType.None;

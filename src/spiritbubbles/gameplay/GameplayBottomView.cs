@@ -39,6 +39,7 @@ namespace alsanor.spiritbubbles.gameplay
 			// Cheat buttons start hidden in every build.
 			skipButton.gameObject.SetActive(false);
 			beatLevelButton.gameObject.SetActive(false);
+			CI_EnableCheatButtons();
 		}
 
 		/// <summary>

@@ -38,6 +38,8 @@ namespace alsanor.spiritbubbles.gameplay
 			_gameplayUISignals.toUI.setPauseButtonEnabled.AddListener(HandleSetPauseButtonEnabled);
 			_gameplayUISignals.toUI.updateGatheredResources.AddListener(HandleUpdateGatheredResources);
 			bottomView.pauseButtonSignal.AddListener(HandlePauseButton);
+			bottomView.skipButtonDownSignal.AddListener(HandleSkipButtonDown);
+			bottomView.beatLevelSignal.AddListener(HandleBeatLevel);
 
 			bottomView.removeHingeButton.button.onClick.AddListener(HandleRemoveHingeButton);
 			bottomView.fireballButton.button.onClick.AddListener(HandleFireballButton);
@@ -71,6 +73,8 @@ namespace alsanor.spiritbubbles.gameplay
 			bottomView.removeHingeButton.button.onClick.RemoveListener(HandleRemoveHingeButton);
 			bottomView.fireballButton.button.onClick.RemoveListener(HandleFireballButton);
 			bottomView.pauseButtonSignal.RemoveListener(HandlePauseButton);
+			bottomView.skipButtonDownSignal.RemoveListener(HandleSkipButtonDown);
+			bottomView.beatLevelSignal.RemoveListener(HandleBeatLevel);
 
 			_gameplayUISignals.toUI.updateObjectiveProgress.RemoveListener(HandleUpdateObjectiveProgress);
 			_gameplayUISignals.toUI.updateScore.RemoveListener(HandleUpdateScore);
@@ -105,6 +109,16 @@ namespace alsanor.spiritbubbles.gameplay
 		private void HandlePauseButton()
 		{
 			_gameplayUISignals.fromUI.pauseButtonPressed.Dispatch();
+		}
+
+		private void HandleSkipButtonDown()
+		{
+			_gameplayUISignals.fromUI.skipButtonDown.Dispatch();
+		}
+
+		private void HandleBeatLevel()
+		{
+			_gameplayUISignals.fromUI.beatLevel.Dispatch();
 		}
 
 		private void HandleUpdateObjectiveProgress(ObjectiveType objectiveType, int progress, int goal)
