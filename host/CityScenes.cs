@@ -93,11 +93,12 @@ static class CityScenes
 		MarkMissingResources(root.requestResourceList, Get<CityDialogParts>(scene));
 	}
 
-	// Each element of the list carries a mark that shows while its resource is missing.
+	// Each element of the list carries a mark that shows while its resource is missing; the template's starts hidden.
 	static void MarkMissingResources(ResourceListPanel list, CityDialogParts parts)
 	{
 		var mark = Child(list.elementPrefab.transform, "missingMark", Vector3.zero);
 		Draw(mark, parts);
+		mark.SetActive(false);
 		list.elementPrefab.showIfMissingElements = new[] { mark };
 	}
 

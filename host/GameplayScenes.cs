@@ -209,7 +209,8 @@ static class GameplayScenes
 		powerUps.fireCrackerPool.prefab = prefabs.firecrackerPrefab;
 		powerUps.jumpingBombPool.prefab = prefabs.jumpingBombPrefab;
 
-		// The hinges and the collectibles draw their look; a collectible is a grid node with a solid collider of its own.
+		// The hinges and the collectibles draw their look; a collectible is a grid node with a solid collider of its own, on a
+		// body that stays in place as a grid bubble's does.
 		var hinges = Get<HingesEngine>(scene);
 		Look(hinges.hingesPool.prefab.gameObject, "Hinge", prefabs.hingeSprite);
 		Look(hinges.goldenHingesPool.prefab.gameObject, "GoldenHinge", prefabs.goldenHingeSprite);
@@ -220,6 +221,7 @@ static class GameplayScenes
 		UnityEngine.Object.DestroyImmediate(collectible.circleCollider.gameObject);
 		collectible.circleCollider = collectible.gameObject.AddComponent<CircleCollider2D>();
 		collectible.circleCollider.radius = 0.5f;
+		Kinematic(collectible.gameObject);
 
 		BuildLevelElements(scene);
 

@@ -197,16 +197,19 @@ namespace Game.Tests
 		public void ATraderTradesOnce()
 		{
 			using var game = new GameRun();
-			game.SeedPlayer(Inventory(coins: 500), Progress(10, common: 50));
-			string output = game.Play("wait 5", "tap Trader_001-001-010", "wait 2", "tap tradeButton", "wait 5", "screen",
-				"tap Trader_001-001-010", "wait 2", "screen", "quit");
+			// The trader of level 16 takes 5 Rare and 50 coins for 3 Epic.
+			game.SeedPlayer(Inventory(coins: 500), Progress(16, Built(12) + "," + Built(15), rare: 5));
+			string output = game.Play("wait 5", "tap Trader_001-001-016", "wait 2", "screen", "tap tradeButton", "wait 5", "screen",
+				"tap Trader_001-001-016", "wait 2", "screen", "quit");
 			var screens = Screens(output);
-			Assert.Contains("City trader_deal 001-001-010", output);
-			Assert.Contains("coinsLabel (0, 0) \"520\"", screens[0]);
-			Assert.Contains("label (0, 0) \"30\"", screens[0]);
-			Assert.Contains("\"The trader has nothing more to offer.\"", screens[1]);
-			Assert.Contains("\"coins\":520", Saved(game, "user_inventory"));
-			Assert.Contains("\"001-001-010\":{\"factoryProgress\":null,\"resourcesSpent\":{\"resources\":[{\"type\":0,\"amount\":20}]},\"resourcesEarned\":{\"resources\":[{\"type\":1,\"amount\":5}]}}",
+			// With enough coins and resources nothing of the request is marked missing.
+			Assert.DoesNotContain("missingMark", screens[0]);
+			Assert.Contains("City trader_deal 001-001-016", output);
+			Assert.Contains("coinsLabel (0, 0) \"450\"", screens[1]);
+			Assert.Contains("label (0, 0) \"3\"", screens[1]);
+			Assert.Contains("\"The trader has nothing more to offer.\"", screens[2]);
+			Assert.Contains("\"coins\":450", Saved(game, "user_inventory"));
+			Assert.Contains("\"001-001-016\":{\"factoryProgress\":null,\"resourcesSpent\":{\"resources\":[{\"type\":1,\"amount\":5}]},\"resourcesEarned\":{\"resources\":[{\"type\":2,\"amount\":3}]}}",
 				Saved(game, "user_progress"));
 		}
 

@@ -11,7 +11,7 @@ namespace Game.Tests
 	public class GameplayElementsTests
 	{
 		// Rows of the debug options' level list (the city's levels in ContentListing order).
-		const int Balloon1 = 1, Balloon2 = 2, Balloon3 = 3, Fire1 = 7, Fire2 = 8, Fire3 = 9, MineCart1 = 13, MineCart2 = 14, MineCart3 = 15;
+		const int Balloon1 = 1, Balloon2 = 2, Balloon3 = 3, Collectibles1 = 4, Fire1 = 7, Fire2 = 8, Fire3 = 9, MineCart1 = 13, MineCart2 = 14, MineCart3 = 15;
 
 		[Fact]
 		public void WinningABalloonLevel_TheBalloonRisesOnceTheRowAboveItIsPopped()
@@ -271,6 +271,19 @@ namespace Game.Tests
 			Assert.Equal("Match three bubbles of a colour to pop them.", Text(Screen(output, 5), "label"));
 			Assert.DoesNotContain("Match three", Screen(output, 6));
 			Assert.Contains("\"step_name\":\"level3_tapped_swap\"", File.ReadAllText(game.DataFile("tracking.log")));
+			Assert.DoesNotContain("[Exception]", output);
+		}
+
+		[Fact]
+		public void OutOfShotsInACollectiblesLevelTheOfferComesOnceNothingMoves()
+		{
+			using var game = new GameRun();
+			string level = game.Asset("StreamingAssets/city1__lvl_collectibles_1/LevelConfigWrapper.json");
+			File.WriteAllText(level, File.ReadAllText(level).Replace("\"numberOfShots\": 8", "\"numberOfShots\": 1"));
+			SeedPlayer(game, coins: 0, lives: 4);
+			string output = game.Play(Level(Collectibles1, "press 540 600", "move 540 1500", "release", "wait 5", "screen"));
+
+			Assert.Equal("Out of shots!", Text(Screen(output, 1), "headerLabel"));
 			Assert.DoesNotContain("[Exception]", output);
 		}
 

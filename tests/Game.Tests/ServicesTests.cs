@@ -35,6 +35,9 @@ namespace Game.Tests
 			string output = game.Play("wait 5", "screen", "quit");
 			Assert.Matches("livesLabel \\(0, 0\\) \"3\\(04:[01]\\d\\)\"", output);
 			Assert.Contains("\"lives\":3", Saved(game, "user_inventory"));
+			// The next life's time is saved with the lives, so a restart gives none again.
+			var lives = JsonDocument.Parse(Saved(game, "user_inventory").Split('\n').Last()).RootElement.GetProperty("livesModel");
+			Assert.True(DateTime.Parse(lives.GetProperty("nextIncrementTime").GetString(), CultureInfo.InvariantCulture) > DateTime.UtcNow);
 		}
 
 		[Fact]

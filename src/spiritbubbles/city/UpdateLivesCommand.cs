@@ -36,8 +36,8 @@ namespace alsanor.spiritbubbles.city
             // UseLiveCommand resets it when a life is spent from full.
             while (!livesConfig.IsFull (livesModel.lives) && livesModel.nextIncrementTime <= now)
             {
-                _commandFactory.Get<AddLiveCommand>().Execute(now);
                 livesModel.nextIncrementTime = livesModel.nextIncrementTime.AddSeconds(livesConfig.incrementTimeIntervalSeconds);
+                _commandFactory.Get<AddLiveCommand>().Execute(now);
             }
         }
     }
