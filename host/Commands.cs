@@ -7,8 +7,8 @@ using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
 
-// The host's commands: screen, tap NAME [N], press X Y, move X Y, release, scroll DELTA, type TEXT, back, wait SECONDS,
-// quit. A press while the pointer is down puts a second finger down (a pinch); move then moves that finger.
+// The host's commands: screen, tap NAME [N], press X Y, move X Y, release, scroll DELTA, type TEXT, back, background,
+// wait SECONDS, quit. A press while the pointer is down puts a second finger down (a pinch); move then moves that finger.
 public class Commands
 {
 	Vector2 _pointer;
@@ -71,6 +71,11 @@ public class Commands
 				break;
 			case "back":
 				Player.PressKey(KeyCode.Escape);
+				break;
+			case "background":
+				// The app goes to the background and comes back.
+				Player.Pause(true);
+				Player.Pause(false);
 				break;
 			default:
 				Console.WriteLine("unknown command: " + words[0]);

@@ -291,7 +291,8 @@ namespace Game.Tests
 				"wait 4", "tap continueButton", "wait 1",
 				"tap pauseButton", "wait 1", "screen", "tap continueButton", "wait 1",
 				"press 540 600", "move 240 779", "release", "wait 2", "screen",
-				"tap pauseButton", "wait 1", "tap restartButton", "wait 6", "screen",
+				// Going to the background pauses as the pause button does.
+				"background", "wait 1", "tap restartButton", "wait 6", "screen",
 				"tap continueButton", "wait 1", "tap pauseButton", "wait 1", "tap quitButton", "wait 5", "screen", "quit",
 			}).ToArray());
 

@@ -19,10 +19,12 @@ namespace alsanor.spiritbubbles.gameplay {
 
         protected override void OnPostConstruct() {
             _gameplayUISignals.fromUI.pauseButtonPressed.AddListener(HandlePauseButtonPressed);
+            _updateEngine.ApplicationPauseSignal.AddListener(HandleApplicationPause);
         }
 
         protected override void OnDeconstruct() {
             _gameplayUISignals.fromUI.pauseButtonPressed.RemoveListener(HandlePauseButtonPressed);
+            _updateEngine.ApplicationPauseSignal.RemoveListener(HandleApplicationPause);
         }
 
         #endregion
@@ -31,6 +33,15 @@ namespace alsanor.spiritbubbles.gameplay {
 
         private void HandlePauseButtonPressed() {
             _coroutineRunner.StartRoutine(PauseDialogCoroutine());
+        }
+
+        /// <summary>
+        /// Going to the background opens the pause dialog as the pause button does.
+        /// </summary>
+        private void HandleApplicationPause(bool isPaused) {
+            if (isPaused) {
+                HandlePauseButtonPressed();
+            }
         }
 
         /// <summary>
