@@ -201,6 +201,9 @@ static class GameplayScenes
 		overlayEffects.bubbleFlashPool.prefab = prefabs.bubbleFlashPrefab;
 		overlayEffects.bubbleExplosionPool.prefab = prefabs.bubbleExplosionPrefab;
 		overlayEffects.droppingHingePool.prefab = prefabs.droppingHingePrefab;
+		// A hinge that drops shows a hinge's look.
+		prefabs.droppingHingePrefab.spriteRenderer.name = "DroppingHinge";
+		prefabs.droppingHingePrefab.spriteRenderer.sprite = prefabs.hingeSprite;
 		var scrollingOverlayEffects = Get<ScrollingOverlayEffectsEngine>(scene);
 		scrollingOverlayEffects.objectiveCollectiblePool.prefab = prefabs.objectiveCollectiblePrefab;
 		scrollingOverlayEffects.goldenHingePool.prefab = prefabs.goldenHingePrefab;

@@ -193,7 +193,7 @@ namespace Game.Tests
 			using var game = new GameRun();
 			SeedPlayer(game, coins: 200, lives: 5);
 			string output = game.Play(Level(MineCart2, "tap removeHingeBoost", "wait 1", "screen", "tap buyBoostButton1", "wait 1", "screen",
-				"press 990 1039", "release", "wait 2", "screen"));
+				"press 990 1039", "release", "wait 0.3", "screen", "wait 2", "screen"));
 
 			string shop = Screen(output, 1);
 			Assert.Equal("Magnet", Text(shop, "headerLabel"));
@@ -202,8 +202,9 @@ namespace Game.Tests
 			string bought = Screen(output, 2);
 			Assert.Equal("3", Text(bought, "amountText"));
 			Assert.True(Has(bought, @"Hinge\S*", 990, 1039));
-			// The pendant's hinge goes and the three bubbles that hung on it fall; one magnet is used.
-			string dropped = Screen(output, 3);
+			// The pendant's hinge drops and the three bubbles that hung on it fall; one magnet is used.
+			Assert.Matches("(?m)^DroppingHinge ", Screen(output, 3));
+			string dropped = Screen(output, 4);
 			Assert.False(Has(dropped, @"Hinge\S*", 990, 1039));
 			Assert.False(Has(dropped, @"Bubble\w+", 990, 1039));
 			Assert.False(Has(dropped, @"Bubble\w+", 940, 953));

@@ -5,7 +5,7 @@ namespace alsanor.spiritbubbles.gameplay
 {
 	/// <summary>
 	/// Destroys the hinges of the given nodes' bubbles. A golden hinge plays its effect and, in a
-	/// golden hinges level, counts for the objective.
+	/// golden hinges level, counts for the objective; any other hinge drops.
 	/// </summary>
 	public class DestroyHingesCommand : BaseNoAllocCommand
 	{
@@ -15,6 +15,7 @@ namespace alsanor.spiritbubbles.gameplay
 		[Inject] public GameplaySignals _gameplaySignals { private get; set; }
 		[Inject] public IHingesEngine _hingesEngine { private get; set; }
 		[Inject] public IScrollingOverlayEffectsEngine _scrollingOverlayEffectsEngine { private get; set; }
+		[Inject] public IOverlayEffectsEngine _overlayEffectsEngine { private get; set; }
 
 		public void Execute(List<GridNodeData> gridNodes)
 		{
@@ -31,6 +32,10 @@ namespace alsanor.spiritbubbles.gameplay
 				{
 					_scrollingOverlayEffectsEngine.PlayGoldeHingeEffect(_hingesEngine.GetHingePosition(hinge));
 					goldenHingesDestroyed++;
+				}
+				else
+				{
+					_overlayEffectsEngine.DropHinge(_hingesEngine.GetHingePosition(hinge));
 				}
 				_hingesEngine.Destroy(hinge);
 				bubble.hinge = null;
