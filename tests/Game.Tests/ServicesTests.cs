@@ -120,6 +120,22 @@ namespace Game.Tests
 			Assert.Equal(new[] { 1, 2, 3 }, merged.GetProperty("tutorialsProgress").GetProperty("unlockedFeatures").EnumerateArray().Select(f => f.GetInt32()).OrderBy(f => f));
 		}
 
+		// A second city on the world map (the first city's content under another index), open and current.
+		[Fact]
+		public void AfterARestartThisDevicesWritesAreNoConflictSoTheCityPickedIsTheOneThatOpens()
+		{
+			using var game = new GameRun();
+			string configs = game.Asset("Resources/Config/Configs.json");
+			File.WriteAllText(configs, File.ReadAllText(configs).Replace("\"cityName\": \"City 1\", \"ciOnly\": false }",
+				"\"cityName\": \"City 1\", \"ciOnly\": false }, \"city2\": { \"cityIndex\": 2, \"cityId\": \"city1\", \"cityName\": \"City 2\", \"ciOnly\": false }"));
+			game.SeedPlayer(Inventory(0, 5, DateTime.UtcNow), Progress(string.Join(",", Enumerable.Range(1, 3).Select(level => "\"001-001-00" + level + "\":{\"highestBeatenTier\":3,\"highscore\":100}")), "1").Replace("\"citiesOpen\":1,\"currentCity\":1", "\"citiesOpen\":2,\"currentCity\":2"));
+			game.Play("wait 5", "quit");
+
+			// City 1, picked after the restart, opens with its own progress: level 4 is open.
+			string output = game.Play("wait 5", "tap worldButton", "wait 3", "tap city1 1", "wait 5", "tap button 4", "wait 1", "quit");
+			Assert.Contains("HandleLevelSelected 001-001-004", output);
+		}
+
 		[Fact]
 		public void TheStartFunnelStepsARoundABoostAndCoinSpendingAreTracked()
 		{

@@ -3,13 +3,14 @@ using System.Collections.Generic;
 using Alsanor.Backend;
 using Alsanor.Services.Core.Data;
 using Promises;
+using UnityEngine;
 
 namespace Alsanor.Services.KeyValueStore
 {
     /// <summary>
     /// The client of the backend's key-value store. It keeps the ETag of each bucket as last read or
-    /// written, and writes against it; when the server holds newer data, the merge handler merges
-    /// the two and the merged data is written against the server's ETag.
+    /// written, across restarts, and writes against it; when the server holds newer data, the merge
+    /// handler merges the two and the merged data is written against the server's ETag.
     /// </summary>
     internal class SbsKeyValueStore : ISbsKeyValueStore
     {
@@ -18,7 +19,7 @@ namespace Alsanor.Services.KeyValueStore
         /// </summary>
         const int MAX_WRITE_ATTEMPTS = 5;
 
-        readonly Dictionary<string, string> _eTags = new Dictionary<string, string>();
+        const string ETAG_PREFS_PREFIX = "SBS_ETAG_";
 
         public Promise<SbsReadResult> ReadFromBucketAsync(string bucket)
         {
@@ -33,7 +34,7 @@ namespace Alsanor.Services.KeyValueStore
                         promise.Reject(new KeyNotFoundException("SBS: bucket " + bucket + " holds nothing"));
                         return;
                     }
-                    _eTags[ETagKey(userId, bucket)] = stored.ETag;
+                    SaveETag(ETagKey(userId, bucket), stored.ETag);
                     promise.Fulfill(new SbsReadResult { Data = new SbsRichData(stored.Json, stored.FormatVersion), ETag = stored.ETag });
                 });
             }
@@ -55,13 +56,12 @@ namespace Alsanor.Services.KeyValueStore
         void Write(string userId, string bucket, ISbsData data, ISbsData merged, SbsMergeHandler mergeHandler, int attempts, Promise<SbsWriteResult> promise)
         {
             string key = ETagKey(userId, bucket);
-            string eTag;
-            _eTags.TryGetValue(key, out eTag);
+            string eTag = PlayerPrefs.GetString(ETAG_PREFS_PREFIX + key, null);
             try
             {
                 SbsServer.WriteBucket(userId, bucket, data.Data, data.FormatVersion, eTag, (written, stored) =>
                 {
-                    _eTags[key] = stored.ETag;
+                    SaveETag(key, stored.ETag);
                     if (written)
                     {
                         promise.Fulfill(new SbsWriteResult { Success = true, MergedSbsData = merged, ETag = stored.ETag });
@@ -95,6 +95,12 @@ namespace Alsanor.Services.KeyValueStore
                 return;
             }
             Write(userId, bucket, merged, merged, mergeHandler, attempts, promise);
+        }
+
+        static void SaveETag(string key, string eTag)
+        {
+            PlayerPrefs.SetString(ETAG_PREFS_PREFIX + key, eTag);
+            PlayerPrefs.Save();
         }
 
         static string ETagKey(string userId, string bucket)
