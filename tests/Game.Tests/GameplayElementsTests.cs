@@ -288,6 +288,28 @@ namespace Game.Tests
 			Assert.DoesNotContain("[Exception]", output);
 		}
 
+		// An error that the whitelist does not allow (the bomb-rush shop throws, having no preview scene) puts the next start
+		// in safe mode, which offers the soft update once; one that the whitelist allows sets nothing.
+		[Fact]
+		public void AnErrorThatTheWhitelistDoesNotAllowOffersTheSoftUpdateAtTheNextStartOnce()
+		{
+			using var game = new GameRun();
+			string configs = game.Asset("Resources/Config/Configs.json");
+			string newerVersion = File.ReadAllText(configs).Replace("\"latestVersion\": \"1.0.0\"", "\"latestVersion\": \"2.0.0\"");
+			File.WriteAllText(configs, newerVersion.Replace("\"allowedErrorClasses\": []", "\"allowedErrorClasses\": [\"UnityException\"]"));
+			SeedPlayer(game, coins: 0, lives: 5);
+			Assert.Contains("No valid button boost type", game.Play(Level(Balloon1, "tap bombRushBoost", "wait 1")));
+			Assert.DoesNotContain("SoftUpdateRoot", game.Play("wait 5", "quit"));
+
+			File.WriteAllText(configs, newerVersion);
+			game.Play(Level(Balloon1, "tap bombRushBoost", "wait 1"));
+			Assert.Contains("Show Modal: SoftUpdateRoot", game.Play("wait 5", "tap updateButton", "wait 1", "quit"));
+			Assert.DoesNotContain("SoftUpdateRoot", game.Play("wait 5", "quit"));
+			string tracking = File.ReadAllText(game.DataFile("tracking.log"));
+			Assert.Single(Regex.Matches(tracking, "soft_update_after_error"));
+			Assert.Contains("soft_update_clicked", tracking);
+		}
+
 		// Opens the city's debug options, starts the level of that row of the level list, closes its objective and plays.
 		static string[] Level(int row, params string[] commands)
 		{

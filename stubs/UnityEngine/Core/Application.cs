@@ -1,4 +1,5 @@
-// Stand-in for the Unity engine (UnityEngine): Application (the player runs as an Android build) and ScriptableObject.
+// Stand-in for the Unity engine (UnityEngine): Application (the player runs as an Android build; the exceptions that
+// Debug logs are reported to logMessageReceived) and ScriptableObject.
 using System;
 using System.IO;
 
@@ -43,6 +44,15 @@ namespace UnityEngine
 		}
 
 		public static bool quitRequested { get; private set; }
+
+		public delegate void LogCallback(string condition, string stackTrace, LogType type);
+
+		public static event LogCallback logMessageReceived;
+
+		internal static void ReportLog(string condition, string stackTrace, LogType type)
+		{
+			logMessageReceived?.Invoke(condition, stackTrace, type);
+		}
 
 		public static void OpenURL(string url)
 		{

@@ -1,4 +1,5 @@
-// Stand-in for the Unity engine (UnityEngine): the Debug log written to standard output, one line per message.
+// Stand-in for the Unity engine (UnityEngine): the Debug log written to standard output, one line per message; an
+// exception is also reported to Application.logMessageReceived, as "Class: message" with its stack trace.
 using System;
 
 namespace UnityEngine
@@ -23,6 +24,8 @@ namespace UnityEngine
 		public static void LogException(Exception exception)
 		{
 			Write("[Exception] ", exception == null ? null : exception.ToString());
+			if (exception != null)
+				Application.ReportLog(exception.GetType().Name + ": " + exception.Message, exception.StackTrace ?? "", LogType.Exception);
 		}
 
 		public static void DrawLine(Vector3 start, Vector3 end, Color color, float duration)
