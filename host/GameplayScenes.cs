@@ -44,6 +44,10 @@ static class GameplayScenes
 
 		Player.RegisterScene(nameof(GameplayUIRoot), new[] { typeof(GameplayUIRoot) }, BuildGameplayUI);
 
+		// "Aim here!" goes at a tap anywhere.
+		Player.RegisterScene(nameof(GameplayTutorialAimHereRoot), new[] { typeof(GameplayTutorialAimHereRoot) },
+			scene => FullScreen(Get<GameplayTutorialAimHereRoot>(scene).continueButton.gameObject));
+
 		// The out-of-shots skip button shows and hides with its canvas group.
 		Player.RegisterScene(nameof(GameplayOutOfShotsRoot), new[] { typeof(GameplayOutOfShotsRoot) }, scene =>
 		{

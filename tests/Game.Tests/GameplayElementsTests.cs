@@ -259,14 +259,18 @@ namespace Game.Tests
 		public void InLevelTutorialsShowWhenTheLevelsLogicTriggersThemAndGoWhenDone()
 		{
 			using var game = new GameRun();
-			string output = game.Play(Level(MineCart3, "screen", "tap continueButton", "wait 1", "screen", "press 540 1200", "release",
-				"wait 1", "screen", "tap continueButton", "wait 1", "screen", "press 840 1400", "release", "wait 2", "screen",
-				"tap closeButton", "wait 2", "screen"));
+			string output = game.Play(Level(MineCart3, "screen", "press 540 1200", "release", "wait 1", "screen", "press 540 1200", "release",
+				"wait 1", "press 840 1400", "release", "wait 1", "screen", "press 460 175", "release", "wait 1", "screen", "press 840 1400",
+				"release", "wait 2", "screen", "tap closeButton", "wait 2", "screen"));
 
+			// A tap anywhere ends "Aim here!", and it fires nothing.
 			Assert.Equal("Aim here!", Text(Screen(output, 1), "label"));
 			Assert.DoesNotContain("Aim here!", Screen(output, 2));
-			// The first shot brings the bubble swap tutorial; the tap on the cannon's bubbles ends it.
+			Assert.Equal("8", Text(Screen(output, 2), "shotsLeftLabel"));
+			// The first shot brings the bubble swap tutorial, which takes the presses off its highlight; the tap on the
+			// cannon's bubbles ends it.
 			Assert.Equal("Tap to swap bubbles", Text(Screen(output, 3), "label"));
+			Assert.Equal("7", Text(Screen(output, 3), "shotsLeftLabel"));
 			Assert.DoesNotContain("Tap to swap bubbles", Screen(output, 4));
 			// The second shot brings a popup, which its close button closes.
 			Assert.Equal("Match three bubbles of a colour to pop them.", Text(Screen(output, 5), "label"));

@@ -289,7 +289,8 @@ namespace Game.Tests
 			string output = game.Play(FirstLevelFromTheTutorial.Concat(new[]
 			{
 				"wait 4", "tap continueButton", "wait 1",
-				"tap pauseButton", "wait 1", "screen", "tap continueButton", "wait 1",
+				// The dialog takes the presses on the screen.
+				"tap pauseButton", "wait 1", "screen", "press 540 600", "move 240 779", "release", "wait 1", "tap continueButton", "wait 1",
 				"press 540 600", "move 240 779", "release", "wait 2", "screen",
 				// Going to the background pauses as the pause button does.
 				"background", "wait 1", "tap restartButton", "wait 6", "screen",
@@ -304,6 +305,7 @@ namespace Game.Tests
 			string continued = Screen(output, 2);
 			Assert.Null(Text(continued, "objectiveText"));
 			Assert.Equal("1/2", Text(continued, "progressLabel"));
+			Assert.Equal("7", Text(continued, "shotsLeftLabel"));
 
 			// Restarted: the level again from its start, for a life.
 			string restarted = Screen(output, 3);
