@@ -268,7 +268,7 @@ namespace Game.Tests
 			string output = game.Play(FirstLevelFromTheTutorial.Concat(new[]
 			{
 				"wait 4", "tap continueButton", "wait 1", "screen", "press 1020 60", "wait 0.05", "release", "wait 1", "screen",
-				"tap beatLevelButton", "wait 10", "screen", "quit",
+				"tap beatLevelButton", "wait 1", "screen", "quit",
 			}).ToArray());
 
 			string before = Screen(output, 1), skipped = Screen(output, 2);
@@ -278,8 +278,7 @@ namespace Game.Tests
 			Assert.Equal(3, Regex.Matches(skipped, @"^Bubble\w+ \(\d+, 779\)", RegexOptions.Multiline).Count);
 			Assert.Equal("8", Text(skipped, "shotsLeftLabel"));
 
-			Assert.Contains("Show Modal: GameplayResultsRoot", output);
-			Assert.Equal("Level 1", Text(Screen(output, 3), "titleLabel"));
+			Assert.Equal("Objective complete!", Text(Screen(output, 3), "objectiveCompleteLabel"));
 		}
 
 		[Fact]
