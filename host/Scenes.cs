@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using alsanor.spiritbubbles;
 using alsanor.spiritbubbles.application;
-using alsanor.spiritbubbles.audio;
 using alsanor.spiritbubbles.city;
 using alsanor.spiritbubbles.foundation;
 using alsanor.spiritbubbles.gameplay;

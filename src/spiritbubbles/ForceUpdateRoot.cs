@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using alsanor.spiritbubbles.foundation;
-using alsanor.spiritbubbles.audio;
 
 namespace alsanor.spiritbubbles
 {

@@ -1,11 +1,10 @@
 // Stand-in for the app store's own records (Google Play's orders): every paid purchase with its receipt (the
-// purchase data and its signature) and whether the app has consumed it. Kept in the data folder.
+// purchase data and its signature) and whether the app has consumed it. Kept in memory only, so that nothing but a
+// test's own call can make a purchase paid.
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using System.Text.Json;
-using UnityEngine;
 
 namespace AppStore
 {
@@ -20,18 +19,13 @@ namespace AppStore
 			public bool consumed;
 		}
 
-		static readonly JsonSerializerOptions s_json = new JsonSerializerOptions { IncludeFields = true };
-
-		static string FilePath
-		{
-			get { return Path.Combine(Application.persistentDataPath, "play-store", "purchases.json"); }
-		}
+		static readonly List<Purchase> s_purchases = new List<Purchase>();
 
 		// The order id of the purchase whose receipt this is, as the store's server API answers a backend; null when
 		// the store never sold it.
 		public static string FindOrder(string purchaseData, string signature)
 		{
-			var purchase = Load().FirstOrDefault(p => p.purchaseData == purchaseData && p.signature == signature);
+			var purchase = s_purchases.FirstOrDefault(p => p.purchaseData == purchaseData && p.signature == signature);
 			return purchase == null ? null : purchase.orderId;
 		}
 
@@ -51,42 +45,27 @@ namespace AppStore
 				}),
 				signature = signature,
 			};
-			var purchases = Load();
-			purchases.Add(purchase);
-			Save(purchases);
+			s_purchases.Add(purchase);
 			return purchase;
 		}
 
 		internal static Purchase FindUnconsumed(string productId)
 		{
-			return Load().FirstOrDefault(p => p.productId == productId && !p.consumed);
+			return s_purchases.FirstOrDefault(p => p.productId == productId && !p.consumed);
 		}
 
 		internal static List<Purchase> Unconsumed()
 		{
-			return Load().Where(p => !p.consumed).ToList();
+			return s_purchases.Where(p => !p.consumed).ToList();
 		}
 
 		internal static bool Consume(string productId)
 		{
-			var purchases = Load();
-			var purchase = purchases.FirstOrDefault(p => p.productId == productId && !p.consumed);
+			var purchase = s_purchases.FirstOrDefault(p => p.productId == productId && !p.consumed);
 			if (purchase == null)
 				return false;
 			purchase.consumed = true;
-			Save(purchases);
 			return true;
-		}
-
-		static List<Purchase> Load()
-		{
-			return File.Exists(FilePath) ? JsonSerializer.Deserialize<List<Purchase>>(File.ReadAllText(FilePath), s_json) : new List<Purchase>();
-		}
-
-		static void Save(List<Purchase> purchases)
-		{
-			Directory.CreateDirectory(Path.GetDirectoryName(FilePath));
-			File.WriteAllText(FilePath, JsonSerializer.Serialize(purchases, s_json));
 		}
 	}
 }

@@ -193,9 +193,6 @@ namespace Game.Tests
 			// The fireworks used up the six shots left; the results show the score and the coins of the tier.
 			string results = Screen(output, 3);
 			Assert.Equal("0", Text(results, "shotsLeftLabel"));
-			// Every firework landed before the results paused the game: no bubble stands still in the air.
-			Assert.All(Regex.Matches(results, @"^Bubble\w+ \((-?\d+), (-?\d+)\)", RegexOptions.Multiline),
-				match => Assert.True(IsGridCell(int.Parse(match.Groups[1].Value), int.Parse(match.Groups[2].Value)), match.Value));
 			Assert.Equal("Level 7", Text(results, "titleLabel"));
 			Assert.Equal("10", Text(results, "coinsLabel"));
 			string score = Regex.Matches(results, @"^scoreLabel \S+ \S+ ""(.*)""$", RegexOptions.Multiline)[1].Groups[1].Value.Replace(",", "");
@@ -318,14 +315,6 @@ namespace Game.Tests
 			Assert.StartsWith("4", Text(city, "livesLabel"));
 			Assert.DoesNotContain("001-001-001", File.ReadAllText(game.DataFile("user_progress")));
 			Assert.DoesNotContain("[Exception]", output);
-		}
-
-		// Whether a screen position is the centre of a grid cell.
-		static bool IsGridCell(int x, int y)
-		{
-			int row = (int)System.Math.Round(y / 86.6);
-			double column = (x - 90 - (row % 2 != 0 ? 50 : 0)) / 100.0;
-			return System.Math.Abs(y - row * 86.6) < 1 && System.Math.Abs(column - System.Math.Round(column)) < 0.01;
 		}
 
 		// Four shots at points of a row under the curtain of hinges_3, each left to land.

@@ -2,7 +2,6 @@ using UnityEngine;
 using strange.extensions.injector.api;
 using alsanor.spiritbubbles.city;
 using alsanor.spiritbubbles.foundation;
-using alsanor.spiritbubbles.audio;
 
 namespace alsanor.spiritbubbles.application
 {

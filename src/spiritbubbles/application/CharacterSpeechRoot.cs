@@ -4,7 +4,6 @@ using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
 using DG.Tweening;
-using alsanor.spiritbubbles.audio;
 
 namespace alsanor.spiritbubbles.application
 {

@@ -2,7 +2,6 @@ using System.Collections;
 using DG.Tweening;
 using UnityEngine;
 using alsanor.spiritbubbles.foundation;
-using alsanor.spiritbubbles.audio;
 
 namespace alsanor.spiritbubbles.application
 {

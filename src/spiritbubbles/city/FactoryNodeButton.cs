@@ -63,8 +63,8 @@ namespace alsanor.spiritbubbles.city
           conscructionSite.progressLabel.text = data.buildable.buildersCollected + "/" + data.buildable.buildersNeeded;
           conscructionSite.SetupBuilderIcon(data.buildable.builderType);
 
-          // Once collected builders reach or exceed the number needed, the site offers buying the
-          // building.
+          // Once collected builders reach or exceed the number needed, the site is ready to be
+          // built.
           ConstructionSite.State state = data.buildable.buildersCollected < data.buildable.buildersNeeded ? ConstructionSite.State.Normal : ConstructionSite.State.Ready;
           conscructionSite.SetupState(state);
         }

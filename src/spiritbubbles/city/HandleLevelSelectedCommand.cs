@@ -4,7 +4,6 @@ using alsanor.spiritbubbles.application;
 using alsanor.spiritbubbles.city.config;
 using alsanor.spiritbubbles.foundation;
 using System.Collections.Generic;
-using alsanor.spiritbubbles.audio;
 
 namespace alsanor.spiritbubbles.city {
 	/// <summary>

@@ -4,7 +4,6 @@ using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
 using alsanor.spiritbubbles.foundation;
-using alsanor.spiritbubbles.audio;
 
 namespace alsanor.spiritbubbles.city {
     public class MapSettingsDialogRoot : AnimatedUnfoldingModalSceneRoot {

@@ -22,7 +22,7 @@ namespace alsanor.spiritbubbles.city
 
           conscructionSite.progressLabel.text = data.buildable.buildersCollected + "/" + data.buildable.buildersNeeded;
           conscructionSite.SetupBuilderIcon(data.buildable.builderType);
-          // Reaching the needed builder count switches the site to the buy-building state.
+          // Reaching the needed builder count switches the site to the ready state.
           ConstructionSite.State state = data.buildable.buildersCollected < data.buildable.buildersNeeded ? ConstructionSite.State.Normal : ConstructionSite.State.Ready;
           conscructionSite.SetupState(state);
         }

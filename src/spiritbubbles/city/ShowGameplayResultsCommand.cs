@@ -3,7 +3,6 @@ using DG.Tweening;
 using UnityEngine;
 using alsanor.spiritbubbles.application;
 using alsanor.spiritbubbles.foundation;
-using alsanor.spiritbubbles.audio;
 
 // ReSharper disable once CheckNamespace
 

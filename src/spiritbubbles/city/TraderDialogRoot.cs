@@ -7,7 +7,6 @@ using UnityEngine.UI;
 using alsanor.spiritbubbles.application;
 using alsanor.spiritbubbles.city.config;
 using alsanor.spiritbubbles.foundation;
-using alsanor.spiritbubbles.audio;
 
 namespace alsanor.spiritbubbles.city
 {

@@ -5,7 +5,6 @@ using alsanor.spiritbubbles.city.config;
 using alsanor.spiritbubbles.foundation;
 using System.Collections;
 using alsanor.spiritbubbles.application;
-using alsanor.spiritbubbles.audio;
 
 namespace alsanor.spiritbubbles.city
 {

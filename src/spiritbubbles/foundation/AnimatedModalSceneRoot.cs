@@ -1,7 +1,6 @@
 using System.Collections;
 using DG.Tweening;
 using UnityEngine;
-using alsanor.spiritbubbles.audio;
 
 namespace alsanor.spiritbubbles.foundation
 {

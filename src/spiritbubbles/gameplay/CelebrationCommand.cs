@@ -3,7 +3,6 @@ using JetBrains.Annotations;
 using UnityEngine;
 using alsanor.spiritbubbles.foundation;
 using alsanor.spiritbubbles.gameplay.foundation;
-using alsanor.spiritbubbles.audio;
 
 namespace alsanor.spiritbubbles.gameplay
 {

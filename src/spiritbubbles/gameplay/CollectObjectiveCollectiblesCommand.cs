@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using alsanor.spiritbubbles.application;
 using alsanor.spiritbubbles.foundation;
 using alsanor.spiritbubbles.gameplay.config;
-using alsanor.spiritbubbles.audio;
 
 namespace alsanor.spiritbubbles.gameplay
 {

@@ -29,8 +29,6 @@ namespace alsanor.spiritbubbles.gameplay
 		public ConfigService _configService { private get; set; }
 		[Inject]
 		public BubbleColorModel _bubbleColorModel { private get; set; }
-		[Inject]
-		public GameplayStateModel _gameplayStateModel { private get; set; }
 
 		protected override IEnumerator Run()
 		{
@@ -48,7 +46,6 @@ namespace alsanor.spiritbubbles.gameplay
 			// per shot: 3 shots give 0.5s each, 12 shots give 0.25s each.
 			float delayBetweenShots = _cannonModel.shotsLeft > 0 ? Math.Min(0.5f, 3f/_cannonModel.shotsLeft) : 0;
 
-			var fireworkShots = new List<BubbleData>();
 			// The loop ends only once IsOutOfShots turns true, so ShootFireworkBubble has to use
 			// up shots or this never finishes.
 			while (!_cannonModel.IsOutOfShots)
@@ -58,15 +55,6 @@ namespace alsanor.spiritbubbles.gameplay
 				// to 44.
 				int randomAngle = UnityEngine.Random.Range(-45, 45);
 				_cannonEngine.ShootFireworkBubble(randomAngle);
-				if (_gameplayStateModel.activeShotBubble != null)
-				{
-					fireworkShots.Add(_gameplayStateModel.activeShotBubble);
-				}
-			}
-			// The shots land before the results pause the game, or they would stand still in the air.
-			while (fireworkShots.Exists(IsInFlight))
-			{
-				yield return null;
 			}
 
 			yield return _commandFactory.Get<WaitForFallingBubblesCommand>().ExecuteAsync();
@@ -100,14 +88,6 @@ namespace alsanor.spiritbubbles.gameplay
 
             // Stacked on top of the current rule, with the current rule's config passed through.
             _cannonModel.StackCannonRule(new FireworkCannonRule(colors, _cannonModel.CurrentCannonRule.config, _bubbleColorModel.groupToColorMap));
-		}
-
-		/// <summary>
-		/// A shot is in flight until it snaps into the grid, starts falling or is removed.
-		/// </summary>
-		private static bool IsInFlight(BubbleData shot)
-		{
-			return shot.state == BubbleState.Shot && !shot.GridNodeData.isDropped;
 		}
 
 	    private int ResourceTypeIndex(Resource.Type type)

@@ -2,7 +2,6 @@ using alsanor.spiritbubbles.city;
 using alsanor.spiritbubbles.foundation;
 using alsanor.spiritbubbles.gameplay.config;
 using alsanor.spiritbubbles.application;
-using alsanor.spiritbubbles.audio;
 
 namespace alsanor.spiritbubbles.gameplay
 {

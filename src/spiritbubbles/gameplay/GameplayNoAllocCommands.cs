@@ -47,7 +47,7 @@ namespace alsanor.spiritbubbles.gameplay {
         public DestroyLiftingBalloonCommand DestroyLiftingBalloonCommand { get; private set; }
         public DestroyHingesCommand DestroyHingesCommand { get; private set; }
         public CreateConnectionsCommand CreateConnectionsCommand { get; private set; }
-        public alsanor.spiritbubbles.audio.PlaySoundCommand PlaySoundCommand { get; private set; }
+        public alsanor.spiritbubbles.application.PlaySoundCommand PlaySoundCommand { get; private set; }
         public PlayGridNodesExplosionSound PlayGridNodesExplosionSound { get; private set; }
         public UpdateGatheredResourcesCommand UpdateGatheredResourcesCommand { get; private set; }
         public CalculateGatheredResourcesCommand CalculateGatheredResourcesCommand { get; private set; }

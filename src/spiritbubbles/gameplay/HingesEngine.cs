@@ -47,7 +47,7 @@ namespace alsanor.spiritbubbles.gameplay
 		}
 
 		/// <summary>
-		/// Only Default and Golden hinges are supported; any other type throws. A new type needs
+		/// Only Normal and Golden hinges are supported; any other type throws. A new type needs
 		/// its own pool field and branch here.
 		/// </summary>
 		private HingesPool PoolForHingeType(config.HingeType hingeType)

@@ -3,7 +3,6 @@ using UnityEngine;
 using Alsanor.Signals;
 using alsanor.spiritbubbles.foundation;
 using alsanor.spiritbubbles.gameplay.config;
-using alsanor.spiritbubbles.audio;
 
 namespace alsanor.spiritbubbles.gameplay {
 	/// <summary>

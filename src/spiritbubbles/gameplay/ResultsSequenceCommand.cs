@@ -4,7 +4,6 @@ using alsanor.spiritbubbles.application;
 using alsanor.spiritbubbles.city;
 using alsanor.spiritbubbles.foundation;
 using UnityEngine;
-using alsanor.spiritbubbles.audio;
 
 namespace alsanor.spiritbubbles.gameplay
 {

@@ -1,7 +1,6 @@
 using UnityEngine;
 using alsanor.spiritbubbles.foundation;
 using DG.Tweening;
-using alsanor.spiritbubbles.audio;
 
 namespace alsanor.spiritbubbles.gameplay
 {

@@ -1,6 +1,6 @@
 using alsanor.spiritbubbles.foundation;
 
-namespace alsanor.spiritbubbles.audio
+namespace alsanor.spiritbubbles.application
 {
 	/// <summary>
 	/// Plays a sound effect or switches the music through the audio engine.

@@ -1,6 +1,7 @@
 using UnityEngine;
+using alsanor.spiritbubbles.application;
 
-namespace alsanor.spiritbubbles.audio
+namespace alsanor.spiritbubbles
 {
 	/// <summary>
 	/// Plays the game's music and sound effects. Nothing is audible here: the engine keeps what

@@ -1,4 +1,4 @@
-namespace alsanor.spiritbubbles.audio
+namespace alsanor.spiritbubbles
 {
 	/// <summary>
 	/// The names of the game's sounds, by where they are heard.

@@ -1,4 +1,6 @@
-namespace alsanor.spiritbubbles.audio
+using alsanor.spiritbubbles.application;
+
+namespace alsanor.spiritbubbles
 {
 	/// <summary>
 	/// The sound output shared by all contexts; music and sound effects can each be switched off,
