@@ -8,7 +8,7 @@ namespace Alsanor.Tracking
     /// Follows the rounds the player plays: the current round's id, level and running time, and
     /// the totals of rounds played, won and lost, which are kept across sessions.
     /// </summary>
-    public class RoundTracker : IRoundData
+    public class RoundTracker
     {
         public enum RoundOutcome
         {
@@ -24,8 +24,6 @@ namespace Alsanor.Tracking
         float _endTime;
         bool _isRunning;
 
-        public DateTime lastRoundSessionStart { get; private set; }
-
         /// <summary>
         /// Seconds of the running round so far, or of the last round once it ended.
         /// </summary>
@@ -37,8 +35,6 @@ namespace Alsanor.Tracking
         public string roundId { get; private set; }
 
         public int level { get; private set; }
-
-        public string levelName { get; private set; }
 
         public int playedRoundsInTotal
         {
@@ -55,12 +51,10 @@ namespace Alsanor.Tracking
             get { return PlayerPrefs.GetInt(WON_KEY, 0); }
         }
 
-        public void StartRound(int level, string levelName)
+        public void StartRound(int level)
         {
             this.level = level;
-            this.levelName = levelName;
             roundId = Guid.NewGuid().ToString("N");
-            lastRoundSessionStart = DateTime.UtcNow;
             _startTime = Time.realtimeSinceStartup;
             _isRunning = true;
             Count(PLAYED_KEY);

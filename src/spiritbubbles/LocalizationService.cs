@@ -33,8 +33,7 @@ namespace alsanor.spiritbubbles
 		}
 
 		/// <summary>
-		/// The stored choice, or the default language when none (or no longer a supported one) is
-		/// stored.
+		/// The stored choice, or the default language when none is stored.
 		/// </summary>
 		public LocalizationConstants.Language PreferredLanguage
 		{
@@ -42,7 +41,7 @@ namespace alsanor.spiritbubbles
 			{
 				LocalizationConstants.Language language;
 				string stored = PlayerPrefs.GetString(PREFERRED_LANGUAGE_KEY, string.Empty);
-				if (Enum.TryParse(stored, out language) && LocalizationConstants.supportedLanguages.Contains(language))
+				if (Enum.TryParse(stored, out language))
 				{
 					return language;
 				}

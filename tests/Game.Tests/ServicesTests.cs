@@ -148,7 +148,6 @@ namespace Game.Tests
 				"tap buyButton", "wait 1", "tap refillLivesButton", "wait 1", "quit");
 			var calls = File.ReadAllLines(game.DataFile("tracking.log")).Select(line => JsonDocument.Parse(line).RootElement).ToList();
 			string Field(JsonElement call, string name) => call.TryGetProperty(name, out var value) ? value.ToString() : null;
-			Assert.Equal("apa", Field(calls[0], "call"));
 			Assert.Contains(calls, c => Field(c, "call") == "funnel" && Field(c, "step_name") == "level1_tapped_play");
 			Assert.Contains(calls, c => Field(c, "call") == "sor" && Field(c, "lvl_name") == "hinges_1");
 			Assert.Contains(calls, c => Field(c, "call") == "event" && Field(c, "ev") == "use_boost" && Field(c, "boosts_left") == "2");

@@ -1,6 +1,5 @@
 using Alsanor.Services.InAppPurchase.Configuration;
 using Alsanor.Services.InAppPurchase.Stores;
-using UnityEngine;
 
 namespace Alsanor.Services.InAppPurchase
 {
@@ -15,7 +14,7 @@ namespace Alsanor.Services.InAppPurchase
             IUnityStore store = CreateStore(builder);
             if (store == null)
             {
-                AlsanorPurchasingLoggingUtil.Log("no store for " + builder.configuredStore + " on " + Application.platform);
+                AlsanorPurchasingLoggingUtil.Log("no store for " + builder.configuredStore);
                 listener.OnInitializedFailed(InitializationFailureReason.PurchasingUnavailable);
                 return;
             }
@@ -24,11 +23,11 @@ namespace Alsanor.Services.InAppPurchase
         }
 
         /// <summary>
-        /// Google Play is the only store on an Android device; the other configurations have none here.
+        /// Google Play is the only store; the other configurations have none here.
         /// </summary>
         static IUnityStore CreateStore(ConfigurationBuilder builder)
         {
-            if (builder.configuredStore == typeof(IGooglePlayConfiguration) && Application.platform == RuntimePlatform.Android)
+            if (builder.configuredStore == typeof(IGooglePlayConfiguration))
             {
                 return new GooglePlayStore(new AndroidNativeStore(), builder.configuration);
             }

@@ -1,14 +1,9 @@
-using Alsanor.Services.Core.Data;
-
 namespace Alsanor.Services.KeyValueStore
 {
     /// <summary>
-    /// One merge of a write that met newer data on the server: the handler sets mergedData.
+    /// The type SbsMergeOperationHandler names; no merge goes through it, so it holds nothing.
     /// </summary>
     public class SbsMergeOperation
     {
-        public ISbsData myData;
-        public ISbsData serverData;
-        public ISbsData mergedData;
     }
 }

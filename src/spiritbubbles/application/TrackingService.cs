@@ -15,8 +15,6 @@ namespace alsanor.spiritbubbles.application
 	/// </summary>
 	public class TrackingService : MonoBehaviour, ITrackingService
 	{
-		private const string INSTALL_TRACKED_KEY = "TRACKING_INSTALL_TRACKED";
-
 		[NonSerialized]
 		private IParameterProvider _parameterProvider;
 
@@ -36,18 +34,11 @@ namespace alsanor.spiritbubbles.application
 		}
 
 		/// <summary>
-		/// Starts the session; the first time on this device the install is tracked before it.
+		/// Starts the session.
 		/// </summary>
 		public void OnApplicationIsReady(IParameterProvider provider)
 		{
 			_parameterProvider = provider;
-
-			if (PlayerPrefs.GetInt(INSTALL_TRACKED_KEY, 0) == 0)
-			{
-				Send(CallId.APP_INSTALL, null);
-				PlayerPrefs.SetInt(INSTALL_TRACKED_KEY, 1);
-				PlayerPrefs.Save();
-			}
 			Send(CallId.SESSION_START, null);
 		}
 
@@ -72,7 +63,7 @@ namespace alsanor.spiritbubbles.application
 
 		public void TrackStartOfRound(TierPath tierPath, string levelName, Dictionary<string, object> data = null)
 		{
-			Tracking.roundTracker.StartRound(tierPath.ToFormattedId(), levelName);
+			Tracking.roundTracker.StartRound(tierPath.ToFormattedId());
 
 			var parameters = Copy(data);
 			tierPath.AddParametersToTrackingCall(parameters);
@@ -191,24 +182,16 @@ namespace alsanor.spiritbubbles.application
 		/// </summary>
 		private void Send(string callId, Dictionary<string, object> parameters)
 		{
-			try
+			var call = new Dictionary<string, object>();
+			AddAllParametersToExternalTrackingCall(call);
+			if (parameters != null)
 			{
-				var call = new Dictionary<string, object>();
-				AddAllParametersToExternalTrackingCall(call);
-				if (parameters != null)
+				foreach (var parameter in parameters)
 				{
-					foreach (var parameter in parameters)
-					{
-						call[parameter.Key] = parameter.Value;
-					}
+					call[parameter.Key] = parameter.Value;
 				}
-				Tracking.Send(callId, call);
 			}
-			catch (Exception e)
-			{
-				// Tracking must never stop the game.
-				SBDebug.LogWarning("Tracking call " + callId + " not sent", e.Message);
-			}
+			Tracking.Send(callId, call);
 		}
 
 		private static Dictionary<string, object> Copy(Dictionary<string, object> data)

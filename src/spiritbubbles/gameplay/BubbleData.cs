@@ -45,10 +45,5 @@ namespace alsanor.spiritbubbles.gameplay
 		/// Shot bubbles: collisions left to count, see ReduceShotBubbleCollisionsCounterCommand.
 		/// </summary>
 		public int collisionsCounter;
-
-		/// <summary>
-		/// Set when the bubble has caught fire (fire objective).
-		/// </summary>
-		public bool isOnFire;
 	}
 }

@@ -15,12 +15,6 @@ namespace alsanor.spiritbubbles.gameplay
 		{
 			public GridNodeData node1;
 			public GridNodeData node2;
-
-			public ConnectNodesVO(GridNodeData node1, GridNodeData node2)
-			{
-				this.node1 = node1;
-				this.node2 = node2;
-			}
 		}
 
 		/// <summary>

@@ -9,8 +9,6 @@ namespace alsanor.spiritbubbles.gameplay
 	/// </summary>
 	public class LogicLineDeserializer
 	{
-		public const int NO_LINE = -1;
-
 		private readonly Dictionary<int, LogicLine> _linesById = new Dictionary<int, LogicLine>();
 
 		public LogicLineDeserializer(LevelConfig levelConfig)

@@ -24,11 +24,6 @@ namespace alsanor.spiritbubbles.gameplay
 		private Vector3 _destination;
 		private bool _isMoving;
 
-		public bool IsMoving
-		{
-			get { return _isMoving; }
-		}
-
 		private void Awake()
 		{
 			gameObject.tag = Tags.MINE_CART;

@@ -15,17 +15,8 @@ namespace alsanor.spiritbubbles.gameplay
 
 		private readonly Queue<string> _queuedOneShots = new Queue<string>();
 		private SpineCharacterAnimationSet _currentSet;
-		private string _currentAnimation;
 		private bool _isCurrentLooping;
 		private float _timeLeft;
-
-		/// <summary>
-		/// The name of the animation playing now, or of the one held at its end; null before any.
-		/// </summary>
-		public string CurrentAnimation
-		{
-			get { return _currentAnimation; }
-		}
 
 		public void SwitchToAnimationSet(SpineCharacterAnimationSet animationSet, bool isSkippingExit = false)
 		{
@@ -66,13 +57,12 @@ namespace alsanor.spiritbubbles.gameplay
 		{
 			if (_queuedOneShots.Count > 0)
 			{
-				_currentAnimation = _queuedOneShots.Dequeue();
+				_queuedOneShots.Dequeue();
 				_isCurrentLooping = false;
 				_timeLeft = oneShotDuration;
 			}
 			else if (_currentSet != null && _currentSet.loopAnimation != null)
 			{
-				_currentAnimation = _currentSet.loopAnimation;
 				_isCurrentLooping = true;
 			}
 			else

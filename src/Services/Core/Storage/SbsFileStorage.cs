@@ -1,4 +1,3 @@
-using System;
 using System.IO;
 using Alsanor.Services.Core.Data;
 using UnityEngine;
@@ -7,28 +6,19 @@ namespace Alsanor.Services.Core.Storage
 {
     /// <summary>
     /// Keeps each entry in the file its name points to: the format version on the first line, the
-    /// payload after it. A save goes to a temporary file first, so a crash never leaves half an entry.
+    /// payload after it.
     /// </summary>
     public class SbsFileStorage : ISbsStorage
     {
         /// <summary>
-        /// Null when the file is missing, unreadable or not in this layout.
+        /// Null when the file is missing or not in this layout.
         /// </summary>
         public SbsRichData Load(string name)
         {
             if (!File.Exists(name))
                 return null;
 
-            string text;
-            try
-            {
-                text = File.ReadAllText(name);
-            }
-            catch (Exception e) when (e is IOException || e is UnauthorizedAccessException)
-            {
-                Debug.LogWarning("SbsFileStorage: cannot read " + name + ": " + e.Message);
-                return null;
-            }
+            string text = File.ReadAllText(name);
 
             int lineEnd = text.IndexOf('\n');
             int formatVersion;
@@ -46,9 +36,7 @@ namespace Alsanor.Services.Core.Storage
             if (!string.IsNullOrEmpty(folder))
                 Directory.CreateDirectory(folder);
 
-            string temporary = name + ".tmp";
-            File.WriteAllText(temporary, format_version + "\n" + contents);
-            File.Move(temporary, name, true);
+            File.WriteAllText(name, format_version + "\n" + contents);
         }
 
         public void Save(string name, SbsRichData data)

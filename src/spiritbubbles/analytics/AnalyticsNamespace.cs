@@ -1,0 +1,2 @@
+// ApplicationReadyForPaymentsCommand imports this namespace; it holds nothing.
+namespace alsanor.spiritbubbles.analytics { }
