@@ -107,7 +107,8 @@ public class Commands
 			Console.WriteLine("tap: " + name + " did not take the tap");
 	}
 
-	// Each active object that shows text, takes taps or draws a sprite: its name, screen position and text.
+	// Each active object that shows text, takes taps or draws a sprite: its name, screen position and text, or the name of
+	// the sprite it draws.
 	static void Screen()
 	{
 		foreach (var go in ActiveObjects())
@@ -116,12 +117,13 @@ public class Commands
 			bool taps = go.GetComponent<IPointerClickHandler>() != null || go.GetComponent<IPointerDownHandler>() != null;
 			var image = go.GetComponent<Image>();
 			var sprite = go.GetComponent<SpriteRenderer>();
-			bool draws = (image != null && image.enabled && image.sprite != null) || (sprite != null && sprite.enabled && sprite.sprite != null);
-			if (text == null && !taps && !draws)
+			Sprite drawn = image != null && image.enabled && image.sprite != null ? image.sprite
+				: sprite != null && sprite.enabled && sprite.sprite != null ? sprite.sprite : null;
+			if (text == null && !taps && drawn == null)
 				continue;
 			Vector2 position = EventSystem.ScreenPosition(go);
 			Console.WriteLine(string.Format(CultureInfo.InvariantCulture, "{0} ({1:0}, {2:0}){3}{4}", go.name, position.x, position.y,
-				taps ? " [tap]" : "", text != null ? " \"" + text.Replace("\n", "\\n") + "\"" : ""));
+				taps ? " [tap]" : "", text != null ? " \"" + text.Replace("\n", "\\n") + "\"" : drawn != null ? " <" + drawn.name + ">" : ""));
 		}
 	}
 }

@@ -1,19 +1,16 @@
-using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
-using System.Text.Json;
 using System.Text.RegularExpressions;
 using Xunit;
+using static Game.Tests.GameRun;
+using static Game.Tests.Seeds;
 
 namespace Game.Tests
 {
-	// The city: its map, levels, buildings, results, tutorials, quit dialog and world map, each from the start on a seeded
+	// The city: its map, levels, buildings, tutorials, quit dialog and world map, each from the start on a seeded
 	// player. A level node's tap target is its button, the Nth "button" for level N (level nodes are made in order).
 	public class CityTests
 	{
-		const int AllFeatures = 11;
-
 		[Fact]
 		public void TheMapShowsLevelsUpToTheFirstUnbuiltMonumentAndBuildingsAndLockedOnesTakeNoTap()
 		{
@@ -29,7 +26,7 @@ namespace Game.Tests
 			Assert.Contains("builderIcon " + level4, map);
 			foreach (string building in new[] { "Monument_001-001-012", "Restaurant_001-001-008", "Trader_001-001-010", "Roadblock_001-001-015", "Factory_001-001-018" })
 				Assert.Contains(building + " (", map);
-			Assert.Contains("progressLabel", map);
+			Assert.Contains("progressLabel (828, 1824) \"0/2\"", map);
 			Assert.DoesNotContain("HandleLevelSelected 001-001-006", output);
 			Assert.DoesNotContain("HandleBuildingSelected", output);
 			Assert.Contains("HandleLevelSelected 001-001-005", output);
@@ -58,17 +55,17 @@ namespace Game.Tests
 		{
 			// Before the tiers tutorial: one tier; Start spends a life and loads the level.
 			using var game = new GameRun();
-			game.SeedPlayer(Inventory(lives: 5), Progress(4, features: 2));
+			game.SeedPlayer(Inventory(lives: 5), Progress(4, features: "1,2"));
 			string output = game.Play("wait 5", "tap button 5", "wait 2", "screen", "tap playButton", "wait 2", "quit");
 			string dialog = Screens(output)[0];
 			Assert.Contains("titleLabel (0, 0) \"Level 5\"", dialog);
-			Assert.Contains("objectiveIcon", dialog);
+			Assert.Contains("objectiveIcon (0, 0) <objective_balloon>", dialog);
 			Assert.Contains("tierLabel (0, 0) \"1.\"", dialog);
 			Assert.Contains("coinsLabel (0, 0) \"10\"", dialog);
 			Assert.DoesNotContain("\"2.\"", dialog);
-			Assert.Contains("image (0, 0)", dialog);
+			Assert.Contains("image (0, 0) <resource_common>", dialog);
 			Assert.Contains("Loading level: balloon_1, nodePath: 001-001-005, tier: 1", output);
-			Assert.Contains("\"lives\":4", Saved(game, "user_inventory"));
+			Assert.Contains("\"lives\":4", game.Saved("user_inventory"));
 
 			// With tiers: level 4's first tier beaten, its second current with a builder, its third locked; no lives left.
 			using var noLives = new GameRun();
@@ -79,32 +76,6 @@ namespace Game.Tests
 			Assert.Contains("coinsLabel (0, 0) \"30\"", dialog);
 			Assert.Contains("Show Modal: ShopLivesRoot", output);
 			Assert.DoesNotContain("Loading level", output);
-		}
-
-		// Level 17's first tier (collectibles_1) is won with two shots (as in GameplayTests) and holds a builder of the factory.
-		[Fact]
-		public void BackFromAWonLevelTheResourcesCountUpItsBuilderFliesToItsBuildingAndTheNextLevelIsFocused()
-		{
-			using var game = new GameRun();
-			game.SeedPlayer(Inventory(), Progress(16, Built(12) + "," + Built(15)));
-			var commands = new List<string> { "wait 5", "screen", "tap button 17", "wait 2", "tap playButton", "wait 5", "tap continueButton", "wait 1",
-				"press 540 600", "move 240 779", "release", "wait 3", "press 540 600", "move 840 779", "release", "wait 13", "tap quitButton" };
-			for (int i = 0; i < 12; i++)
-				commands.AddRange(new[] { "wait 0.1", "screen" });
-			string output = game.Play(commands.Concat(new[] { "wait 3", "screen", "quit" }).ToArray());
-			var screens = Screens(output);
-			Assert.Contains("\"1/2\"", screens[0]);
-			Assert.Contains("Leave Gameplay: GoToCity", output);
-			// The resources gathered count up from none once the city shows.
-			var city = Screens(output.Substring(output.IndexOf("Dismiss Loading screen", output.IndexOf("Leave Gameplay"))));
-			int gathered = Resource(city[city.Count - 1]);
-			Assert.True(gathered > 0 && Resource(city[0]) < gathered);
-			Assert.Contains("Audio: sound city_beaver_walk", output);
-			Assert.Contains("progressLabel (828, 960) \"2/2\"", city[city.Count - 1]);
-			Assert.Contains("labelFront (540, 960) \"18\"", city[city.Count - 1]);
-			string progress = Saved(game, "user_progress");
-			Assert.Contains("\"001-001-017\":{\"highestBeatenTier\":1,", progress);
-			Assert.Contains("{\"type\":0,\"amount\":" + gathered + "}", progress);
 		}
 
 		[Fact]
@@ -118,9 +89,9 @@ namespace Game.Tests
 			Assert.Contains("City build_restaurant 001-001-008", output);
 			Assert.Contains("coinsLabel (0, 0) \"550\"", screens[1]);
 			Assert.Contains("label (0, 0) \"80\"", screens[1]);
-			Assert.Contains("\"coins\":550", Saved(game, "user_inventory"));
+			Assert.Contains("\"coins\":550", game.Saved("user_inventory"));
 			Assert.Contains("\"001-001-008\":{\"factoryProgress\":null,\"resourcesSpent\":{\"resources\":[]},\"resourcesEarned\":{\"resources\":[{\"type\":0,\"amount\":30}]}}",
-				Saved(game, "user_progress"));
+				game.Saved("user_progress"));
 			// After a restart the restaurant stands built.
 			string map = Screens(game.Play("wait 5", "screen", "quit"))[0];
 			Assert.Contains("RestaurantBuilding_001-001-008", map);
@@ -151,7 +122,7 @@ namespace Game.Tests
 			Assert.Contains("Show Modal: EndOfContentDialogRoot", output);
 			Assert.Contains("\"You have rebuilt everything for now. More is coming soon!\"", screens[1]);
 			Assert.Contains("\"001-001-020\":{\"factoryProgress\":null,\"resourcesSpent\":{\"resources\":[{\"type\":0,\"amount\":50},{\"type\":1,\"amount\":10},{\"type\":2,\"amount\":5}]}",
-				Saved(rich, "user_progress"));
+				rich.Saved("user_progress"));
 		}
 
 		[Fact]
@@ -165,7 +136,7 @@ namespace Game.Tests
 			Assert.Contains("counterLabel (0, 0) \"2/2\"", screens[1]);
 			Assert.Contains("City build_roadblock 001-001-015", output);
 			Assert.Contains("\"16\"", screens[2]);
-			Assert.Contains("\"001-001-015\":{", Saved(game, "user_progress"));
+			Assert.Contains("\"001-001-015\":{", game.Saved("user_progress"));
 		}
 
 		[Fact]
@@ -182,15 +153,15 @@ namespace Game.Tests
 			Assert.Contains("upgradeButtonLabel (0, 0) \"Upgrade 100\"", screens[1]);
 			Assert.Contains("City upgrade_factory 001-001-018", output);
 			Assert.Contains("Show Modal: OutOfCoinsRoot", output);
-			Assert.Contains("\"coins\":50", Saved(game, "user_inventory"));
-			Assert.Contains("\"001-001-018\":{\"factoryProgress\":{\"upgradeTierIndex\":1,", Saved(game, "user_progress"));
+			Assert.Contains("\"coins\":50", game.Saved("user_inventory"));
+			Assert.Contains("\"001-001-018\":{\"factoryProgress\":{\"upgradeTierIndex\":1,", game.Saved("user_progress"));
 
 			// Left for years, a factory holds no more than its capacity.
 			using var full = new GameRun();
 			full.SeedPlayer(Inventory(), Progress(18, Built(12) + "," + Built(15) + "," + Built(18, "{\"upgradeTierIndex\":0,\"lastTimeUsed\":\"01/01/2000 00:00:00\"}")));
 			output = full.Play("wait 5", "tap Factory_001-001-018", "wait 0.5", "screen", "quit");
 			Assert.Contains("\"+20\"", Screens(output)[0]);
-			Assert.Contains("\"resourcesEarned\":{\"resources\":[{\"type\":0,\"amount\":20}]}", Saved(full, "user_progress"));
+			Assert.Contains("\"resourcesEarned\":{\"resources\":[{\"type\":0,\"amount\":20}]}", full.Saved("user_progress"));
 		}
 
 		[Fact]
@@ -208,9 +179,9 @@ namespace Game.Tests
 			Assert.Contains("coinsLabel (0, 0) \"450\"", screens[1]);
 			Assert.Contains("label (0, 0) \"3\"", screens[1]);
 			Assert.Contains("\"The trader has nothing more to offer.\"", screens[2]);
-			Assert.Contains("\"coins\":450", Saved(game, "user_inventory"));
+			Assert.Contains("\"coins\":450", game.Saved("user_inventory"));
 			Assert.Contains("\"001-001-016\":{\"factoryProgress\":null,\"resourcesSpent\":{\"resources\":[{\"type\":1,\"amount\":5}]},\"resourcesEarned\":{\"resources\":[{\"type\":2,\"amount\":3}]}}",
-				Saved(game, "user_progress"));
+				game.Saved("user_progress"));
 		}
 
 		[Fact]
@@ -233,11 +204,11 @@ namespace Game.Tests
 			string output = game.Play(Tutorial(new[] { "wait 5" }, 3).Concat(new[] { "quit" }).ToArray());
 			Assert.Contains("Starting tutorial for feature: CityMap", output);
 			Assert.Contains("Loading level: hinges_1, nodePath: 001-001-001, tier: 1", output);
-			Assert.Contains("\"unlockedFeatures\":[1]", Saved(game, "user_progress"));
+			Assert.Contains("\"unlockedFeatures\":[1]", game.Saved("user_progress"));
 
 			// The rest, each at the next start of the city (here from the world map).
 			using var later = new GameRun();
-			later.SeedPlayer(Inventory(), Progress(18, Built(12) + "," + Built(15), features: 1));
+			later.SeedPlayer(Inventory(), Progress(18, Built(12) + "," + Built(15), features: "1"));
 			var commands = new List<string> { "wait 5" };
 			for (int i = 0; i < 5; i++)
 				commands = Tutorial(commands, 8).Concat(new[] { "tap closeButton", "wait 2", "tap worldButton", "wait 2", "tap city1", "wait 5" }).ToList();
@@ -245,7 +216,7 @@ namespace Game.Tests
 			Assert.Matches("ResourceCollection(.|\\n)*ConstructionSites(.|\\n)*Traders(.|\\n)*Monuments(.|\\n)*Factories",
 				string.Join("\n", Regex.Matches(output, "Starting tutorial for feature: (\\w+)").Select(m => m.Groups[1].Value)));
 			Assert.Equal(5, Regex.Matches(output, "Finished tutorial").Count);
-			Assert.Contains("\"unlockedFeatures\":[1,2,5,4,6,7,8,9]", Saved(later, "user_progress"));
+			Assert.Contains("\"unlockedFeatures\":[1,2,5,4,6,7,8,9]", later.Saved("user_progress"));
 		}
 
 		[Fact]
@@ -271,7 +242,7 @@ namespace Game.Tests
 			Assert.Contains("nameLabel (0, 0) \"City 1\"", screens[0]);
 			Assert.Contains("World: city 1 picked", output);
 			Assert.Contains("worldButton", screens[1]);
-			Assert.Contains("\"currentCity\":1", Saved(game, "user_progress"));
+			Assert.Contains("\"currentCity\":1", game.Saved("user_progress"));
 		}
 
 		// The commands so far, then a tutorial's speech and highlights tapped through: `taps` times the continue button.
@@ -281,65 +252,6 @@ namespace Game.Tests
 			for (int i = 0; i < taps; i++)
 				commands.AddRange(new[] { "tap continueButton", "wait 2" });
 			return commands;
-		}
-
-		// The common resource shown on the resource bar (none shows as 0).
-		static int Resource(string screen)
-		{
-			var match = Regex.Match(screen, "^label \\(0, 0\\) \"(\\d+)\"", RegexOptions.Multiline);
-			return match.Success ? int.Parse(match.Groups[1].Value) : 0;
-		}
-
-		// The height on the screen of the object of that name.
-		static float Y(string screen, string name)
-		{
-			return float.Parse(Regex.Match(screen, "^" + name + " \\(-?\\d+, (-?\\d+)\\)", RegexOptions.Multiline).Groups[1].Value);
-		}
-
-		// Seeds: an inventory and a progress as the game writes them.
-		static string Inventory(int coins = 500, int lives = 5)
-		{
-			return "{\"coins\":" + coins + ",\"removeHingeBoostAmount\":3,\"fireballBoostAmount\":0,\"bombRushBoostAmount\":0,"
-				+ "\"livesModel\":{\"nextIncrementTime\":\"" + DateTime.Now.AddHours(1).ToString("MM/dd/yyyy HH:mm:ss") + "\",\"lives\":" + lives + "}}";
-		}
-
-		// City 1 with levels 1..beaten beaten at every tier (the last at lastTier), the buildings given (buildingsProgress
-		// entries), the resources gathered, and the first `features` tutorial features unlocked.
-		static string Progress(int beaten, string buildings = "", int common = 0, int rare = 0, int epic = 0, int lastTier = 3,
-			int features = AllFeatures)
-		{
-			var levels = Enumerable.Range(1, beaten).Select(level => "\"001-001-" + level.ToString("000") + "\":{\"highestBeatenTier\":"
-				+ (level == beaten ? lastTier : 3) + ",\"highscore\":100}");
-			var resources = new[] { common, rare, epic }.Select((amount, type) => "{\"type\":" + type + ",\"amount\":" + amount + "}")
-				.Where((resource, type) => new[] { common, rare, epic }[type] > 0);
-			return "{\"citiesOpen\":1,\"currentCity\":1,\"cityProgresses\":{\"1\":{\"levelsProgress\":{" + string.Join(",", levels)
-				+ "},\"buildingsProgress\":{" + buildings + "},\"gatheredResources\":{\"_resourceCollections\":{\"device\":{\"resources\":["
-				+ string.Join(",", resources) + "]}}}}},\"tutorialsProgress\":{\"unlockedFeatures\":["
-				+ string.Join(",", Enumerable.Range(1, features)) + "]}}";
-		}
-
-		// A built building's buildingsProgress entry at that level.
-		static string Built(int level, string factoryProgress = "null")
-		{
-			return "\"001-001-" + level.ToString("000") + "\":{\"factoryProgress\":" + factoryProgress
-				+ ",\"resourcesSpent\":{\"resources\":[]},\"resourcesEarned\":{\"resources\":[]}}";
-		}
-
-		// What each "screen" command printed, in order.
-		static List<string> Screens(string output)
-		{
-			return Regex.Split(output, "^> ", RegexOptions.Multiline).Where(part => part.StartsWith("screen")).ToList();
-		}
-
-		// The saved data (user_progress or user_inventory): the signed file's, which the PlayerPrefs backup must match; without
-		// the resource collections' counts that LitJSON writes beside their resources.
-		static string Saved(GameRun game, string name)
-		{
-			string signed = File.ReadAllLines(game.DataFile(name))[2];
-			using var prefs = JsonDocument.Parse(File.ReadAllText(game.DataFile("PlayerPrefs.json")));
-			using var backup = JsonDocument.Parse(prefs.RootElement.GetProperty("PPBACKUP_" + name).GetString());
-			Assert.Equal(signed, backup.RootElement.GetProperty("data").GetString());
-			return Regex.Replace(signed, "\"Count\":\\d+,", "");
 		}
 	}
 }

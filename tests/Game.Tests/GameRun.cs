@@ -1,9 +1,12 @@
 using System;
 using System.Diagnostics;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
+using System.Linq;
 using System.Text.Json;
 using System.Text.RegularExpressions;
+using Xunit;
 
 namespace Game.Tests
 {
@@ -67,6 +70,19 @@ namespace Game.Tests
 			return Path.Combine(DataPath, name);
 		}
 
+		// A file of the data folder as the game saved it; of the signed user data (user_progress, user_inventory) the JSON,
+		// which the PlayerPrefs backup must match, without the "Count" that LitJSON writes beside a collection's resources.
+		public string Saved(string name)
+		{
+			if (!name.StartsWith("user_"))
+				return File.ReadAllText(DataFile(name));
+			string signed = File.ReadAllLines(DataFile(name))[2];
+			using var prefs = JsonDocument.Parse(File.ReadAllText(DataFile("PlayerPrefs.json")));
+			using var backup = JsonDocument.Parse(prefs.RootElement.GetProperty("PPBACKUP_" + name).GetString());
+			Assert.Equal(signed, backup.RootElement.GetProperty("data").GetString());
+			return Regex.Replace(signed, "\"Count\":\\d+,", "");
+		}
+
 		public void Dispose()
 		{
 			Directory.Delete(DataPath, true);
@@ -74,12 +90,16 @@ namespace Game.Tests
 				Directory.Delete(_programPath, true);
 		}
 
+		// What each "screen" command printed, in order.
+		public static List<string> Screens(string output)
+		{
+			return Regex.Split(output, "^> ", RegexOptions.Multiline).Where(part => part.StartsWith("screen\n")).Select(part => part.Substring(7)).ToList();
+		}
+
 		// What the Nth "screen" command printed (from 1).
 		public static string Screen(string output, int n)
 		{
-			string block = output.Split("> screen\n")[n];
-			int end = block.IndexOf("\n> ");
-			return end < 0 ? block : block.Substring(0, end + 1);
+			return Screens(output)[n - 1];
 		}
 
 		// The name of the object drawn at a screen position (a bubble's carries its colour), or null.
@@ -87,6 +107,12 @@ namespace Game.Tests
 		{
 			var match = Regex.Match(screen, "^(\\S+) \\(" + x + ", " + y + "\\)", RegexOptions.Multiline);
 			return match.Success ? match.Groups[1].Value : null;
+		}
+
+		// The height on the screen of the first object of that name.
+		public static int Y(string screen, string name)
+		{
+			return int.Parse(Regex.Match(screen, "^" + Regex.Escape(name) + " \\(-?\\d+, (-?\\d+)\\)", RegexOptions.Multiline).Groups[1].Value);
 		}
 
 		// The text of the first object of that name, or null.
@@ -107,6 +133,46 @@ namespace Game.Tests
 				Directory.CreateDirectory(Path.Combine(to, Path.GetRelativePath(from, directory)));
 			foreach (var file in Directory.GetFiles(from, "*", SearchOption.AllDirectories))
 				File.Copy(file, Path.Combine(to, Path.GetRelativePath(from, file)));
+		}
+	}
+
+	// Seeds: an inventory and a progress as the game writes them (LitJSON writes dates in the invariant culture).
+	public static class Seeds
+	{
+		public const string AllFeatures = "1,2,3,4,5,6,7,8,9,10,11";
+
+		// Coins, lives (the next one due at nextLife, by default not for years) and boosts.
+		public static string Inventory(int coins = 500, int lives = 5, int fireballs = 0, int bombRushes = 0, DateTime? nextLife = null)
+		{
+			return "{\"coins\":" + coins + ",\"removeHingeBoostAmount\":0,\"fireballBoostAmount\":" + fireballs + ",\"bombRushBoostAmount\":" + bombRushes
+				+ ",\"livesModel\":{\"nextIncrementTime\":\"" + (nextLife ?? new DateTime(2100, 1, 1)).ToString(CultureInfo.InvariantCulture)
+				+ "\",\"lives\":" + lives + "}}";
+		}
+
+		// City 1 with levels 1..beaten beaten at tier (the last at lastTier), or the levelsProgress entries given; the
+		// buildings given (buildingsProgress entries), the resources gathered, and the tutorial features unlocked.
+		public static string Progress(int beaten = 0, string buildings = "", int common = 0, int rare = 0, int epic = 0, int? lastTier = null,
+			string features = AllFeatures, int tier = 3, string levels = null)
+		{
+			levels ??= string.Join(",", Enumerable.Range(1, beaten).Select(level => Level(level, level == beaten ? lastTier ?? tier : tier, 100)));
+			var resources = new[] { common, rare, epic }.Select((amount, type) => "{\"type\":" + type + ",\"amount\":" + amount + "}")
+				.Where((resource, type) => new[] { common, rare, epic }[type] > 0).ToList();
+			return "{\"citiesOpen\":1,\"currentCity\":1,\"cityProgresses\":{\"1\":{\"levelsProgress\":{" + levels + "},\"buildingsProgress\":{"
+				+ buildings + "},\"gatheredResources\":{\"_resourceCollections\":{" + (resources.Count > 0 ? "\"device\":{\"resources\":["
+				+ string.Join(",", resources) + "]}" : "") + "}}}},\"tutorialsProgress\":{\"unlockedFeatures\":[" + features + "]}}";
+		}
+
+		// A levelsProgress entry.
+		public static string Level(int level, int tier, int highscore)
+		{
+			return "\"001-001-" + level.ToString("000") + "\":{\"highestBeatenTier\":" + tier + ",\"highscore\":" + highscore + "}";
+		}
+
+		// A built building's buildingsProgress entry at that level.
+		public static string Built(int level, string factoryProgress = "null")
+		{
+			return "\"001-001-" + level.ToString("000") + "\":{\"factoryProgress\":" + factoryProgress
+				+ ",\"resourcesSpent\":{\"resources\":[]},\"resourcesEarned\":{\"resources\":[]}}";
 		}
 	}
 }

@@ -3,6 +3,7 @@ using System.Linq;
 using System.Text.RegularExpressions;
 using Xunit;
 using static Game.Tests.GameRun;
+using static Game.Tests.Seeds;
 
 namespace Game.Tests
 {
@@ -10,6 +11,9 @@ namespace Game.Tests
 	// debug options start by name. Screen positions: 100 pixels a world unit, y up from the screen's bottom.
 	public class GameplayElementsTests
 	{
+		// A player past the first tutorial with the boosts unlocked.
+		static readonly string BoostsUnlocked = Progress(features: "1,3,10,11");
+
 		// Rows of the debug options' level list (the city's levels in ContentListing order).
 		const int Balloon1 = 1, Balloon2 = 2, Balloon3 = 3, Collectibles1 = 4, Fire1 = 7, Fire2 = 8, Fire3 = 9, MineCart1 = 13, MineCart2 = 14, MineCart3 = 15;
 
@@ -17,7 +21,7 @@ namespace Game.Tests
 		public void WinningABalloonLevel_TheBalloonRisesOnceTheRowAboveItIsPopped()
 		{
 			using var game = new GameRun();
-			SeedPlayer(game, coins: 0, lives: 4);
+			game.SeedPlayer(Inventory(coins: 0, lives: 4), BoostsUnlocked);
 			string output = game.Play(Level(Balloon1, "screen", "press 90 1039", "release", "wait 2", "screen", "wait 2", "screen", "wait 20",
 				"screen"));
 
@@ -28,10 +32,10 @@ namespace Game.Tests
 			Assert.Equal(0, Regex.Matches(popped, @"^Bubble\w+ \(\d+, 1039\)", RegexOptions.Multiline).Count);
 			Assert.True(Y(popped, "ObjectiveBalloon") > startY);
 			Assert.Equal("Objective complete!", Text(Screen(output, 3), "objectiveCompleteLabel"));
-			Assert.NotNull(Text(Screen(output, 4), "titleLabel"));
+			Assert.Equal("Level 0", Text(Screen(output, 4), "titleLabel"));
 			// A win gives a life back; the logic tracked the funnel step of the freed balloon.
-			Assert.Contains("\"lives\":5", File.ReadAllText(game.DataFile("user_inventory")));
-			Assert.Contains("\"step_name\":\"level5_moved_balloon1\"", File.ReadAllText(game.DataFile("tracking.log")));
+			Assert.Contains("\"lives\":5", game.Saved("user_inventory"));
+			Assert.Contains("\"step_name\":\"level5_moved_balloon1\"", game.Saved("tracking.log"));
 			Assert.DoesNotContain("[Exception]", output);
 		}
 
@@ -39,7 +43,7 @@ namespace Game.Tests
 		public void WinningAFireLevel_LightingBothFlammablesOfTheFirstRoomOpensTheSecond()
 		{
 			using var game = new GameRun();
-			SeedPlayer(game, coins: 0, lives: 4);
+			game.SeedPlayer(Inventory(coins: 0, lives: 4), BoostsUnlocked);
 			string output = game.Play(Level(Fire1, "screen", "press 340 1200", "release", "wait 1.5", "screen", "press 740 1200", "release",
 				"wait 4", "screen", "press 540 1390", "release", "wait 2", "screen", "wait 20", "screen"));
 
@@ -56,8 +60,8 @@ namespace Game.Tests
 			Assert.False(Has(nextRoom, "barrierRenderer", 540, 1700));
 			Assert.InRange(Y(nextRoom, "Flammable3"), 1340, 1440);
 			Assert.Equal("Objective complete!", Text(Screen(output, 4), "objectiveCompleteLabel"));
-			Assert.NotNull(Text(Screen(output, 5), "titleLabel"));
-			Assert.Contains("\"lives\":5", File.ReadAllText(game.DataFile("user_inventory")));
+			Assert.Equal("Level 0", Text(Screen(output, 5), "titleLabel"));
+			Assert.Contains("\"lives\":5", game.Saved("user_inventory"));
 			Assert.DoesNotContain("[Exception]", output);
 		}
 
@@ -65,7 +69,7 @@ namespace Game.Tests
 		public void WinningAMineCartLevel_TheCartRidesToEachWaypointABubbleHits()
 		{
 			using var game = new GameRun();
-			SeedPlayer(game, coins: 0, lives: 4);
+			game.SeedPlayer(Inventory(coins: 0, lives: 4), BoostsUnlocked);
 			string output = game.Play(Level(MineCart1, "screen", "press 840 900", "release", "wait 0.5", "screen", "wait 3.5", "screen",
 				"press 840 1400", "release", "wait 4", "screen", "wait 20", "screen"));
 
@@ -83,8 +87,8 @@ namespace Game.Tests
 			Assert.True(Has(won, "MineCart", 840, 1400));
 			Assert.Equal("2/2", Text(won, "progressLabel"));
 			Assert.Equal("Objective complete!", Text(won, "objectiveCompleteLabel"));
-			Assert.NotNull(Text(Screen(output, 5), "titleLabel"));
-			Assert.Contains("\"lives\":5", File.ReadAllText(game.DataFile("user_inventory")));
+			Assert.Equal("Level 0", Text(Screen(output, 5), "titleLabel"));
+			Assert.Contains("\"lives\":5", game.Saved("user_inventory"));
 			Assert.DoesNotContain("[Exception]", output);
 		}
 
@@ -191,7 +195,7 @@ namespace Game.Tests
 		public void RemoveHingeBoost_OutOfStockTheShopSellsItForCoinsAndTappingAHingeDropsWhatHangsOnIt()
 		{
 			using var game = new GameRun();
-			SeedPlayer(game, coins: 200, lives: 5);
+			game.SeedPlayer(Inventory(coins: 200), BoostsUnlocked);
 			string output = game.Play(Level(MineCart2, "tap removeHingeBoost", "wait 1", "screen", "tap buyBoostButton1", "wait 1", "screen",
 				"press 990 1039", "release", "wait 0.3", "screen", "wait 2", "screen"));
 
@@ -210,7 +214,7 @@ namespace Game.Tests
 			Assert.False(Has(dropped, @"Bubble\w+", 940, 953));
 			Assert.False(Has(dropped, @"Bubble\w+", 990, 866));
 			Assert.Equal("2", Text(dropped, "amountText"));
-			string inventory = File.ReadAllText(game.DataFile("user_inventory"));
+			string inventory = game.Saved("user_inventory");
 			Assert.Contains("\"coins\":110,", inventory);
 			Assert.Contains("\"removeHingeBoostAmount\":2,", inventory);
 			Assert.DoesNotContain("[Exception]", output);
@@ -220,7 +224,7 @@ namespace Game.Tests
 		public void FireballBoost_TheFireballBurnsThroughTheBubblesItIsAimedAt()
 		{
 			using var game = new GameRun();
-			SeedPlayer(game, coins: 0, lives: 5, fireballs: 2);
+			game.SeedPlayer(Inventory(coins: 0, fireballs: 2), BoostsUnlocked);
 			string output = game.Play(Level(MineCart2, "screen", "tap fireballBoost", "wait 1", "screen", "press 540 1386", "release",
 				"wait 2", "screen"));
 
@@ -235,7 +239,7 @@ namespace Game.Tests
 			Assert.All(burnt, p => Assert.False(Has(after, @"Bubble\w+", p[0], p[1])));
 			Assert.True(Has(after, @"Bubble\w+", 90, 1386));
 			Assert.True(Has(after, @"Bubble\w+", 540, 220));
-			Assert.Contains("\"fireballBoostAmount\":1,", File.ReadAllText(game.DataFile("user_inventory")));
+			Assert.Contains("\"fireballBoostAmount\":1,", game.Saved("user_inventory"));
 			Assert.DoesNotContain("[Exception]", output);
 		}
 
@@ -243,15 +247,15 @@ namespace Game.Tests
 		public void BombRushBoost_ActivatingItDropsBombsOnTheBubbles()
 		{
 			using var game = new GameRun();
-			SeedPlayer(game, coins: 0, lives: 5, bombRushes: 2);
+			game.SeedPlayer(Inventory(coins: 0, bombRushes: 2), BoostsUnlocked);
 			string output = game.Play(Level(MineCart2, "tap bombRushBoost", "wait 1", "screen", "tap activationButton", "wait 2", "screen"));
 
 			string ready = Screen(output, 1);
-			Assert.NotNull(Text(ready, "amountText"));
+			Assert.Equal("2", Text(ready, "amountText"));
 			Assert.DoesNotContain("Bomb (", ready);
 			string dropped = Screen(output, 2);
 			Assert.True(Regex.Matches(dropped, @"^Bomb \(", RegexOptions.Multiline).Count > 0);
-			Assert.Contains("\"bombRushBoostAmount\":1,", File.ReadAllText(game.DataFile("user_inventory")));
+			Assert.Contains("\"bombRushBoostAmount\":1,", game.Saved("user_inventory"));
 			Assert.DoesNotContain("[Exception]", output);
 		}
 
@@ -275,7 +279,7 @@ namespace Game.Tests
 			// The second shot brings a popup, which its close button closes.
 			Assert.Equal("Match three bubbles of a colour to pop them.", Text(Screen(output, 5), "label"));
 			Assert.DoesNotContain("Match three", Screen(output, 6));
-			Assert.Contains("\"step_name\":\"level3_tapped_swap\"", File.ReadAllText(game.DataFile("tracking.log")));
+			Assert.Contains("\"step_name\":\"level3_tapped_swap\"", game.Saved("tracking.log"));
 			Assert.DoesNotContain("[Exception]", output);
 		}
 
@@ -285,7 +289,7 @@ namespace Game.Tests
 			using var game = new GameRun();
 			string level = game.Asset("StreamingAssets/city1__lvl_collectibles_1/LevelConfigWrapper.json");
 			File.WriteAllText(level, File.ReadAllText(level).Replace("\"numberOfShots\": 8", "\"numberOfShots\": 1"));
-			SeedPlayer(game, coins: 0, lives: 4);
+			game.SeedPlayer(Inventory(coins: 0, lives: 4), BoostsUnlocked);
 			string output = game.Play(Level(Collectibles1, "press 540 600", "move 540 1500", "release", "wait 5", "screen"));
 
 			Assert.Equal("Out of shots!", Text(Screen(output, 1), "headerLabel"));
@@ -301,7 +305,7 @@ namespace Game.Tests
 			string configs = game.Asset("Resources/Config/Configs.json");
 			string newerVersion = File.ReadAllText(configs).Replace("\"latestVersion\": \"1.0.0\"", "\"latestVersion\": \"2.0.0\"");
 			File.WriteAllText(configs, newerVersion.Replace("\"allowedErrorClasses\": []", "\"allowedErrorClasses\": [\"UnityException\"]"));
-			SeedPlayer(game, coins: 0, lives: 5);
+			game.SeedPlayer(Inventory(coins: 0), BoostsUnlocked);
 			Assert.Contains("No valid button boost type", game.Play(Level(Balloon1, "tap bombRushBoost", "wait 1")));
 			Assert.DoesNotContain("SoftUpdateRoot", game.Play("wait 5", "quit"));
 
@@ -309,7 +313,7 @@ namespace Game.Tests
 			game.Play(Level(Balloon1, "tap bombRushBoost", "wait 1"));
 			Assert.Contains("Show Modal: SoftUpdateRoot", game.Play("wait 5", "tap updateButton", "wait 1", "quit"));
 			Assert.DoesNotContain("SoftUpdateRoot", game.Play("wait 5", "quit"));
-			string tracking = File.ReadAllText(game.DataFile("tracking.log"));
+			string tracking = game.Saved("tracking.log");
 			Assert.Single(Regex.Matches(tracking, "soft_update_after_error"));
 			Assert.Contains("soft_update_clicked", tracking);
 		}
@@ -321,15 +325,6 @@ namespace Game.Tests
 				"wait 8", "tap continueButton", "wait 2" }.Concat(commands).Append("quit").ToArray();
 		}
 
-		// A saved player with these coins, lives (none coming back soon) and boosts, and the boosts unlocked.
-		static void SeedPlayer(GameRun game, int coins, int lives, int fireballs = 0, int bombRushes = 0)
-		{
-			game.SeedPlayer(
-				"{\"coins\":" + coins + ",\"removeHingeBoostAmount\":0,\"fireballBoostAmount\":" + fireballs + ",\"bombRushBoostAmount\":" + bombRushes
-				+ ",\"livesModel\":{\"nextIncrementTime\":\"01/01/2100 00:00:00\",\"lives\":" + lives + "}}",
-				"{\"citiesOpen\":1,\"currentCity\":1,\"cityProgresses\":{},\"tutorialsProgress\":{\"unlockedFeatures\":[1,3,10,11]}}");
-		}
-
 		// Whether an object whose name matches the pattern is drawn at a screen position.
 		static bool Has(string screen, string name, int x, int y)
 		{
@@ -339,11 +334,6 @@ namespace Game.Tests
 		static int X(string screen, string name)
 		{
 			return int.Parse(Regex.Match(screen, "^" + name + " \\((-?\\d+), ", RegexOptions.Multiline).Groups[1].Value);
-		}
-
-		static int Y(string screen, string name)
-		{
-			return int.Parse(Regex.Match(screen, "^" + name + " \\(-?\\d+, (-?\\d+)\\)", RegexOptions.Multiline).Groups[1].Value);
 		}
 
 		// The bubbles on the screen, each with its position.

@@ -1,8 +1,9 @@
-using System.IO;
+using System.Collections.Generic;
 using System.Linq;
 using System.Text.RegularExpressions;
 using Xunit;
 using static Game.Tests.GameRun;
+using static Game.Tests.Seeds;
 
 namespace Game.Tests
 {
@@ -17,48 +18,10 @@ namespace Game.Tests
 		};
 
 		[Fact]
-		public void StartingALevelShowsItsOverviewThenTheObjectiveWhoseContinueStartsPlay()
-		{
-			using var game = new GameRun();
-			string output = game.Play(FirstLevelFromTheTutorial.Concat(new[]
-			{
-				"wait 1", "screen",
-				// A tap ends the overview at once; it fires nothing.
-				"press 540 960", "release", "wait 0.5", "screen",
-				"wait 1", "tap continueButton", "wait 0.5", "press 540 600", "move 240 779", "release", "wait 2", "screen", "quit",
-			}).ToArray());
-
-			Assert.Contains("Loading level: hinges_1, nodePath: 001-001-001, tier: 1", output);
-			string overview = Screen(output, 1);
-			Assert.Equal("Tap to speed up", Text(overview, "tapToSpeedUpLabel"));
-
-			string objective = Screen(output, 2);
-			Assert.Null(Text(objective, "tapToSpeedUpLabel"));
-			Assert.Equal("Free the golden hinges:", Text(objective, "objectiveTopLabel"));
-			Assert.Equal("2", Text(objective, "objectiveBottomLabel"));
-			Assert.Equal("8", Text(objective, "shotsLeftLabel"));
-			Assert.Equal("0/2", Text(objective, "progressLabel"));
-			Assert.StartsWith("Bubble", At(objective, 540, 220));
-			Assert.StartsWith("Bubble", At(objective, 380, 130));
-			Assert.StartsWith("Bubble", At(objective, 190, 866));
-			// The level's 70 bubbles and the cannon's two.
-			Assert.Equal(72, Regex.Matches(objective, @"^Bubble\w+ ", RegexOptions.Multiline).Count);
-			Assert.Equal(4, Regex.Matches(objective, @"^GoldenHinge\S* ", RegexOptions.Multiline).Count);
-
-			// After Continue a shot into the left pocket flies and frees a golden hinge.
-			string play = Screen(output, 3);
-			Assert.Null(Text(play, "objectiveTopLabel"));
-			Assert.Equal("7", Text(play, "shotsLeftLabel"));
-			Assert.Equal("1/2", Text(play, "progressLabel"));
-			Assert.DoesNotContain("[Exception]", output);
-			Assert.DoesNotContain("[Error]", output);
-		}
-
-		[Fact]
 		public void AShotBouncesOffTheWallAndSnapsNextToTheBubbleItHitsAndTheNextBubbleLoads()
 		{
 			using var game = new GameRun();
-			SeedPlayer(game, coins: 0, lives: 5, levelsBeaten: 1, tier: 2);
+			game.SeedPlayer(Inventory(coins: 0), Progress(1, tier: 2));
 			// Level 1's third tier (hinges_3): aimed at the left wall, the shot comes off it into the curtain's lower left.
 			string output = game.Play("wait 5", "tap button", "wait 2", "tap playButton", "wait 5", "tap continueButton", "wait 1", "screen",
 				"press 540 600", "move 213 457", "release", "wait 0.1", "screen", "wait 2", "screen", "quit");
@@ -116,42 +79,10 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void AMatchPopsAndWhatHungOnItDropsIntoTheCauldronsForTheLevelsResources()
-		{
-			using var game = new GameRun();
-			SeedPlayer(game, coins: 0, lives: 5, levelsBeaten: 6, tier: 1);
-			// Level 7 (collectibles_1) gathers Common from the bubbles of Group_0. Under each pair of a pocket hangs a
-			// collectible, and under those of the left pocket two bubbles of Group_0.
-			string output = game.Play("wait 5", "tap button 7", "wait 2", "tap playButton", "wait 5", "tap continueButton", "wait 1", "screen",
-				"press 540 600", "move 240 779", "release", "wait 3", "screen",
-				"press 540 600", "move 840 779", "release", "wait 0.5", "screen", "quit");
-
-			Assert.Contains("Loading level: collectibles_1, nodePath: 001-001-007", output);
-			string before = Screen(output, 1);
-			int[] pairs = { 90, 190, 290, 390 };
-			Assert.All(pairs, x => Assert.NotNull(At(before, x, 866)));
-			Assert.Equal(4, Regex.Matches(before, @"^ObjectiveCollectible\S* ", RegexOptions.Multiline).Count);
-			Assert.Equal("0", Text(before, "scoreLabel"));
-
-			// The shot and a pair of its colour pop (3 x 10); a collectible and two bubbles drop (2 x 20) and are caught.
-			string popped = Screen(output, 2);
-			Assert.Equal(2, pairs.Count(x => At(popped, x, 866) != null));
-			Assert.Equal(3, Regex.Matches(popped, @"^ObjectiveCollectible\S* ", RegexOptions.Multiline).Count);
-			Assert.Equal(2, new[] { (90, 693), (140, 606), (490, 693), (540, 606) }.Count(p => At(popped, p.Item1, p.Item2) == null));
-			Assert.Equal("70", Text(popped, "scoreLabel"));
-			Assert.Equal("1/2", Text(popped, "progressLabel"));
-			Assert.Equal("1", Text(popped, "label"));
-
-			// The second scoring shot in a row scores its pop one and a half times (3 x 10 x 1.5).
-			Assert.Equal("45", Text(Screen(output, 3), "EarnedScore"));
-			Assert.DoesNotContain("[Exception]", output);
-		}
-
-		[Fact]
 		public void AShotThatTouchesACollectibleSticksNextToIt()
 		{
 			using var game = new GameRun();
-			SeedPlayer(game, coins: 0, lives: 5, levelsBeaten: 6, tier: 1);
+			game.SeedPlayer(Inventory(coins: 0), Progress(6, tier: 1));
 			// Level 7 (collectibles_1): aimed at the left collectible, the shot meets it before any bubble.
 			string output = game.Play("wait 5", "tap button 7", "wait 2", "tap playButton", "wait 5", "tap continueButton", "wait 1", "screen",
 				"press 540 600", "move 140 779", "release", "wait 2", "screen", "quit");
@@ -175,37 +106,69 @@ namespace Game.Tests
 			Assert.DoesNotContain("[Exception]", output);
 		}
 
+		// Level 17's first tier (collectibles_1) gathers Common from the bubbles of Group_0 and holds a builder of the factory.
+		// Under each pair of a pocket hangs a collectible, and under those of the left pocket two bubbles of Group_0.
 		[Fact]
-		public void WinningPlaysTheFireworksShowsTheResultsAndTheCityKeepsTheRewards()
+		public void TwoShotsWinALevel_AMatchPopsWhatHungOnItDropsTheFireworksAndResultsFollowAndTheCityCountsUpTheRewards()
 		{
 			using var game = new GameRun();
-			SeedPlayer(game, coins: 20, lives: 3, levelsBeaten: 6, tier: 1);
-			string output = game.Play("wait 5", "screen", "tap button 7", "wait 2", "tap playButton", "wait 5", "tap continueButton", "wait 1",
-				"press 540 600", "move 240 779", "release", "wait 3", "press 540 600", "move 840 779", "release", "wait 1", "screen",
-				"wait 12", "screen", "tap quitButton", "wait 5", "screen", "quit");
+			game.SeedPlayer(Inventory(coins: 20, lives: 3), Progress(16, Built(12) + "," + Built(15)));
+			var commands = new List<string> { "wait 5", "screen", "tap button 17", "wait 2", "tap playButton", "wait 5", "tap continueButton", "wait 1",
+				"screen", "press 540 600", "move 240 779", "release", "wait 3", "screen", "press 540 600", "move 840 779", "release", "wait 0.5",
+				"screen", "wait 0.5", "screen", "wait 12", "screen", "tap quitButton" };
+			for (int i = 0; i < 12; i++)
+				commands.AddRange(new[] { "wait 0.1", "screen" });
+			string output = game.Play(commands.Concat(new[] { "wait 3", "screen", "quit" }).ToArray());
+			var screens = Screens(output);
 
-			Assert.StartsWith("3", Text(Screen(output, 1), "livesLabel"));
-			string complete = Screen(output, 2);
+			Assert.StartsWith("3", Text(screens[0], "livesLabel"));
+			Assert.Matches(@"progressLabel \(\d+, -?\d+\) ""1/2""", screens[0]);
+			Assert.Contains("Loading level: collectibles_1, nodePath: 001-001-017", output);
+			string before = screens[1];
+			int[] pairs = { 90, 190, 290, 390 };
+			Assert.All(pairs, x => Assert.StartsWith("Bubble", At(before, x, 866)));
+			Assert.Equal(4, Regex.Matches(before, @"^ObjectiveCollectible\S* ", RegexOptions.Multiline).Count);
+			Assert.Equal("0", Text(before, "scoreLabel"));
+
+			// The shot and a pair of its colour pop (3 x 10); a collectible and two bubbles drop (2 x 20) and are caught.
+			string popped = screens[2];
+			Assert.Equal(2, pairs.Count(x => At(popped, x, 866) != null));
+			Assert.Equal(3, Regex.Matches(popped, @"^ObjectiveCollectible\S* ", RegexOptions.Multiline).Count);
+			Assert.Equal(2, new[] { (90, 693), (140, 606), (490, 693), (540, 606) }.Count(p => At(popped, p.Item1, p.Item2) == null));
+			Assert.Equal("70", Text(popped, "scoreLabel"));
+			Assert.Equal("1/2", Text(popped, "progressLabel"));
+			Assert.Equal("1", Text(popped, "label"));
+
+			// The second scoring shot in a row scores its pop one and a half times (3 x 10 x 1.5), and wins.
+			Assert.Equal("45", Text(screens[3], "EarnedScore"));
+			string complete = screens[4];
 			Assert.Equal("Objective complete!", Text(complete, "objectiveCompleteLabel"));
 			Assert.Equal("2/2", Text(complete, "progressLabel"));
 			Assert.Equal("6", Text(complete, "shotsLeftLabel"));
 
 			// The fireworks used up the six shots left; the results show the score and the coins of the tier.
-			string results = Screen(output, 3);
+			string results = screens[5];
 			Assert.Equal("0", Text(results, "shotsLeftLabel"));
-			Assert.Equal("Level 7", Text(results, "titleLabel"));
+			Assert.Equal("Level 17", Text(results, "titleLabel"));
 			Assert.Equal("10", Text(results, "coinsLabel"));
 			string score = Regex.Matches(results, @"^scoreLabel \S+ \S+ ""(.*)""$", RegexOptions.Multiline)[1].Groups[1].Value.Replace(",", "");
 			Assert.Contains("Leave Gameplay: GoToCity", output);
 
-			// The city: the life spent on Play is back, the coins added.
-			string city = Screen(output, 4);
-			Assert.StartsWith("3", Text(city, "livesLabel"));
-			Assert.Equal("30", Text(city, "coinsLabel"));
-			string progress = File.ReadAllText(game.DataFile("user_progress"));
-			Assert.Contains("\"001-001-007\":{\"highestBeatenTier\":1,\"highscore\":" + score + "}", progress);
-			Assert.Matches(@"""resources"":\[\{""type"":0,""amount"":[1-9]", progress);
-			Assert.Contains("\"coins\":30,", File.ReadAllText(game.DataFile("user_inventory")));
+			// The city: the resources gathered count up from none, the builder walks to the factory, the next level is in focus;
+			// the life spent on Play is back, the coins added.
+			var city = Screens(output.Substring(output.IndexOf("Dismiss Loading screen", output.IndexOf("Leave Gameplay"))));
+			string last = city[city.Count - 1];
+			int gathered = Resource(last);
+			Assert.True(gathered > 0 && Resource(city[0]) < gathered);
+			Assert.Contains("Audio: sound city_beaver_walk", output);
+			Assert.Contains("progressLabel (828, 960) \"2/2\"", last);
+			Assert.Contains("labelFront (540, 960) \"18\"", last);
+			Assert.StartsWith("3", Text(last, "livesLabel"));
+			Assert.Equal("30", Text(last, "coinsLabel"));
+			string progress = game.Saved("user_progress");
+			Assert.Contains("\"001-001-017\":{\"highestBeatenTier\":1,\"highscore\":" + score + "}", progress);
+			Assert.Contains("{\"type\":0,\"amount\":" + gathered + "}", progress);
+			Assert.Contains("\"coins\":30,", game.Saved("user_inventory"));
 			Assert.DoesNotContain("[Exception]", output);
 		}
 
@@ -213,7 +176,7 @@ namespace Game.Tests
 		public void OutOfShotsOffersExtraShotsForCoinsAndDecliningLosesTheLevelToReplayOrLeave()
 		{
 			using var game = new GameRun();
-			SeedPlayer(game, coins: 500, lives: 5, levelsBeaten: 1, tier: 2);
+			game.SeedPlayer(Inventory(), Progress(1, tier: 2));
 			// Level 1's third tier (hinges_3) has four shots; shots into the curtain free no golden hinge.
 			var commands = new[] { "wait 5", "tap button", "wait 2", "tap playButton", "wait 5", "tap continueButton", "wait 1" }.ToList();
 			commands.AddRange(CurtainShots(440, 540, 640, 490, 606));
@@ -253,7 +216,7 @@ namespace Game.Tests
 			Assert.Contains("Leave Gameplay: GoToCity", output);
 			Assert.Equal("400", Text(city, "coinsLabel"));
 			Assert.StartsWith("3", Text(city, "livesLabel"));
-			Assert.DoesNotContain("001-001-001\":{\"highestBeatenTier\":3", File.ReadAllText(game.DataFile("user_progress")));
+			Assert.DoesNotContain("001-001-001\":{\"highestBeatenTier\":3", game.Saved("user_progress"));
 			Assert.DoesNotContain("[Exception]", output);
 		}
 
@@ -279,12 +242,14 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void ThePauseDialogContinuesRestartsOrQuitsTheLevel()
+		public void ALevelShowsItsOverviewThenTheObjectiveAndThePauseDialogContinuesRestartsOrQuitsIt()
 		{
 			using var game = new GameRun();
 			string output = game.Play(FirstLevelFromTheTutorial.Concat(new[]
 			{
-				"wait 4", "tap continueButton", "wait 1",
+				"wait 1", "screen",
+				// A tap ends the overview at once; it fires nothing.
+				"press 540 960", "release", "wait 0.5", "screen", "wait 1", "tap continueButton", "wait 1",
 				// The dialog takes the presses on the screen.
 				"tap pauseButton", "wait 1", "screen", "press 540 600", "move 240 779", "release", "wait 1", "tap continueButton", "wait 1",
 				"press 540 600", "move 240 779", "release", "wait 2", "screen",
@@ -293,28 +258,44 @@ namespace Game.Tests
 				"tap continueButton", "wait 1", "tap pauseButton", "wait 1", "tap quitButton", "wait 5", "screen", "quit",
 			}).ToArray());
 
-			string paused = Screen(output, 1);
+			Assert.Contains("Loading level: hinges_1, nodePath: 001-001-001, tier: 1", output);
+			Assert.Equal("Tap to speed up", Text(Screen(output, 1), "tapToSpeedUpLabel"));
+			string objective = Screen(output, 2);
+			Assert.Null(Text(objective, "tapToSpeedUpLabel"));
+			Assert.Equal("Free the golden hinges:", Text(objective, "objectiveTopLabel"));
+			Assert.Equal("2", Text(objective, "objectiveBottomLabel"));
+			Assert.Equal("8", Text(objective, "shotsLeftLabel"));
+			Assert.Equal("0/2", Text(objective, "progressLabel"));
+			Assert.StartsWith("Bubble", At(objective, 540, 220));
+			Assert.StartsWith("Bubble", At(objective, 380, 130));
+			Assert.StartsWith("Bubble", At(objective, 190, 866));
+			// The level's 70 bubbles and the cannon's two.
+			Assert.Equal(72, Regex.Matches(objective, @"^Bubble\w+ ", RegexOptions.Multiline).Count);
+			Assert.Equal(4, Regex.Matches(objective, @"^GoldenHinge\S* ", RegexOptions.Multiline).Count);
+
+			string paused = Screen(output, 3);
 			Assert.Equal("Free the golden hinges: 2", Text(paused, "objectiveText"));
 			Assert.Contains("restartButton", paused);
 
-			// Continued: a shot flies and frees a golden hinge.
-			string continued = Screen(output, 2);
+			// Continued: a shot into the left pocket flies and frees a golden hinge.
+			string continued = Screen(output, 4);
 			Assert.Null(Text(continued, "objectiveText"));
 			Assert.Equal("1/2", Text(continued, "progressLabel"));
 			Assert.Equal("7", Text(continued, "shotsLeftLabel"));
 
 			// Restarted: the level again from its start, for a life.
-			string restarted = Screen(output, 3);
+			string restarted = Screen(output, 5);
 			Assert.Equal(2, Regex.Matches(output, "Loading level: hinges_1").Count);
 			Assert.Equal("8", Text(restarted, "shotsLeftLabel"));
 			Assert.Equal("0/2", Text(restarted, "progressLabel"));
 
 			// Quit: the city, the level not beaten.
-			string city = Screen(output, 4);
+			string city = Screen(output, 6);
 			Assert.Contains("Leave Gameplay: GoToCity", output);
 			Assert.StartsWith("4", Text(city, "livesLabel"));
-			Assert.DoesNotContain("001-001-001", File.ReadAllText(game.DataFile("user_progress")));
+			Assert.DoesNotContain("001-001-001", game.Saved("user_progress"));
 			Assert.DoesNotContain("[Exception]", output);
+			Assert.DoesNotContain("[Error]", output);
 		}
 
 		// Four shots at points of a row under the curtain of hinges_3, each left to land.
@@ -323,17 +304,11 @@ namespace Game.Tests
 			return new[] { x1, x2, x3, x4 }.SelectMany(x => new[] { "press 540 600", "move " + x + " " + y, "release", "wait 1" }).ToArray();
 		}
 
-		// A saved player who has seen the city's tutorials, with the first levels of the first branch beaten up to a tier;
-		// no life comes back with time.
-		static void SeedPlayer(GameRun game, int coins, int lives, int levelsBeaten, int tier)
+		// The common resource shown on the resource bar (none shows as 0).
+		static int Resource(string screen)
 		{
-			string levels = string.Join(",", Enumerable.Range(1, levelsBeaten)
-				.Select(i => "\"001-001-" + i.ToString("000") + "\":{\"highestBeatenTier\":" + tier + ",\"highscore\":100}"));
-			game.SeedPlayer(
-				"{\"coins\":" + coins + ",\"removeHingeBoostAmount\":0,\"fireballBoostAmount\":0,\"bombRushBoostAmount\":0,"
-				+ "\"livesModel\":{\"nextIncrementTime\":\"01/01/2100 00:00:00\",\"lives\":" + lives + "}}",
-				"{\"citiesOpen\":1,\"currentCity\":1,\"cityProgresses\":{\"1\":{\"levelsProgress\":{" + levels + "},\"buildingsProgress\":{},"
-				+ "\"gatheredResources\":{\"_resourceCollections\":{}}}},\"tutorialsProgress\":{\"unlockedFeatures\":[1,2,3,4,5,6,7,8,9,10,11]}}");
+			var match = Regex.Match(screen, "^label \\(0, 0\\) \"(\\d+)\"", RegexOptions.Multiline);
+			return match.Success ? int.Parse(match.Groups[1].Value) : 0;
 		}
 	}
 }

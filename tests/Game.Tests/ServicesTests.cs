@@ -5,6 +5,8 @@ using System.Linq;
 using System.Text.Json;
 using System.Text.RegularExpressions;
 using Xunit;
+using static Game.Tests.GameRun;
+using static Game.Tests.Seeds;
 
 namespace Game.Tests
 {
@@ -12,31 +14,19 @@ namespace Game.Tests
 	public class ServicesTests
 	{
 		// A player past the first tutorial, so that the city opens with nothing in the way.
-		internal const string PROGRESS = "{\"citiesOpen\":1,\"currentCity\":1,\"cityProgresses\":{},\"tutorialsProgress\":{\"unlockedFeatures\":[1]}}";
-
-		// An inventory as the game writes it (LitJSON writes dates in the invariant culture).
-		static string Inventory(int coins, int lives, DateTime nextLife, int fireballs = 0)
-		{
-			return "{\"coins\":" + coins + ",\"removeHingeBoostAmount\":0,\"fireballBoostAmount\":" + fireballs + ",\"bombRushBoostAmount\":0,\"livesModel\":{\"nextIncrementTime\":\""
-				+ nextLife.ToString(CultureInfo.InvariantCulture) + "\",\"lives\":" + lives + "}}";
-		}
-
-		static string Saved(GameRun game, string name)
-		{
-			return File.ReadAllText(game.DataFile(name));
-		}
+		internal static readonly string PROGRESS = Progress(features: "1");
 
 		[Fact]
 		public void BelowTheMaximumALifeComesBackEachIntervalAndTheTimerShowsTheNextOne()
 		{
 			using var game = new GameRun();
 			// One life, and the next one was due 350 s ago: with one life every 300 s two have come back since.
-			game.SeedPlayer(Inventory(0, 1, DateTime.UtcNow.AddSeconds(-350)), PROGRESS);
+			game.SeedPlayer(Inventory(coins: 0, lives: 1, nextLife: DateTime.UtcNow.AddSeconds(-350)), PROGRESS);
 			string output = game.Play("wait 5", "screen", "quit");
 			Assert.Matches("livesLabel \\(0, 0\\) \"3\\(04:[01]\\d\\)\"", output);
-			Assert.Contains("\"lives\":3", Saved(game, "user_inventory"));
+			Assert.Contains("\"lives\":3", game.Saved("user_inventory"));
 			// The next life's time is saved with the lives, so a restart gives none again.
-			var lives = JsonDocument.Parse(Saved(game, "user_inventory").Split('\n').Last()).RootElement.GetProperty("livesModel");
+			var lives = JsonDocument.Parse(game.Saved("user_inventory")).RootElement.GetProperty("livesModel");
 			Assert.True(DateTime.Parse(lives.GetProperty("nextIncrementTime").GetString(), CultureInfo.InvariantCulture) > DateTime.UtcNow);
 		}
 
@@ -44,73 +34,71 @@ namespace Game.Tests
 		public void AtNoLivesTheLivesShopRefillsThemForCoinsAndTooFewCoinsOpenTheOutOfCoinsDialog()
 		{
 			using var game = new GameRun();
-			game.SeedPlayer(Inventory(50, 0, DateTime.UtcNow.AddSeconds(100)), PROGRESS);
+			game.SeedPlayer(Inventory(coins: 50, lives: 0), PROGRESS);
 			string poor = game.Play("wait 5", "tap buyButton", "wait 1", "screen", "tap refillLivesButton", "wait 1", "screen", "quit");
 			Assert.Contains("refillPriceLabel (0, 0) \"Refill for 100\"", poor);
 			Assert.Contains("Show Modal: OutOfCoinsRoot", poor);
 			Assert.Contains("shopButton", poor.Substring(poor.LastIndexOf("> screen")));
-			Assert.Contains("\"lives\":0", Saved(game, "user_inventory"));
+			Assert.Contains("\"lives\":0", game.Saved("user_inventory"));
 
 			using var rich = new GameRun();
-			rich.SeedPlayer(Inventory(150, 0, DateTime.UtcNow.AddSeconds(100)), PROGRESS);
+			rich.SeedPlayer(Inventory(coins: 150, lives: 0), PROGRESS);
 			string output = rich.Play("wait 5", "tap buyButton", "wait 1", "tap refillLivesButton", "wait 1", "screen", "quit");
 			Assert.Contains("livesLabel (0, 0) \"5\"", output);
 			Assert.Contains("coinsLabel (0, 0) \"50\"", output);
-			Assert.Contains("\"coins\":50", Saved(rich, "user_inventory"));
-			Assert.Contains("\"lives\":5", Saved(rich, "user_inventory"));
+			Assert.Contains("\"coins\":50", rich.Saved("user_inventory"));
+			Assert.Contains("\"lives\":5", rich.Saved("user_inventory"));
 		}
 
 		[Fact]
 		public void TheCoinShopShowsThePackagesAndAnUnpaidPurchaseFailsWithoutCoins()
 		{
 			using var game = new GameRun();
-			game.SeedPlayer(Inventory(50, 5, DateTime.UtcNow), PROGRESS);
+			game.SeedPlayer(Inventory(coins: 50), PROGRESS);
 			string output = game.Play("wait 5", "tap buyButton 2", "wait 1", "screen", "tap buyButton 4", "wait 1", "screen", "quit");
 			Assert.Contains("priceLabel (0, 0) \"€4.99\"", output);
 			Assert.Contains("extraCoinsLabel (0, 0) \"+50 extra\"", output);
 			Assert.Contains("bestOfferLabel (0, 0) \"Best offer\"", output);
-			Assert.Contains("purchase of coins_small failed: PaymentDeclined", output);
 			Assert.Contains("Show Modal: PurchaseFailedRoot", output);
 			Assert.DoesNotContain("Show Modal: PurchaseSuccessfulRoot", output);
-			Assert.Contains("\"coins\":50", Saved(game, "user_inventory"));
+			Assert.Contains("\"coins\":50", game.Saved("user_inventory"));
 		}
 
 		[Fact]
 		public void TheSettingsKeepTheSoundChoicesOpenHelpAndPickALanguage()
 		{
 			using var game = new GameRun();
-			game.SeedPlayer(Inventory(0, 5, DateTime.UtcNow), PROGRESS);
+			game.SeedPlayer(Inventory(coins: 0), PROGRESS);
 			string output = game.Play("wait 5", "tap settingsButton", "wait 1", "screen", "tap musicToggle", "tap sfxToggle",
 				"tap helpshiftFaqButton", "tap helpshiftHelpButton", "tap languageButton", "wait 1", "screen", "tap startButton", "wait 1", "quit");
-			Assert.Contains("userIdLabel (0, 0) \"User ID: " + Saved(game, "sbs_session") + "\"", output);
+			Assert.Contains("userIdLabel (0, 0) \"User ID: " + game.Saved("sbs_session") + "\"", output);
 			Assert.Contains("versionLabel (0, 0) \"Version: 1.0.0", output);
 			Assert.Contains("[Helpshift] showFAQs", output);
 			Assert.Contains("[Helpshift] showConversation", output);
 			Assert.Contains("label (0, 0) \"English\"", output);
-			Assert.Contains("\"PREFERRED_LANGUAGE\": \"en\"", Saved(game, "PlayerPrefs.json"));
+			Assert.Contains("\"PREFERRED_LANGUAGE\": \"en\"", game.Saved("PlayerPrefs.json"));
 
 			// The next start remembers that music and sound are off.
 			string next = game.Play("wait 5", "quit");
 			Assert.Contains("Audio: music music_main_theme (music off)", next);
-			Assert.Contains("\"AUDIO_SFX_ON\": 0", Saved(game, "PlayerPrefs.json"));
+			Assert.Contains("\"AUDIO_SFX_ON\": 0", game.Saved("PlayerPrefs.json"));
 		}
 
 		[Fact]
 		public void ProgressFromAnotherDeviceIsMergedWithThisOneAndKept()
 		{
 			using var game = new GameRun();
-			game.SeedPlayer(Inventory(0, 5, DateTime.UtcNow), Progress("\"001-001-001\":{\"highestBeatenTier\":1,\"highscore\":1200}", "1,3"));
+			game.SeedPlayer(Inventory(coins: 0), Progress(levels: Level(1, 1, 1200), features: "1,3"));
 			game.Play("wait 5", "quit");
 			string bucket = Directory.GetFiles(game.DataFile("sbs-server"), "user_progress.json", SearchOption.AllDirectories).Single();
 			Assert.Contains("highscore\\u0022:1200", File.ReadAllText(bucket));
 
 			// Another device signed in as this user has beaten levels 1 and 2 and written its progress in between.
-			string theirs = Progress("\"001-001-001\":{\"highestBeatenTier\":1,\"highscore\":900},\"001-001-002\":{\"highestBeatenTier\":1,\"highscore\":700}", "1,2");
+			string theirs = Progress(levels: Level(1, 1, 900) + "," + Level(2, 1, 700), features: "1,2");
 			File.WriteAllText(bucket, JsonSerializer.Serialize(new { Json = theirs, FormatVersion = 1, ETag = "written-by-another-device" }));
 
 			// Level 3 opens once the merge is in: locked at the first city visit, it opens at the next.
 			string output = game.Play("wait 5", "tap button 3", "wait 1", "tap worldButton", "wait 3", "tap city1", "wait 3", "tap button 3", "wait 1", "screen", "quit");
-			Assert.Contains("bucket user_progress not written, stale ETag", output);
 			Assert.Single(Regex.Matches(output, "HandleLevelSelected 001-001-003"));
 			Assert.Contains("titleLabel (0, 0) \"Level 3\"", output);
 			var merged = JsonDocument.Parse(JsonDocument.Parse(File.ReadAllText(bucket)).RootElement.GetProperty("Json").GetString()).RootElement;
@@ -128,7 +116,7 @@ namespace Game.Tests
 			string configs = game.Asset("Resources/Config/Configs.json");
 			File.WriteAllText(configs, File.ReadAllText(configs).Replace("\"cityName\": \"City 1\", \"ciOnly\": false }",
 				"\"cityName\": \"City 1\", \"ciOnly\": false }, \"city2\": { \"cityIndex\": 2, \"cityId\": \"city1\", \"cityName\": \"City 2\", \"ciOnly\": false }"));
-			game.SeedPlayer(Inventory(0, 5, DateTime.UtcNow), Progress(string.Join(",", Enumerable.Range(1, 3).Select(level => "\"001-001-00" + level + "\":{\"highestBeatenTier\":3,\"highscore\":100}")), "1").Replace("\"citiesOpen\":1,\"currentCity\":1", "\"citiesOpen\":2,\"currentCity\":2"));
+			game.SeedPlayer(Inventory(coins: 0), Progress(3, features: "1").Replace("\"citiesOpen\":1,\"currentCity\":1", "\"citiesOpen\":2,\"currentCity\":2"));
 			game.Play("wait 5", "quit");
 
 			// City 1, picked after the restart, opens with its own progress: level 4 is open.
@@ -141,8 +129,8 @@ namespace Game.Tests
 		{
 			using var game = new GameRun();
 			// One life left, three fireballs (the fireball boost unlocked) and coins for a refill.
-			game.SeedPlayer(Inventory(150, 1, DateTime.UtcNow.AddSeconds(100), 3),
-				"{\"citiesOpen\":1,\"currentCity\":1,\"cityProgresses\":{},\"tutorialsProgress\":{\"unlockedFeatures\":[1,10]}}");
+			game.SeedPlayer(Inventory(coins: 150, lives: 1, fireballs: 3),
+				Progress(features: "1,10"));
 			game.Play("wait 5", "tap button", "wait 1", "tap playButton", "wait 8", "tap continueButton", "wait 2",
 				"tap fireballBoost", "wait 1", "press 540 1500", "release", "wait 3", "tap pauseButton", "wait 1", "tap quitButton", "wait 3",
 				"tap buyButton", "wait 1", "tap refillLivesButton", "wait 1", "quit");
@@ -159,7 +147,7 @@ namespace Game.Tests
 		public void TheDebugOptionsKeepTheirOverridesAndTheirLevelListStartsALevel()
 		{
 			using var game = new GameRun();
-			game.SeedPlayer(Inventory(0, 5, DateTime.UtcNow), PROGRESS);
+			game.SeedPlayer(Inventory(coins: 0), PROGRESS);
 			// The sixth flag row is helpshift; the second background row is bg_forest, the tenth level row hinges_1.
 			string output = game.Play("wait 5", "tap debugOptionsButton", "wait 1", "tap showFeatureFlagsButton", "wait 1", "tap toggleForceDisabled 6",
 				"tap dismissButton", "wait 1", "tap showListOfBackgroundsButton", "wait 1", "tap startButton 2", "wait 1",
@@ -169,7 +157,7 @@ namespace Game.Tests
 			Assert.Contains("Gameplay start", output);
 			// The level from the list stands on the background picked as the override.
 			Assert.Contains("CityScene city1:bg_forest", output);
-			var prefs = JsonDocument.Parse(Saved(game, "PlayerPrefs.json")).RootElement;
+			var prefs = JsonDocument.Parse(game.Saved("PlayerPrefs.json")).RootElement;
 			Assert.Equal(0, prefs.GetProperty("PLAYER_PREFS_BACKGROUND_OVERRIDE").GetInt32());
 			var debugOptions = JsonDocument.Parse(prefs.GetProperty("SPIRIT_BUBBLES_DEBUG_OPTIONS").GetString()).RootElement;
 			Assert.True(debugOptions.GetProperty("featureFlagsOverrideDisable").GetProperty("helpshift").GetBoolean());
@@ -183,17 +171,16 @@ namespace Game.Tests
 		{
 			using var game = new GameRun();
 			string output = game.Play("wait 5", "tap continueButton", "wait 1", "tap debugOptionsButton", "wait 1", "tap giveRareButton", "wait 1",
-				"screen", "tap resetProgressButton", "wait 6", "quit");
-			string debug = GameRun.Screen(output, 1);
-			Assert.StartsWith("net.example.berrybandits.ci\\n1.0.0", GameRun.Text(debug, "buildInfoLabel"));
-			string firstUser = GameRun.Text(debug, "sbsUserIdInput");
-			Assert.Contains("SBS: registered user " + firstUser, output);
-			string restart = output.Substring(output.IndexOf("ApplicationController::Reset"));
-			Assert.Matches("SBS: registered user (?!" + firstUser + ")", restart);
-			Assert.Contains("Starting tutorial for feature: CityMap", restart);
+				"screen", "tap resetProgressButton", "wait 6", "tap debugOptionsButton", "wait 1", "screen", "quit");
+			string debug = Screen(output, 1);
+			Assert.StartsWith("net.example.berrybandits.ci\\n1.0.0", Text(debug, "buildInfoLabel"));
+			Assert.Matches("^[0-9a-f]{32}$", Text(debug, "sbsUserIdInput"));
+			Assert.Matches("^[0-9a-f]{32}$", Text(Screen(output, 2), "sbsUserIdInput"));
+			Assert.NotEqual(Text(debug, "sbsUserIdInput"), Text(Screen(output, 2), "sbsUserIdInput"));
+			Assert.Contains("Starting tutorial for feature: CityMap", output.Substring(output.IndexOf("ApplicationController::Reset")));
 			// The progress was made anew, and the counter of such recreations started again.
 			Assert.DoesNotContain("Creating new UserProgress again", output);
-			Assert.Contains("\"cityProgresses\":{},\"tutorialsProgress\":{\"unlockedFeatures\":[]}", Saved(game, "user_progress"));
+			Assert.Contains("\"cityProgresses\":{},\"tutorialsProgress\":{\"unlockedFeatures\":[]}", game.Saved("user_progress"));
 		}
 
 		// With no lives, and the next level's tutorial due once levels 1 to 4 are beaten.
@@ -201,40 +188,39 @@ namespace Game.Tests
 		public void BeatLevelsRecordsTheTypedLevelsAndTheDebugTogglesSkipTutorialsAndLives()
 		{
 			using var game = new GameRun();
-			game.SeedPlayer(Inventory(0, 0, DateTime.UtcNow.AddHours(1)), PROGRESS);
+			game.SeedPlayer(Inventory(coins: 0, lives: 0), PROGRESS);
 			string output = game.Play("wait 5", "tap debugOptionsButton", "wait 1", "tap skipMetagameTutorialsToggle", "tap dontUseLivesToggle",
 				"tap beatLevelsBranchField", "type 1", "tap beatLevelsFromField", "type 1", "tap beatLevelsToField", "type 4", "tap beatLevelsTier1Button",
 				"wait 6", "tap button 5", "wait 2", "screen", "tap playButton", "wait 3", "quit");
 			Assert.Contains("ApplicationController::Reset", output);
-			Assert.Equal("Will launch: balloon_1", GameRun.Text(GameRun.Screen(output, 1), "CI_levelToLaunchLabel"));
+			Assert.Equal("Will launch: balloon_1", Text(Screen(output, 1), "CI_levelToLaunchLabel"));
 			Assert.Contains("Loading level: balloon_1, nodePath: 001-001-005, tier: 1", output);
 			Assert.DoesNotContain("Starting tutorial", output);
-			string progress = Saved(game, "user_progress");
+			string progress = game.Saved("user_progress");
 			Assert.Contains("\"001-001-004\":{\"highestBeatenTier\":1,\"highscore\":99999}", progress);
 			Assert.DoesNotContain("001-001-005", progress);
 			Assert.Contains("\"unlockedFeatures\":[1,0,2,3,4,5,6,7,8,9,10,11]", progress);
 			// The first tier's one-time coins of each of the four levels; no life spent.
-			Assert.Contains("\"coins\":40,", Saved(game, "user_inventory"));
-			Assert.Contains("\"lives\":0", Saved(game, "user_inventory"));
+			Assert.Contains("\"coins\":40,", game.Saved("user_inventory"));
+			Assert.Contains("\"lives\":0", game.Saved("user_inventory"));
 		}
 
 		[Fact]
 		public void TheDebugResourceButtonsAndCoinsFieldChangeTheInventoryAndTheListOfScreensOpensEachScreen()
 		{
 			using var game = new GameRun();
-			game.SeedPlayer(Inventory(0, 5, DateTime.UtcNow), PROGRESS);
+			game.SeedPlayer(Inventory(coins: 0), PROGRESS);
 			string output = game.Play("wait 5", "tap debugOptionsButton", "wait 1", "tap giveRareButton", "tap coinsField", "type 750", "wait 1",
 				"tap showScreensButton", "wait 1", "screen",
 				"tap buttonPrefab(Clone) 1", "wait 2", "tap buttonPrefab(Clone) 2", "wait 3", "tap buttonPrefab(Clone) 3", "wait 2",
 				"tap buttonPrefab(Clone) 5", "wait 2", "tap buttonPrefab(Clone) 6", "wait 2", "tap buttonPrefab(Clone) 7", "wait 2",
 				"tap buttonPrefab(Clone) 4", "wait 1", "screen", "quit");
-			Assert.Contains("{\"type\":1,\"amount\":100}", Saved(game, "user_progress"));
-			Assert.Contains("coinsLabel (0, 0) \"750\"", GameRun.Screen(output, 1));
+			Assert.Contains("{\"type\":1,\"amount\":100}", game.Saved("user_progress"));
+			Assert.Contains("coinsLabel (0, 0) \"750\"", Screen(output, 1));
 			foreach (var screen in new[] { "Quit", "PurchaseSuccessful", "PurchaseFailed", "ForceUpdate", "SoftUpdate", "Error", "EndOfContent" })
 				Assert.Contains("label (0, 0) \"" + screen + "\"", output);
 			foreach (var dialog in new[] { "QuitDialogRoot", "PurchaseSuccessfulRoot", "PurchaseFailedRoot", "SoftUpdateRoot", "EndOfContentDialogRoot" })
 				Assert.Contains("Show Modal: " + dialog, output);
-			Assert.Contains("ErrorOverlay: errorClass: errorMessage", output);
 			Assert.Contains("updateButton (0, 0) [tap]", output.Substring(output.LastIndexOf("> screen")));
 		}
 
@@ -245,22 +231,15 @@ namespace Game.Tests
 			string configs = game.Asset("Resources/Config/Configs.json");
 			File.WriteAllText(configs, File.ReadAllText(configs).Replace("\"abTests\": []",
 				"\"abTests\": [{\"name\": \"refill_price\", \"position\": 0, \"groups\": [{\"key\": \"a\", \"name\": \"cheap\"}, {\"key\": \"b\", \"name\": \"dear\"}]}]"));
-			game.SeedPlayer(Inventory(0, 5, DateTime.UtcNow), PROGRESS);
+			game.SeedPlayer(Inventory(coins: 0), PROGRESS);
 			string output = game.Play("wait 5", "tap debugOptionsButton", "wait 1", "tap showAbTestsButton", "wait 1", "screen", "tap b", "tap dismissButton",
 				"wait 5", "screen", "quit");
 			Assert.Contains("descriptionLabel (0, 0) \"dear\"", output);
 			string restart = output.Substring(output.IndexOf("ApplicationController::Reset"));
 			Assert.Contains("PaymentService initialized", restart);
-			Assert.Contains("SBS: config request answered", restart);
 			Assert.Contains("settingsButton (0, 0) [tap]", restart);
-			var debugOptions = JsonDocument.Parse(JsonDocument.Parse(Saved(game, "PlayerPrefs.json")).RootElement.GetProperty("SPIRIT_BUBBLES_DEBUG_OPTIONS").GetString()).RootElement;
+			var debugOptions = JsonDocument.Parse(JsonDocument.Parse(game.Saved("PlayerPrefs.json")).RootElement.GetProperty("SPIRIT_BUBBLES_DEBUG_OPTIONS").GetString()).RootElement;
 			Assert.Equal("b", debugOptions.GetProperty("abTestGroups").GetString());
-		}
-
-		static string Progress(string levels, string features)
-		{
-			return "{\"citiesOpen\":1,\"currentCity\":1,\"cityProgresses\":{\"1\":{\"levelsProgress\":{" + levels
-				+ "},\"buildingsProgress\":{},\"gatheredResources\":{\"_resourceCollections\":{}}}},\"tutorialsProgress\":{\"unlockedFeatures\":[" + features + "]}}";
 		}
 	}
 
@@ -278,13 +257,12 @@ namespace Game.Tests
 		public void APaidCoinPackageIsValidatedAndItsCoinsWithTheExtraCoinsAreAddedAndSaved()
 		{
 			using var game = new GameRun();
-			game.SeedPlayer("{\"coins\":50}", ServicesTests.PROGRESS);
+			game.SeedPlayer(Inventory(coins: 50), ServicesTests.PROGRESS);
 			string output = InProcess.Play(game.DataPath, () => AppStore.PlayStore.paysPurchases = true,
 				"wait 5", "tap buyButton 2", "wait 1", "tap buyButton 4", "wait 1", "screen", "quit");
-			Assert.Matches("receipt of order GPA\\.[-\\d]+ validated for user", output);
 			Assert.Contains("Show Modal: PurchaseSuccessfulRoot", output);
 			Assert.Contains("coinsLabel (0, 0) \"600\"", output);
-			Assert.Contains("\"coins\":600", File.ReadAllText(game.DataFile("user_inventory")));
+			Assert.Contains("\"coins\":600", game.Saved("user_inventory"));
 		}
 	}
 

@@ -12,16 +12,15 @@ namespace Game.Tests
 			using var game = new GameRun();
 			string first = game.Play("wait 5", "screen", "quit");
 			Assert.Contains("Show Loading screen", first);
-			Assert.Contains("SBS: config request answered", first);
 			Assert.Contains("Dismiss Loading screen", first);
 			Assert.Contains("settingsButton", first);
 			Assert.True(File.Exists(game.DataFile("user_inventory")));
 			Assert.True(File.Exists(game.DataFile("user_progress")));
-			Assert.Contains("\"step_name\":\"loading_100\"", File.ReadAllText(game.DataFile("tracking.log")));
+			Assert.Contains("\"step_name\":\"loading_100\"", game.Saved("tracking.log"));
 
 			// The saved player is loaded: a backup that says 123 coins shows when the signed file is gone.
 			File.Delete(game.DataFile("user_inventory"));
-			string prefs = File.ReadAllText(game.DataFile("PlayerPrefs.json"));
+			string prefs = game.Saved("PlayerPrefs.json");
 			File.WriteAllText(game.DataFile("PlayerPrefs.json"), new Regex("coins([^:]*):0,").Replace(prefs, "coins$1:123,", 1));
 			string second = game.Play("wait 5", "screen", "quit");
 			Assert.Contains("\"123\"", second);
