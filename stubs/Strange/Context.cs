@@ -11,7 +11,6 @@ namespace strange.extensions.context.api
 		IContext Start();
 		void AddContext(IContext context);
 		void RemoveContext(IContext context);
-		object GetContextView();
 	}
 }
 
@@ -22,14 +21,12 @@ namespace strange.extensions.context.impl
 		// The first context made becomes this; later ones become its children. Set it to null to start afresh.
 		public static IContext firstContext;
 
-		private readonly object contextView;
 		private readonly List<Context> children = new List<Context>();
 		private Context parent;
 		private bool removed;
 
 		public Context(object view)
 		{
-			contextView = view;
 			if (firstContext == null)
 			{
 				firstContext = this;
@@ -99,11 +96,6 @@ namespace strange.extensions.context.impl
 
 		private protected virtual void DropBindings()
 		{
-		}
-
-		public object GetContextView()
-		{
-			return contextView;
 		}
 	}
 

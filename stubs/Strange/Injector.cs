@@ -17,7 +17,6 @@ namespace strange.extensions.injector.api
 	{
 		IInjectionBinding ToValue(object value);
 		IInjectionBinding ToSingleton();
-		IInjectionBinding To<T>();
 		IInjectionBinding To(object typeOrInstance);
 		IInjectionBinding CrossContext();
 	}
@@ -28,7 +27,6 @@ namespace strange.extensions.injector.api
 		IInjectionBinding Bind<T>();
 		IInjectionBinding Bind(Type type);
 		T GetInstance<T>();
-		object GetInstance(Type type);
 	}
 
 	public interface ICrossContextInjectionBinder : IInjectionBinder
@@ -190,11 +188,6 @@ namespace strange.extensions.injector.impl
 			kind = Kind.Singleton;
 			value = null;
 			return this;
-		}
-
-		public IInjectionBinding To<T>()
-		{
-			return To(typeof(T));
 		}
 
 		public IInjectionBinding To(object typeOrInstance)

@@ -116,11 +116,6 @@ namespace UnityEngine
 		{
 			get { return m_AssetBundle; }
 		}
-
-		public string error
-		{
-			get { return m_Error; }
-		}
 	}
 
 	public static class Caching

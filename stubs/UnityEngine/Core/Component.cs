@@ -1,5 +1,4 @@
 // Stand-in for the Unity engine (UnityEngine): Component, Behaviour and MonoBehaviour with coroutines.
-using System;
 using System.Collections;
 using System.Collections.Generic;
 
@@ -52,11 +51,6 @@ namespace UnityEngine
 			return m_GameObject.GetComponent<T>();
 		}
 
-		public Component GetComponent(Type type)
-		{
-			return m_GameObject.GetComponent(type);
-		}
-
 		public T[] GetComponents<T>()
 		{
 			return m_GameObject.GetComponents<T>();
@@ -75,11 +69,6 @@ namespace UnityEngine
 		public T GetComponentInParent<T>()
 		{
 			return m_GameObject.GetComponentInParent<T>();
-		}
-
-		public void SendMessage(string methodName, object value = null)
-		{
-			m_GameObject.SendMessage(methodName, value);
 		}
 
 		internal override void DestroyNow()
@@ -139,22 +128,10 @@ namespace UnityEngine
 				routine.Stop();
 		}
 
-		public void StopCoroutine(IEnumerator routine)
-		{
-			foreach (var c in m_Coroutines.ToArray())
-				if (c.m_Root == routine)
-					c.Stop();
-		}
-
 		public void StopAllCoroutines()
 		{
 			foreach (var c in m_Coroutines.ToArray())
 				c.Stop();
-		}
-
-		public void Invoke(string methodName, float time)
-		{
-			Player.Schedule(this, methodName, time);
 		}
 
 		internal override void DestroyWithObject(bool wasActive)

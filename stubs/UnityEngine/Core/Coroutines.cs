@@ -58,21 +58,6 @@ namespace UnityEngine
 		}
 	}
 
-	public class WaitWhile : CustomYieldInstruction
-	{
-		readonly Func<bool> m_Predicate;
-
-		public WaitWhile(Func<bool> predicate)
-		{
-			m_Predicate = predicate;
-		}
-
-		public override bool keepWaiting
-		{
-			get { return m_Predicate(); }
-		}
-	}
-
 	public class AsyncOperation : YieldInstruction
 	{
 		internal bool m_Done;
@@ -95,7 +80,6 @@ namespace UnityEngine
 
 		readonly MonoBehaviour m_Owner;
 		readonly Stack<IEnumerator> m_Stack = new Stack<IEnumerator>();
-		internal readonly IEnumerator m_Root;
 		object m_Waiting;
 		float m_WaitUntil;
 		int m_StartFrame;
@@ -104,7 +88,6 @@ namespace UnityEngine
 		Coroutine(MonoBehaviour owner, IEnumerator routine)
 		{
 			m_Owner = owner;
-			m_Root = routine;
 			m_Stack.Push(routine);
 		}
 

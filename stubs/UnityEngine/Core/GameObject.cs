@@ -56,11 +56,6 @@ namespace UnityEngine
 			get { return this; }
 		}
 
-		public Scene scene
-		{
-			get { return new Scene(transform.root.gameObject.m_Scene); }
-		}
-
 		public bool activeSelf
 		{
 			get { return m_ActiveSelf; }

@@ -74,11 +74,6 @@ namespace UnityEngine
 			return s_keyFrames.TryGetValue(key, out int frame) && frame == Time.frameCount;
 		}
 
-		public static bool GetKey(KeyCode key)
-		{
-			return GetKeyDown(key);
-		}
-
 		// The host's changes take effect in the next frame.
 		internal static void SetMouse(Vector3 position, bool down)
 		{

@@ -29,11 +29,6 @@ namespace UnityEngine
 			return found;
 		}
 
-		internal static bool Has(MonoBehaviour target, string name)
-		{
-			return Find(target.GetType(), name) != null;
-		}
-
 		// Calls the message if the behaviour has it; an exception is logged, as the engine does.
 		internal static object Send(MonoBehaviour target, string name, object argument = null)
 		{

@@ -63,13 +63,6 @@ namespace UnityEngine
 			return !IsNull(o);
 		}
 
-		internal Object ShallowClone()
-		{
-			var clone = (Object)MemberwiseClone();
-			clone.m_InstanceId = ++s_nextId;
-			return clone;
-		}
-
 		// Destroys at the end of the frame (Player.EndOfFrame), or after t seconds of scaled time.
 		public static void Destroy(Object obj, float t = 0f)
 		{
@@ -145,26 +138,6 @@ namespace UnityEngine
 		public static T Instantiate<T>(T original, Transform parent) where T : Object
 		{
 			return (T)Cloning.Instantiate(original, parent, false, null, null);
-		}
-
-		public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object
-		{
-			return (T)Cloning.Instantiate(original, parent, worldPositionStays, null, null);
-		}
-
-		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
-		{
-			return (T)Cloning.Instantiate(original, null, false, position, rotation);
-		}
-
-		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object
-		{
-			return (T)Cloning.Instantiate(original, parent, false, position, rotation);
-		}
-
-		public static Object Instantiate(Object original)
-		{
-			return Cloning.Instantiate(original, null, false, null, null);
 		}
 	}
 }

@@ -130,15 +130,6 @@ namespace UnityEngine
 			s_timers.Add((Time.time + delay, () => Object.Destroy(obj)));
 		}
 
-		internal static void Schedule(MonoBehaviour target, string method, float delay)
-		{
-			s_timers.Add((Time.time + delay, () =>
-			{
-				if (target != null && target.isActiveAndEnabled)
-					Messages.Send(target, method);
-			}));
-		}
-
 		internal static void OnComponentAdded(Component component)
 		{
 			if (component is MonoBehaviour mb)

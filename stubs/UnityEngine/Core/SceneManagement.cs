@@ -19,7 +19,6 @@ namespace UnityEngine.SceneManagement
 	{
 		internal readonly string name;
 		internal readonly List<GameObject> roots = new List<GameObject>();
-		internal bool loaded = true;
 
 		internal SceneData(string name)
 		{
@@ -34,21 +33,6 @@ namespace UnityEngine.SceneManagement
 		internal Scene(SceneData data)
 		{
 			m_Data = data;
-		}
-
-		public string name
-		{
-			get { return m_Data?.name; }
-		}
-
-		public bool isLoaded
-		{
-			get { return m_Data != null && m_Data.loaded; }
-		}
-
-		public bool IsValid()
-		{
-			return m_Data != null;
 		}
 
 		public GameObject[] GetRootGameObjects()
@@ -73,11 +57,6 @@ namespace UnityEngine.SceneManagement
 			var scene = new SceneData(name);
 			s_loaded.Add(scene);
 			return scene;
-		}
-
-		public static Scene GetActiveScene()
-		{
-			return new Scene(s_active);
 		}
 
 		public static int sceneCount
@@ -151,7 +130,6 @@ namespace UnityEngine.SceneManagement
 				{
 					foreach (var go in old.roots.ToArray())
 						go.DestroyNow();
-					old.loaded = false;
 					s_loaded.Remove(old);
 				}
 			}

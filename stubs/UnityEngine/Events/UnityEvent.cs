@@ -45,11 +45,6 @@ namespace UnityEngine.Events
 			(m_Calls ??= new List<UnityAction<T0>>()).Add(call);
 		}
 
-		public void RemoveListener(UnityAction<T0> call)
-		{
-			m_Calls?.RemoveAll(c => c.Equals(call));
-		}
-
 		public void Invoke(T0 arg0)
 		{
 			if (m_Calls == null)

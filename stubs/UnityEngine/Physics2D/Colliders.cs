@@ -129,11 +129,6 @@ namespace UnityEngine
 			}
 		}
 
-		public bool OverlapPoint(Vector2 point)
-		{
-			return GetShape().Contains(point);
-		}
-
 		// A bare Collider2D (as RequireComponent adds it) covers its sprite, else a unit square.
 		internal virtual Shape2D GetShape()
 		{

@@ -9,8 +9,6 @@ namespace UnityEngine
 		// Unity's built-in layers, then the game's (src/Layers.cs) in order from 8.
 		static readonly string[] s_names = BuildNames();
 
-		int m_Mask;
-
 		static string[] BuildNames()
 		{
 			var names = new string[32];
@@ -26,30 +24,9 @@ namespace UnityEngine
 			return names;
 		}
 
-		public int value
-		{
-			get { return m_Mask; }
-			set { m_Mask = value; }
-		}
-
-		public static implicit operator int(LayerMask mask)
-		{
-			return mask.m_Mask;
-		}
-
-		public static implicit operator LayerMask(int intVal)
-		{
-			return new LayerMask { m_Mask = intVal };
-		}
-
 		public static int NameToLayer(string layerName)
 		{
 			return System.Array.IndexOf(s_names, layerName);
-		}
-
-		public static string LayerToName(int layer)
-		{
-			return layer >= 0 && layer < 32 ? s_names[layer] ?? "" : "";
 		}
 
 		public static int GetMask(params string[] layerNames)
@@ -315,8 +292,8 @@ namespace UnityEngine
 				else
 				{
 					Vector2 relative = e.phase == "Exit" ? Velocity(e.b) - Velocity(e.a) : e.relative;
-					Deliver(e.a, "OnCollision" + e.phase + "2D", new Collision2D(e.b, e.a, relative));
-					Deliver(e.b, "OnCollision" + e.phase + "2D", new Collision2D(e.a, e.b, -relative));
+					Deliver(e.a, "OnCollision" + e.phase + "2D", new Collision2D(e.b, relative));
+					Deliver(e.b, "OnCollision" + e.phase + "2D", new Collision2D(e.a, -relative));
 				}
 			}
 		}

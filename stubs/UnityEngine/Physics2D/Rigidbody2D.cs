@@ -20,12 +20,6 @@ namespace UnityEngine
 			Physics2D.s_bodies.Add(this);
 		}
 
-		public Vector2 position
-		{
-			get { return transform.position; }
-			set { transform.position = new Vector3(value.x, value.y, transform.position.z); }
-		}
-
 		internal bool IsSimulated
 		{
 			get { return simulated && !m_Destroyed && gameObject.activeInHierarchy; }
@@ -75,28 +69,21 @@ namespace UnityEngine
 		}
 	}
 
-	// What one side of a contact sees: collider, rigidbody and gameObject are the other side's; otherCollider is its own.
+	// What one side of a contact sees: collider, rigidbody and gameObject are the other side's.
 	public class Collision2D
 	{
 		Collider2D m_Collider;
-		Collider2D m_OtherCollider;
 		Vector2 m_RelativeVelocity;
 
-		internal Collision2D(Collider2D collider, Collider2D otherCollider, Vector2 relativeVelocity)
+		internal Collision2D(Collider2D collider, Vector2 relativeVelocity)
 		{
 			m_Collider = collider;
-			m_OtherCollider = otherCollider;
 			m_RelativeVelocity = relativeVelocity;
 		}
 
 		public Collider2D collider
 		{
 			get { return m_Collider; }
-		}
-
-		public Collider2D otherCollider
-		{
-			get { return m_OtherCollider; }
 		}
 
 		public Rigidbody2D rigidbody
@@ -107,11 +94,6 @@ namespace UnityEngine
 		public GameObject gameObject
 		{
 			get { return m_Collider.gameObject; }
-		}
-
-		public Transform transform
-		{
-			get { return m_Collider.transform; }
 		}
 
 		public Vector2 relativeVelocity

@@ -14,16 +14,6 @@ namespace UnityEngine
 		{
 		}
 
-		public Rect rect
-		{
-			get { return m_Rect; }
-		}
-
-		public float pixelsPerUnit
-		{
-			get { return m_PixelsPerUnit; }
-		}
-
 		// Local bounds around the centre pivot.
 		public Bounds bounds
 		{
@@ -111,7 +101,6 @@ namespace UnityEngine
 		int[] m_Triangles = new int[0];
 		Vector2[] m_Uv = new Vector2[0];
 		Color32[] m_Colors32 = new Color32[0];
-		Bounds m_Bounds;
 		bool m_Readable = true;
 
 		public Mesh()
@@ -191,27 +180,14 @@ namespace UnityEngine
 			}
 		}
 
-		public Bounds bounds
-		{
-			get { return m_Bounds; }
-		}
-
 		public void MarkDynamic()
 		{
 		}
 
+		// Nothing reads a mesh's bounds; like the engine, the call needs the mesh data readable.
 		public void RecalculateBounds()
 		{
-			if (!CheckReadable())
-				return;
-			if (m_Vertices.Length == 0)
-			{
-				m_Bounds = new Bounds();
-				return;
-			}
-			m_Bounds = new Bounds(m_Vertices[0], Vector3.zero);
-			foreach (var v in m_Vertices)
-				m_Bounds.Encapsulate(v);
+			CheckReadable();
 		}
 
 		public void UploadMeshData(bool markNoLongerReadable)

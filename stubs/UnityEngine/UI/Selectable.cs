@@ -10,19 +10,12 @@ namespace UnityEngine.UI
 	public class Selectable : MonoBehaviour, IPointerDownHandler, IPointerUpHandler
 	{
 		bool m_Interactable = true;
-		Graphic m_TargetGraphic;
 		[NonSerialized] bool m_Pressed;
 
 		public bool interactable
 		{
 			get { return m_Interactable; }
 			set { m_Interactable = value; }
-		}
-
-		public Graphic targetGraphic
-		{
-			get { return m_TargetGraphic; }
-			set { m_TargetGraphic = value; }
 		}
 
 		// Interactable, and no enabled CanvasGroup up the parents forbids interaction.

@@ -23,11 +23,6 @@ namespace UnityEngine
 		{
 			height = 8f;
 		}
-
-		public SpaceAttribute(float height)
-		{
-			this.height = height;
-		}
 	}
 
 	[AttributeUsage(AttributeTargets.Field)]

@@ -27,20 +27,6 @@ namespace UnityEngine
 			m_Height = size.y;
 		}
 
-		public static Rect zero { get { return new Rect(0f, 0f, 0f, 0f); } }
-
-		public float x
-		{
-			get { return m_XMin; }
-			set { m_XMin = value; }
-		}
-
-		public float y
-		{
-			get { return m_YMin; }
-			set { m_YMin = value; }
-		}
-
 		public float width
 		{
 			get { return m_Width; }
@@ -83,26 +69,6 @@ namespace UnityEngine
 			}
 		}
 
-		public Vector2 min
-		{
-			get { return new Vector2(xMin, yMin); }
-			set
-			{
-				xMin = value.x;
-				yMin = value.y;
-			}
-		}
-
-		public Vector2 max
-		{
-			get { return new Vector2(xMax, yMax); }
-			set
-			{
-				xMax = value.x;
-				yMax = value.y;
-			}
-		}
-
 		public float xMin
 		{
 			get { return Math.Min(m_XMin, m_XMin + m_Width); }
@@ -140,26 +106,6 @@ namespace UnityEngine
 		public bool Contains(Vector2 point)
 		{
 			return point.x >= xMin && point.x < xMax && point.y >= yMin && point.y < yMax;
-		}
-
-		public bool Contains(Vector3 point)
-		{
-			return Contains(new Vector2(point.x, point.y));
-		}
-
-		public bool Overlaps(Rect other)
-		{
-			return other.xMax > xMin && other.xMin < xMax && other.yMax > yMin && other.yMin < yMax;
-		}
-
-		public static bool operator ==(Rect lhs, Rect rhs)
-		{
-			return lhs.Equals(rhs);
-		}
-
-		public static bool operator !=(Rect lhs, Rect rhs)
-		{
-			return !lhs.Equals(rhs);
 		}
 
 		public override bool Equals(object other)
