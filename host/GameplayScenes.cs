@@ -233,11 +233,7 @@ static class GameplayScenes
 		BuildLevelElements(scene);
 
 		// The whole screen takes the presses that aim and shoot; the UI above it takes its own.
-		var input = Get<GameplayInputEngine>(scene);
-		input.gameObject.AddComponent<Image>();
-		var inputRect = (RectTransform)input.transform;
-		inputRect.sizeDelta = new Vector2(Screen.width, Screen.height);
-		inputRect.position = new Vector3(Screen.width / 2f, Screen.height / 2f, 0f);
+		FullScreen(Get<GameplayInputEngine>(scene).gameObject);
 	}
 
 	// The prefabs of the level elements, laid out as their prefab files lay them out: colliders, tags and looks.

@@ -155,8 +155,8 @@ namespace Game.Tests
 			string features = AllFeatures, int tier = 3, string levels = null)
 		{
 			levels ??= string.Join(",", Enumerable.Range(1, beaten).Select(level => Level(level, level == beaten ? lastTier ?? tier : tier, 100)));
-			var resources = new[] { common, rare, epic }.Select((amount, type) => "{\"type\":" + type + ",\"amount\":" + amount + "}")
-				.Where((resource, type) => new[] { common, rare, epic }[type] > 0).ToList();
+			var resources = new[] { common, rare, epic }.Select((amount, type) => (amount, type)).Where(resource => resource.amount > 0)
+				.Select(resource => "{\"type\":" + resource.type + ",\"amount\":" + resource.amount + "}").ToList();
 			return "{\"citiesOpen\":1,\"currentCity\":1,\"cityProgresses\":{\"1\":{\"levelsProgress\":{" + levels + "},\"buildingsProgress\":{"
 				+ buildings + "},\"gatheredResources\":{\"_resourceCollections\":{" + (resources.Count > 0 ? "\"device\":{\"resources\":["
 				+ string.Join(",", resources) + "]}" : "") + "}}}},\"tutorialsProgress\":{\"unlockedFeatures\":[" + features + "]}}";

@@ -56,7 +56,7 @@ namespace Alsanor.Services.KeyValueStore
         void Write(string userId, string bucket, ISbsData data, ISbsData merged, SbsMergeHandler mergeHandler, int attempts, Promise<SbsWriteResult> promise)
         {
             string key = ETagKey(userId, bucket);
-            string eTag = PlayerPrefs.GetString(ETAG_PREFS_PREFIX + key, null);
+            string eTag = PlayerPrefs.GetString(key, null);
             try
             {
                 SbsServer.WriteBucket(userId, bucket, data.Data, data.FormatVersion, eTag, (written, stored) =>
@@ -99,13 +99,16 @@ namespace Alsanor.Services.KeyValueStore
 
         static void SaveETag(string key, string eTag)
         {
-            PlayerPrefs.SetString(ETAG_PREFS_PREFIX + key, eTag);
+            PlayerPrefs.SetString(key, eTag);
             PlayerPrefs.Save();
         }
 
+        /// <summary>
+        /// The PlayerPrefs key that keeps the bucket's ETag.
+        /// </summary>
         static string ETagKey(string userId, string bucket)
         {
-            return userId + "/" + bucket;
+            return ETAG_PREFS_PREFIX + userId + "/" + bucket;
         }
     }
 }
