@@ -47,6 +47,7 @@ static class CityScenes
 		Player.RegisterScene(nameof(DebugListOfScreensRoot), new[] { typeof(DebugListOfScreensRoot) },
 			scene => Child(Get<DebugListOfScreensRoot>(scene).buttonPrefab.transform, "label", Vector3.zero).AddComponent<Text>());
 		Player.RegisterScene(nameof(DebugOptionsRoot), new[] { typeof(DebugOptionsRoot) }, BuildDebugOptions);
+		Player.RegisterScene(nameof(DebugOptionsABTestsRoot), new[] { typeof(DebugOptionsABTestsRoot) }, BuildABTests);
 		Player.RegisterScene(nameof(EndOfContentDialogRoot), new[] { typeof(EndOfContentDialogRoot) },
 			scene => Get<EndOfContentDialogRoot>(scene).label.text = L.Format(LocaKeys.CITY_end_of_content_dialog));
 	}
@@ -135,6 +136,15 @@ static class CityScenes
 		Child(root.transform, "buildInfoLabel", Vector3.zero).AddComponent<Text>().gameObject.AddComponent<DebugOptionsBuildInfoLabel>();
 		Child(root.transform, "sbsUserIdInput", Vector3.zero).AddComponent<InputField>().gameObject.AddComponent<DebugOptionsSBSUserIdInput>();
 	}
+
+	// An A/B test's group buttons lie in its toggle, which holds their toggle group.
+	static void BuildABTests(Scene scene)
+	{
+		var test = Get<DebugOptionsABTestsRoot>(scene).togglePrefab;
+		test.groupButtonPrefab.transform.SetParent(test.transform, false);
+		test.groupButtonPrefab.GetComponent<Toggle>().group = test.gameObject.AddComponent<ToggleGroup>();
+	}
+
 	// The city config from its bundle folder, read now through the engine's bundle loading (WWW opens the folder at once).
 	static CityConfig LoadCityConfig(string cityId)
 	{

@@ -224,22 +224,29 @@ namespace Game.Tests
 			Assert.Contains("updateButton (0, 0) [tap]", output.Substring(output.LastIndexOf("> screen")));
 		}
 
+		// The groups of one test act as one toggle group: q then y keeps q beside y.
 		[Fact]
-		public void ClosingAChangedABTestsScreenKeepsTheGroupsAndRestartsTheApplication()
+		public void TheABTestsScreenKeepsOneGroupATestAndRestartsTheApplicationOnlyWhenTheGroupsChanged()
 		{
 			using var game = new GameRun();
 			string configs = game.Asset("Resources/Config/Configs.json");
 			File.WriteAllText(configs, File.ReadAllText(configs).Replace("\"abTests\": []",
-				"\"abTests\": [{\"name\": \"refill_price\", \"position\": 0, \"groups\": [{\"key\": \"a\", \"name\": \"cheap\"}, {\"key\": \"b\", \"name\": \"dear\"}]}]"));
+				"\"abTests\": [{\"name\": \"refill_cost\", \"position\": 0, \"groups\": [{\"key\": \"x\", \"name\": \"cheap\"}, {\"key\": \"y\", \"name\": \"dear\"}]}, "
+				+ "{\"name\": \"shop_layout\", \"position\": 1, \"groups\": [{\"key\": \"p\", \"name\": \"list\"}, {\"key\": \"q\", \"name\": \"grid\"}, {\"key\": \"r\", \"name\": \"pages\"}]}]"));
 			game.SeedPlayer(Inventory(coins: 0), PROGRESS);
-			string output = game.Play("wait 5", "tap debugOptionsButton", "wait 1", "tap showAbTestsButton", "wait 1", "screen", "tap b", "tap dismissButton",
-				"wait 5", "screen", "quit");
-			Assert.Contains("descriptionLabel (0, 0) \"dear\"", output);
+			string output = game.Play("wait 5", "tap debugOptionsButton", "wait 1", "tap showAbTestsButton", "wait 1", "screen", "tap q", "tap y",
+				"tap dismissButton", "wait 5", "screen", "tap debugOptionsButton", "wait 1", "tap showAbTestsButton", "wait 1", "tap dismissButton", "wait 1",
+				"screen", "quit");
+			Assert.Contains("descriptionLabel (0, 0) \"grid\"", output);
 			string restart = output.Substring(output.IndexOf("ApplicationController::Reset"));
 			Assert.Contains("PaymentService initialized", restart);
 			Assert.Contains("settingsButton (0, 0) [tap]", restart);
 			var debugOptions = JsonDocument.Parse(JsonDocument.Parse(game.Saved("PlayerPrefs.json")).RootElement.GetProperty("SPIRIT_BUBBLES_DEBUG_OPTIONS").GetString()).RootElement;
-			Assert.Equal("b", debugOptions.GetProperty("abTestGroups").GetString());
+			Assert.Equal("yq", debugOptions.GetProperty("abTestGroups").GetString());
+			// Opened and closed unchanged, the screen is dismissed back to the debug options.
+			Assert.DoesNotContain("ApplicationController::Reset", restart.Substring(1));
+			Assert.Contains("showAbTestsButton (0, 0) [tap]", Screen(output, 3));
+			Assert.DoesNotContain("refill_cost", Screen(output, 3));
 		}
 	}
 

@@ -111,7 +111,7 @@ namespace alsanor.spiritbubbles.application
 
 		private void HandleDismissButtonPressed()
 		{
-			string prevABGroups = null;
+			string prevABGroups = DebugOptions.Instance.abTestGroups;
 			if (_modifiedABGroups != prevABGroups)
 			{
 				DebugOptions.Set("abTestGroups", _modifiedABGroups);

@@ -1,4 +1,5 @@
-// Stand-in for the Unity engine (UnityEngine.UI): Selectable and the controls built on it: Button, Toggle and InputField.
+// Stand-in for the Unity engine (UnityEngine.UI): Selectable and the controls built on it: Button, Toggle and InputField;
+// the ToggleGroup of toggles.
 using System;
 using UnityEngine.Events;
 using UnityEngine.EventSystems;
@@ -78,10 +79,17 @@ namespace UnityEngine.UI
 		}
 
 		bool m_IsOn;
+		ToggleGroup m_Group;
 
 		public ToggleEvent onValueChanged = new ToggleEvent();
 
-		// Setting a new value calls onValueChanged.
+		public ToggleGroup group
+		{
+			get { return m_Group; }
+			set { m_Group = value; }
+		}
+
+		// Setting a new value calls onValueChanged; switching on first switches off the other active toggles of the group.
 		public bool isOn
 		{
 			get { return m_IsOn; }
@@ -90,6 +98,10 @@ namespace UnityEngine.UI
 				if (m_IsOn == value)
 					return;
 				m_IsOn = value;
+				if (value && m_Group != null)
+					foreach (var other in FindObjectsOfType<Toggle>())
+						if (other != this && other.m_Group == m_Group)
+							other.isOn = false;
 				onValueChanged.Invoke(value);
 			}
 		}
@@ -100,6 +112,10 @@ namespace UnityEngine.UI
 				return;
 			isOn = !isOn;
 		}
+	}
+
+	public class ToggleGroup : MonoBehaviour
+	{
 	}
 
 	public class InputField : Selectable, IPointerClickHandler
