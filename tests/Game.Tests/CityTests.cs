@@ -48,6 +48,11 @@ namespace Game.Tests
 			Assert.Equal(288, spacing[1]);
 			Assert.InRange(spacing[2], 150, 250);
 			Assert.Equal(288, spacing[3]);
+
+			// Dragged past the map's edge and let go, the map springs back, also when a tap comes while it does.
+			var back = Screens(game.Play("wait 5", "press 300 1000", "move 300 1200", "move 300 1500", "move 300 1900", "release", "wait 0.05",
+				"screen", "press 300 1000", "release", "wait 3", "screen", "quit"));
+			Assert.True(Y(back[1], "Restaurant_001-001-008") < Y(back[0], "Restaurant_001-001-008") - 100);
 		}
 
 		[Fact]

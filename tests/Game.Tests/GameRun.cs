@@ -4,6 +4,8 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Security.Cryptography;
+using System.Text;
 using System.Text.Json;
 using System.Text.RegularExpressions;
 using Xunit;
@@ -54,15 +56,22 @@ namespace Game.Tests
 		}
 
 		// A saved player, as the game reads it when the signed files are absent: the PlayerPrefs backup of the inventory
-		// and of the progress (UserInventory and UserProgress as JSON; null leaves that one out).
+		// and of the progress (UserInventory and UserProgress as JSON; null leaves that one out), signed as the game signs it.
 		public void SeedPlayer(string inventoryJson, string progressJson)
 		{
 			var prefs = new Dictionary<string, object>();
 			if (inventoryJson != null)
-				prefs["PPBACKUP_user_inventory"] = JsonSerializer.Serialize(new { formatVersion = 1, data = inventoryJson });
+				prefs["PPBACKUP_user_inventory"] = JsonSerializer.Serialize(new { formatVersion = 1, data = Signed(inventoryJson) });
 			if (progressJson != null)
-				prefs["PPBACKUP_user_progress"] = JsonSerializer.Serialize(new { formatVersion = 1, data = progressJson });
+				prefs["PPBACKUP_user_progress"] = JsonSerializer.Serialize(new { formatVersion = 1, data = Signed(progressJson) });
 			File.WriteAllText(DataFile("PlayerPrefs.json"), JsonSerializer.Serialize(prefs));
+		}
+
+		// A version 1 payload with the signature line that the game's local storage puts before it.
+		public static string Signed(string json)
+		{
+			using var hmac = new HMACSHA256(Encoding.UTF8.GetBytes("LOCAL_STORAGE_SIGNING_KEY_PLACEHOLDER"));
+			return Convert.ToHexString(hmac.ComputeHash(Encoding.UTF8.GetBytes(json + 1))).ToLowerInvariant() + "\n" + json;
 		}
 
 		public string DataFile(string name)
@@ -71,7 +80,8 @@ namespace Game.Tests
 		}
 
 		// A file of the data folder as the game saved it; of the signed user data (user_progress, user_inventory) the JSON,
-		// which the PlayerPrefs backup must match, without the "Count" that LitJSON writes beside a collection's resources.
+		// whose signed text the PlayerPrefs backup must match, without the "Count" that LitJSON writes beside a collection's
+		// resources.
 		public string Saved(string name)
 		{
 			if (!name.StartsWith("user_"))
@@ -79,7 +89,7 @@ namespace Game.Tests
 			string signed = File.ReadAllLines(DataFile(name))[2];
 			using var prefs = JsonDocument.Parse(File.ReadAllText(DataFile("PlayerPrefs.json")));
 			using var backup = JsonDocument.Parse(prefs.RootElement.GetProperty("PPBACKUP_" + name).GetString());
-			Assert.Equal(signed, backup.RootElement.GetProperty("data").GetString());
+			Assert.Equal(Signed(signed), backup.RootElement.GetProperty("data").GetString());
 			return Regex.Replace(signed, "\"Count\":\\d+,", "");
 		}
 

@@ -20,10 +20,16 @@ namespace Game.Tests
 
 			// The saved player is loaded: a backup that says 123 coins shows when the signed file is gone.
 			File.Delete(game.DataFile("user_inventory"));
-			string prefs = game.Saved("PlayerPrefs.json");
-			File.WriteAllText(game.DataFile("PlayerPrefs.json"), new Regex("coins([^:]*):0,").Replace(prefs, "coins$1:123,", 1));
+			game.SeedPlayer(Seeds.Inventory(coins: 123), null);
 			string second = game.Play("wait 5", "screen", "quit");
-			Assert.Contains("\"123\"", second);
+			Assert.Contains("coinsLabel (0, 0) \"123\"", second);
+
+			// Edited outside the game, the signed file and its backup both fail their signature: neither is loaded.
+			File.WriteAllText(game.DataFile("user_inventory"), File.ReadAllText(game.DataFile("user_inventory")).Replace("\"coins\":123,", "\"coins\":456,"));
+			string prefs = game.Saved("PlayerPrefs.json");
+			File.WriteAllText(game.DataFile("PlayerPrefs.json"), new Regex("coins([^:]*):123,").Replace(prefs, "coins$1:456,", 1));
+			string third = game.Play("wait 5", "screen", "quit");
+			Assert.Contains("coinsLabel (0, 0) \"0\"", third);
 		}
 
 		[Fact]

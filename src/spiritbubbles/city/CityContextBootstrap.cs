@@ -36,7 +36,7 @@ namespace alsanor.spiritbubbles.city {
 			context.Start();
 
 			// Start main city injection process
-			_injectionBinder.Bind<CityRoot>().To(cityRoot);
+			_injectionBinder.Bind<CityRoot>().ToValue(cityRoot);
 			// The city root is a scene object, so it is injected manually and then told
 			// construction is finished.
 			_injectionBinder.injector.Inject(cityRoot);

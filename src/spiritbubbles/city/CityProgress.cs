@@ -100,8 +100,6 @@ namespace alsanor.spiritbubbles.city
             result.buildingsProgress = MergeHelper.MergeWithoutConflictHandling(city1.buildingsProgress, city2.buildingsProgress, BuildingProgress.MergeBuildingProgress);
             result.gatheredResources = DeviceBasedResourceCollection.MergeResources (city1.gatheredResources, city2.gatheredResources);
 
-            // The top-up below does not clear the result's resource cache, so this first total
-            // stays cached.
             ResourceCollection mergedResources = result.GetResources();
             foreach (Resource resource in mergedResources)
             {
@@ -111,6 +109,7 @@ namespace alsanor.spiritbubbles.city
                     SBDebug.LogWarning("Player overspent, setting resource to zero", resource.ToString());
                 }
             }
+            result.InvalidateCachedResources();
 
             return result;
         }

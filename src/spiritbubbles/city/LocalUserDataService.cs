@@ -10,7 +10,8 @@ namespace alsanor.spiritbubbles.city
 {
     /// <summary>
     /// Stores inventory and progress in signed file storage under the persistent data path. Each
-    /// save also writes a PlayerPrefs copy that is read when the signed load returns nothing.
+    /// save also writes a PlayerPrefs copy, signed the same way, that is read when the signed load
+    /// returns nothing.
     /// </summary>
     public class LocalUserDataService
     {
@@ -24,7 +25,7 @@ namespace alsanor.spiritbubbles.city
         [Inject]
         public CommandFactory _commandFactory { private get; set; }
 
-        private ISbsStorage _localStore;
+        private SbsSignedStorage _localStore;
         private bool _isSetup = false;
 
         /// <summary>
@@ -49,7 +50,8 @@ namespace alsanor.spiritbubbles.city
                 _localStore.Save(USER_INVENTORY_KEY, serializedData.Data, serializedData.FormatVersion);
 
                 // The backup keeps the full JSON wrapper, including the format version, so it can
-                // be read back through JsonSerializedSBSData.Deserialize.
+                // be read back through JsonSerializedSBSData.Deserialize; its payload is signed.
+                serializedData.Data = _localStore.Signed(serializedData.Data, serializedData.FormatVersion);
                 PlayerPrefs.SetString(PLAYER_PREFS_PREFIX + USER_INVENTORY_KEY, serializedData.Serialize());
                 PlayerPrefs.Save();
             }
@@ -66,6 +68,7 @@ namespace alsanor.spiritbubbles.city
                 JsonSerializedSBSData serializedData = _userDataModel.progress.ToSbsData();
                 _localStore.Save(USER_PROGRESS_KEY, serializedData.Data, serializedData.FormatVersion);
 
+                serializedData.Data = _localStore.Signed(serializedData.Data, serializedData.FormatVersion);
                 PlayerPrefs.SetString(PLAYER_PREFS_PREFIX + USER_PROGRESS_KEY, serializedData.Serialize());
                 PlayerPrefs.Save();
             }
@@ -76,8 +79,8 @@ namespace alsanor.spiritbubbles.city
         }
 
         /// <summary>
-        /// Tries the signed store first, then the PlayerPrefs backup. Only if both yield nothing is
-        /// a fresh inventory created.
+        /// Tries the signed store first, then the PlayerPrefs backup, whose signature is checked the
+        /// same way. Only if both yield nothing is a fresh inventory created.
         /// </summary>
         public void LoadInventory()
         {
@@ -87,7 +90,7 @@ namespace alsanor.spiritbubbles.city
                 string backup = PlayerPrefs.GetString(PLAYER_PREFS_PREFIX + USER_INVENTORY_KEY, null);
                 if (!string.IsNullOrEmpty(backup))
                 {
-                    loadedData = JsonSerializedSBSData.Deserialize(backup);
+                    loadedData = _localStore.Verify(PLAYER_PREFS_PREFIX + USER_INVENTORY_KEY, JsonSerializedSBSData.Deserialize(backup));
                     SBDebug.LogWarning("Using PlayerPrefs backup for inventory");
                 }
             }
@@ -114,7 +117,7 @@ namespace alsanor.spiritbubbles.city
                 string backup = PlayerPrefs.GetString(PLAYER_PREFS_PREFIX + USER_PROGRESS_KEY, null);
                 if (!string.IsNullOrEmpty(backup))
                 {
-                    loadedData = JsonSerializedSBSData.Deserialize(backup);
+                    loadedData = _localStore.Verify(PLAYER_PREFS_PREFIX + USER_PROGRESS_KEY, JsonSerializedSBSData.Deserialize(backup));
                     SBDebug.LogWarning("Using PlayerPrefs backup for progress");
                 }
             }

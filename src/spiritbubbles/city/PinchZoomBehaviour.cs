@@ -151,8 +151,14 @@ namespace alsanor.spiritbubbles.city
 
         public void OnInitializePotentialDrag(PointerEventData eventData)
         {
-            // Touching the screen again stops any inertial glide that is still running.
-            _dragVelocity = Vector2.zero;
+            // Touching the screen again stops any inertial glide that is still running, but not an
+            // axis's spring-back from past the edge, which runs only while it has velocity.
+            var overshot = CalculateDragOvershot(Vector2.zero);
+            for (var i = 0; i < 2; i++)
+            {
+                if (overshot[i] == 0)
+                    _dragVelocity[i] = 0;
+            }
         }
 
         public void OnBeginDrag(PointerEventData eventData)

@@ -36,7 +36,15 @@ namespace Alsanor.Services.Core.Storage
         /// </summary>
         public SbsRichData Load(string name)
         {
-            SbsRichData signed = _storage.Load(name);
+            return Verify(name, _storage.Load(name));
+        }
+
+        /// <summary>
+        /// The payload of an entry signed as Save signs it, read from elsewhere (such as a backup
+        /// copy); null when it is missing or its signature does not match.
+        /// </summary>
+        public SbsRichData Verify(string name, ISbsData signed)
+        {
             if (signed == null || signed.Data == null)
                 return null;
 
@@ -55,8 +63,16 @@ namespace Alsanor.Services.Core.Storage
 
         public void Save(string name, string contents, int format_version)
         {
+            _storage.Save(name, Signed(contents, format_version), format_version);
+        }
+
+        /// <summary>
+        /// What Save stores: the signature line, then the payload.
+        /// </summary>
+        public string Signed(string contents, int format_version)
+        {
             contents = contents ?? string.Empty;
-            _storage.Save(name, Sign(contents, format_version) + "\n" + contents, format_version);
+            return Sign(contents, format_version) + "\n" + contents;
         }
 
         public void Save(string name, SbsRichData data)
