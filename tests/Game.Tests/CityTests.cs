@@ -88,12 +88,15 @@ namespace Game.Tests
 		{
 			using var game = new GameRun();
 			game.SeedPlayer(Inventory(coins: 500), Progress(4, common: 50));
-			string output = game.Play("wait 5", "tap Restaurant_001-001-008", "wait 2", "screen", "tap claimButton", "wait 5", "screen", "quit");
+			string output = game.Play("wait 5", "tap Restaurant_001-001-008", "wait 2", "screen", "tap claimButton", "wait 0.4", "screen", "wait 4.6",
+				"screen", "quit");
 			var screens = Screens(output);
 			Assert.Contains("nameLabel (0, 0) \"Restaurant 1\"", screens[0]);
 			Assert.Contains("City build_restaurant 001-001-008", output);
-			Assert.Contains("coinsLabel (0, 0) \"550\"", screens[1]);
-			Assert.Contains("label (0, 0) \"80\"", screens[1]);
+			// The coins count up from the old balance to the new one.
+			Assert.Matches("coinsLabel \\(0, 0\\) \"5[0-4]\\d\"", screens[1]);
+			Assert.Contains("coinsLabel (0, 0) \"550\"", screens[2]);
+			Assert.Contains("label (0, 0) \"80\"", screens[2]);
 			Assert.Contains("\"coins\":550", game.Saved("user_inventory"));
 			Assert.Contains("\"001-001-008\":{\"factoryProgress\":null,\"resourcesSpent\":{\"resources\":[]},\"resourcesEarned\":{\"resources\":[{\"type\":0,\"amount\":30}]}}",
 				game.Saved("user_progress"));

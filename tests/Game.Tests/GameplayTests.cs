@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
 using Xunit;
@@ -22,6 +23,8 @@ namespace Game.Tests
 		{
 			using var game = new GameRun();
 			game.SeedPlayer(Inventory(coins: 0), Progress(1, tier: 2));
+			// The level's background loads, and is released, though its dependencies' bundle fails to load.
+			Directory.Delete(game.Asset("StreamingAssets/city1__scn_bg_forest_deps"), true);
 			// Level 1's third tier (hinges_3): aimed at the left wall, the shot comes off it into the curtain's lower left.
 			string output = game.Play("wait 5", "tap button", "wait 2", "tap playButton", "wait 5", "tap continueButton", "wait 1", "screen",
 				"press 540 600", "move 213 457", "release", "wait 0.1", "screen", "wait 2", "screen", "quit");

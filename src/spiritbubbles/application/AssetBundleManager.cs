@@ -55,8 +55,9 @@ namespace alsanor.spiritbubbles.application
                 var op = _assetBundleLoadOperations[assetBundleName];
                 // Removing the entry means the next request starts a fresh load.
                 // unloadAllLoadedObjects decides whether assets already taken from the bundle are
-                // destroyed too.
-                op.assetBundle.Unload(unloadAllLoadedObjects);
+                // destroyed too. A load that failed or has not finished holds no bundle yet.
+                if (op.assetBundle != null)
+                    op.assetBundle.Unload(unloadAllLoadedObjects);
                 _assetBundleLoadOperations.Remove(assetBundleName);
             }
             else

@@ -31,6 +31,7 @@ namespace alsanor.spiritbubbles.application
 		private bool                         _isRevealingText;
 		private Coroutine                    _currentRoutine;
 		private Color                        _tapToContinueLabelColor;
+		private Sequence                     _tapToContinuePulse;
 
 
 		void Awake()
@@ -127,8 +128,8 @@ namespace alsanor.spiritbubbles.application
 
 			tapToContinueLabel.transform.localScale = Vector3.one;
 			// Endless pulse that runs on unscaled time: grows to 1.1 over 0.5 seconds, holds, then
-			// returns to 1 from 0.8 to 1.5 seconds.
-			DOTween.Sequence()
+			// returns to 1 from 0.8 to 1.5 seconds. Killed when the label hides or is destroyed.
+			_tapToContinuePulse = DOTween.Sequence()
 				.SetLoops(-1)
 				.SetRecyclable()
 				.SetUpdate(true)
@@ -139,6 +140,21 @@ namespace alsanor.spiritbubbles.application
 		void HideTapToContinue()
 		{
 			tapToContinueLabel.gameObject.SetActive(false);
+			KillTapToContinuePulse();
+		}
+
+		void KillTapToContinuePulse()
+		{
+			if(_tapToContinuePulse != null) {
+				_tapToContinuePulse.Kill();
+				_tapToContinuePulse = null;
+			}
+		}
+
+		protected override void OnDestroy()
+		{
+			base.OnDestroy();
+			KillTapToContinuePulse();
 		}
 
 		protected override void HandleContinueButtonClicked()

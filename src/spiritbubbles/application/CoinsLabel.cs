@@ -44,9 +44,7 @@ namespace alsanor.spiritbubbles.application
 		public void SetupWithUserInventory(IUserInventoryReadonly inventory)
 		{
 			_inventory = inventory;
-			// This routine is not stored in _updateCoroutine, so StopUpdateCoroutine cannot stop
-			// it; it keeps overwriting the label during a count animation.
-			StartCoroutine(UpdateCoinsRoutine());
+			StartUpdateCoroutine();
 		}
 
 		private IEnumerator UpdateCoinsRoutine()
@@ -136,9 +134,9 @@ namespace alsanor.spiritbubbles.application
 				float t = Mathf.Clamp01(delta / 0.5f);
 
 				int actualCoins = _inventory.GetCoins();
-				// Interpolates from the current balance toward zero, not from old to new balance,
-				// and ignores amount.
-				int displayedCoins = Mathf.RoundToInt(Mathf.Lerp(actualCoins, 0, t));
+				// The amount still hidden shrinks from amount to zero, so the label goes from the
+				// old balance to the new one.
+				int displayedCoins = actualCoins - Mathf.RoundToInt(Mathf.Lerp(amount, 0, t));
 
 				UpdateCoinsInternal(displayedCoins);
 				yield return null;

@@ -84,7 +84,7 @@ namespace alsanor.spiritbubbles.application
             }
 
             // The casts compare the two enums by their underlying integer values.
-            if ((int) SbsEnvironment.CurrentEnvironment != (int) EnvironmentProd.STAGING)
+            if ((int) SbsEnvironment.CurrentEnvironment == (int) EnvironmentProd.STAGING)
             {
                 foreach (var element in elementsToHideInStaging)
                 {

@@ -39,7 +39,7 @@ namespace alsanor.spiritbubbles.application
         public void Configure(List<string> allItems)
         {
             _allItems = allItems;
-            listView.ShowItems(GetFilteredItems(string.Empty), true);
+            listView.ShowItems(GetFilteredItems(string.Empty), false);
         }
 
         private void HandleBackButtonPressed()

@@ -26,7 +26,7 @@ namespace alsanor.spiritbubbles.application
 			continueButton.onClick.AddListener(HandleContinueButtonClicked);
         }
 
-        void OnDestroy()
+        protected virtual void OnDestroy()
         {
             // Also covers a scene destroyed before it completed, so no handler is left behind on
             // the stack.
