@@ -11,10 +11,10 @@ namespace alsanor.spiritbubbles.gameplay
 
 		protected override bool Filter(BubbleData bubbleData)
 		{
-			return HasPowerUpNearby(bubbleData.GridNodeData, _gridDistanceToCheck - 1);
+			return HasPowerUpNearby(bubbleData, bubbleData.GridNodeData, _gridDistanceToCheck - 1);
 		}
 
-		static bool HasPowerUpNearby(GridNodeData nodeData, int rangeToCheck)
+		static bool HasPowerUpNearby(BubbleData bubbleData, GridNodeData nodeData, int rangeToCheck)
 		{
 			bool result = false;
 			foreach(GridNodeData node in nodeData.adjacentNodes)
@@ -22,7 +22,7 @@ namespace alsanor.spiritbubbles.gameplay
 				if (node.BubbleData != null)
 				{
 					bool hasPowerUp = node.BubbleData.powerUp != null;
-					bool isColorDifferent = (nodeData.BubbleData == null || (node.BubbleData.color != nodeData.BubbleData.color));
+					bool isColorDifferent = node.BubbleData.color != bubbleData.color;
 					if (hasPowerUp && isColorDifferent)
 					{
 						result = true;
@@ -31,7 +31,7 @@ namespace alsanor.spiritbubbles.gameplay
 				}
 				if (!result && rangeToCheck > 0)
 				{
-					result = HasPowerUpNearby(node, rangeToCheck-1);
+					result = HasPowerUpNearby(bubbleData, node, rangeToCheck-1);
 				}
 			}
 			return result;

@@ -71,7 +71,8 @@ namespace alsanor.spiritbubbles.gameplay
 			yield return fadeSequence.WaitForCompletion();
 
 			// The jump loop is killed only after the fade-out has finished, so the marks keep
-			// bouncing while they fade.
+			// bouncing while they fade; it is rewound first, so they rest where they started.
+			_sequence.Rewind();
 			_sequence.Kill();
 
 			gameObject.SetActive(false);

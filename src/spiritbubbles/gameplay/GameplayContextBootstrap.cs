@@ -58,9 +58,8 @@ namespace alsanor.spiritbubbles.gameplay {
             var newContext = new GameplayContext(this);
             context = newContext;
             _injectionBinder = newContext.injectionBinder;
-            // This binds with To, the engines below use ToValue; both hand out the given scene
-            // object.
-            _injectionBinder.Bind<GameplayRoot>().To(gameplayRoot);
+            // Bound as a value, as the engines below are, so injection hands out the scene object.
+            _injectionBinder.Bind<GameplayRoot>().ToValue(gameplayRoot);
             _injectionBinder.Bind<CoroutineRunner>().ToValue(coroutineRunner);
             BindEngines();
             var gameplayNoAllocCommands = new GameplayNoAllocCommands();

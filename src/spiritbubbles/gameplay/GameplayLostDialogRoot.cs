@@ -20,6 +20,7 @@ namespace alsanor.spiritbubbles.gameplay
 		public GameplayResultsTitlePanel titlePanel;
 
 		private GameplayResultsParameters _gameplayResultsParameters;
+		private Coroutine _restartLevelRoutine;
 		[Inject] public CommandFactory _commandFactory { private get; set; }
 		[Inject] public UserDataModel _userDataModel { private get; set; }
 		[Inject] public ConfigService _configService { private get; set; }
@@ -64,7 +65,9 @@ namespace alsanor.spiritbubbles.gameplay
 
 		private void HandleReplayButtonPressed()
 		{
-			StartCoroutine(RestartLevelRoutine());
+			// One restart at a time: a press while a life is being spent starts no second one.
+			if (_restartLevelRoutine == null)
+				_restartLevelRoutine = StartCoroutine(RestartLevelRoutine());
 		}
 
 		/// <summary>
@@ -81,6 +84,7 @@ namespace alsanor.spiritbubbles.gameplay
 				Dismiss(UserAction.Restart);
 				yield break;
 			}
+			_restartLevelRoutine = null;
 		}
 
 		void HandleBuyLivesButtonPressed()

@@ -89,6 +89,13 @@ namespace alsanor.spiritbubbles.gameplay
 			skipButtonClickedSignal.Dispatch();
 		}
 
+		// The two sequences are not auto-killed, so they go with the scene.
+		private void OnDestroy()
+		{
+			_showSequence.Kill();
+			_hideSequence.Kill();
+		}
+
 		private void ShowOutOfShotsMessage()
 		{
 			// Completing any running tween first stops an older fade-out's OnComplete from hiding
@@ -125,8 +132,8 @@ namespace alsanor.spiritbubbles.gameplay
 
 		private void ShowSkipButton()
 		{
-			// The kill is on the button, while the fade runs on skipButtonCanvas.
-			skipButton.DOKill(true);
+			// Completes a fade still running on skipButtonCanvas before this one starts.
+			skipButtonCanvas.DOKill(true);
 			skipButtonCanvas.gameObject.SetActive(true);
 			skipButtonCanvas.alpha = 0;
 			skipButtonCanvas.DOFade(1, 0.3f);
@@ -134,7 +141,7 @@ namespace alsanor.spiritbubbles.gameplay
 
 		private void HideSkipButton()
 		{
-			skipButton.DOKill(true);
+			skipButtonCanvas.DOKill(true);
 			skipButtonCanvas.DOFade(0, 0.3f).OnComplete(() => {
 				skipButtonCanvas.gameObject.SetActive(false);
 			});

@@ -124,7 +124,9 @@ namespace alsanor.spiritbubbles.gameplay
 
 		void StopTutorialAnimation()
 		{
-			_sceneAnimator.StopAnimation();
+			// A popup closed before its animation scene has loaded has no animator yet.
+			if (_sceneAnimator != null)
+				_sceneAnimator.StopAnimation();
 		}
 
 		void HandleCloseClick()

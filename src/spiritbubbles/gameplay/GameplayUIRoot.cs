@@ -65,13 +65,11 @@ namespace alsanor.spiritbubbles.gameplay
 			BackButtonHandler.PushBackButtonHandler(this);
 		}
 
-		/// <summary>
-		/// The bomb rush click listener is not removed here, unlike the other two boost buttons.
-		/// </summary>
 		private void OnDestroy()
 		{
 			bottomView.removeHingeButton.button.onClick.RemoveListener(HandleRemoveHingeButton);
 			bottomView.fireballButton.button.onClick.RemoveListener(HandleFireballButton);
+			bottomView.bombRushButton.button.onClick.RemoveListener(HandleBombRushButton);
 			bottomView.pauseButtonSignal.RemoveListener(HandlePauseButton);
 			bottomView.skipButtonDownSignal.RemoveListener(HandleSkipButtonDown);
 			bottomView.beatLevelSignal.RemoveListener(HandleBeatLevel);

@@ -35,7 +35,7 @@ namespace alsanor.spiritbubbles.gameplay
 					// A piece counts as moving above either limit, so a piece spinning in place
 					// also counts.
 					if (overlappedCollider.attachedRigidbody.velocity.magnitude > MOVING_VELOCITY_TRESHOLD ||
-						overlappedCollider.attachedRigidbody.angularVelocity > MOVING_ANGULAR_VELOCITY_TRESHOLD)
+						Mathf.Abs(overlappedCollider.attachedRigidbody.angularVelocity) > MOVING_ANGULAR_VELOCITY_TRESHOLD)
 					{
 						hasMovables = true;
 						// Each mover adds a unit box (±0.5) around its centre to the debug bounds.
