@@ -79,7 +79,8 @@ namespace alsanor.spiritbubbles{
         
         public virtual void OnPointerUp(PointerEventData eventData)
         {
-            if (ShouldIgnoreInput(eventData))
+            // A release counts while not interactable too, so the button is not left pressed.
+            if (eventData.button != PointerEventData.InputButton.Left)
             {
                 return;
             }
@@ -92,15 +93,14 @@ namespace alsanor.spiritbubbles{
         {
             if (!_interactable)
             {
-                // ?? checks only for a true null reference, so an unassigned disabled sprite falls
-                // back to normalSprite.
-                targetGraphic.sprite = disabledSprite ?? normalSprite;
+                // An unassigned disabled sprite falls back to normalSprite.
+                targetGraphic.sprite = disabledSprite != null ? disabledSprite : normalSprite;
             }
             else
             {
                 if (_isPointerDown)
                 {
-                    targetGraphic.sprite = pressedSprite ?? normalSprite;
+                    targetGraphic.sprite = pressedSprite != null ? pressedSprite : normalSprite;
                 }
                 else {
                     targetGraphic.sprite = normalSprite;
@@ -110,8 +110,7 @@ namespace alsanor.spiritbubbles{
 
         private bool ShouldIgnoreInput(PointerEventData eventData)
         {
-            // Non-left buttons and non-interactable state are filtered for down, up and click
-            // alike.
+            // Non-left buttons and non-interactable state are filtered for down and click alike.
             return !_interactable || eventData.button != PointerEventData.InputButton.Left;
         }
 

@@ -31,6 +31,7 @@ namespace alsanor.spiritbubbles
 		string _message;
 
 		TimeoutBehaviour _timeoutBehaviour;
+		Sequence _loadingLabelSequence;
 
 		void Awake()
 		{
@@ -50,8 +51,9 @@ namespace alsanor.spiritbubbles
 		{
 			string loadingText = L.Format(LocaKeys.LOADING_loading, new object[0]);
 			// Loops forever on unscaled time, cycling one to three dots every 0.2 s; the empty
-			// callback at 0.6 s stretches the loop so "..." stays up as long as the others.
-			DOTween.Sequence()
+			// callback at 0.6 s stretches the loop so "..." stays up as long as the others. Dismiss
+			// kills it.
+			_loadingLabelSequence = DOTween.Sequence()
 				.SetRecyclable(true)
 				.SetAutoKill(true)
 				.SetLoops(-1)
@@ -65,6 +67,7 @@ namespace alsanor.spiritbubbles
 		void Dismiss()
 		{
 			_timeoutBehaviour.StopTimeoutRoutine();
+			_loadingLabelSequence.Kill();
 			SBDebug.AddBreadcrumb("Dismiss Loading screen");
 			Destroy(gameObject);
 		}
