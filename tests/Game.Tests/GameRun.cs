@@ -4,10 +4,9 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Linq;
-using System.Security.Cryptography;
-using System.Text;
 using System.Text.Json;
 using System.Text.RegularExpressions;
+using Alsanor.Services.Core.Storage;
 using Xunit;
 
 namespace Game.Tests
@@ -70,8 +69,7 @@ namespace Game.Tests
 		// A version 1 payload with the signature line that the game's local storage puts before it.
 		public static string Signed(string json)
 		{
-			using var hmac = new HMACSHA256(Encoding.UTF8.GetBytes("LOCAL_STORAGE_SIGNING_KEY_PLACEHOLDER"));
-			return Convert.ToHexString(hmac.ComputeHash(Encoding.UTF8.GetBytes(json + 1))).ToLowerInvariant() + "\n" + json;
+			return new SbsSignedStorage(null, "LOCAL_STORAGE_SIGNING_KEY_PLACEHOLDER").Signed(json, 1);
 		}
 
 		public string DataFile(string name)
@@ -86,11 +84,11 @@ namespace Game.Tests
 		{
 			if (!name.StartsWith("user_"))
 				return File.ReadAllText(DataFile(name));
-			string signed = File.ReadAllLines(DataFile(name))[2];
+			string json = File.ReadAllLines(DataFile(name))[2];
 			using var prefs = JsonDocument.Parse(File.ReadAllText(DataFile("PlayerPrefs.json")));
 			using var backup = JsonDocument.Parse(prefs.RootElement.GetProperty("PPBACKUP_" + name).GetString());
-			Assert.Equal(Signed(signed), backup.RootElement.GetProperty("data").GetString());
-			return Regex.Replace(signed, "\"Count\":\\d+,", "");
+			Assert.Equal(Signed(json), backup.RootElement.GetProperty("data").GetString());
+			return Regex.Replace(json, "\"Count\":\\d+,", "");
 		}
 
 		public void Dispose()
