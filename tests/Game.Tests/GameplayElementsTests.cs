@@ -1,6 +1,9 @@
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
+using alsanor.spiritbubbles.gameplay;
+using alsanor.spiritbubbles.gameplay.config;
 using Xunit;
 using static Game.Tests.GameRun;
 using static Game.Tests.Seeds;
@@ -257,6 +260,28 @@ namespace Game.Tests
 			Assert.True(Regex.Matches(dropped, @"^Bomb \(", RegexOptions.Multiline).Count > 0);
 			Assert.Contains("\"bombRushBoostAmount\":1,", game.Saved("user_inventory"));
 			Assert.DoesNotContain("[Exception]", output);
+		}
+
+		// Where the bombs go: a bubble two steps from a power-up is near one of another colour by the power-up's colour
+		// against the bubble's own, whatever the colour of the bubble between them.
+		[Fact]
+		public void ABombGoesNearAPowerUpWhoseColourDiffersFromItsBubbles()
+		{
+			BubbleData TwoStepsFromAPowerUp(BubbleColor between, BubbleColor powerUpColour)
+			{
+				var bubble = new BubbleData { color = BubbleColor.Blue };
+				var middle = new BubbleData { color = between };
+				var withPowerUp = new BubbleData { color = powerUpColour, powerUp = new PowerUpData { type = PowerUpType.Bomb } };
+				bubble.GridNodeData.adjacentNodes.Add(middle.GridNodeData);
+				middle.GridNodeData.adjacentNodes.Add(withPowerUp.GridNodeData);
+				return bubble;
+			}
+			var sameColour = TwoStepsFromAPowerUp(BubbleColor.Green, BubbleColor.Blue);
+			var otherColour = TwoStepsFromAPowerUp(BubbleColor.Blue, BubbleColor.Green);
+
+			var near = new CloseToPowerUpOnOtherColorFilter(2).GetFilterResult(new List<BubbleData> { sameColour, otherColour });
+
+			Assert.Equal(new[] { otherColour }, near);
 		}
 
 		[Fact]
