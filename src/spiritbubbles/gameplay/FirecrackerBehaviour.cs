@@ -182,8 +182,8 @@ namespace alsanor.spiritbubbles.gameplay {
 
             // Balloons only count once the firecracker is armed, not during the launch shake.
             if(_isExplosive && collision.gameObject.CompareTag(Tags.LIFTING_BALLOON)) {
-                var liftingBalloonBehaviour = otherObject.GetComponent<LiftingBalloonColliderBehaviour>();
-                var liftingBalloonBehaviour2 = liftingBalloonBehaviour.liftingBalloon;
+                var balloonCollider = otherObject.GetComponent<LiftingBalloonColliderBehaviour>();
+                var liftingBalloonBehaviour2 = balloonCollider.liftingBalloon;
                 powerUpsEngine.HandlePowerupEnteredLiftingBalloon(liftingBalloonBehaviour2.data);
             }
         }

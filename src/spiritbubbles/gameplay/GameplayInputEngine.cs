@@ -147,9 +147,9 @@ namespace alsanor.spiritbubbles.gameplay
 		static Vector2 GetActiveTouchPosition()
 		{
 			// Touch takes precedence; the mouse position is used only when no touch is active.
-			bool shouldPrintMousePosition = Input.mousePresent && Input.touchCount == 0;
+			bool shouldUseMousePosition = Input.mousePresent && Input.touchCount == 0;
 
-			if (shouldPrintMousePosition)
+			if (shouldUseMousePosition)
 			{
 				var mousePosition = Input.mousePosition;
 				return new Vector2(mousePosition.x, Input.mousePosition.y);

@@ -105,8 +105,8 @@ namespace alsanor.spiritbubbles.gameplay
 					string levelID = levelPath.nodePath.ToString();
 					if (NODE_PATH_TO_FUNNEL_STEP.ContainsKey(levelID))
 					{
-						FunnelStep steps = NODE_PATH_TO_FUNNEL_STEP[levelID];
-						_commandFactory.Get<TrackFunnelCommand>().Execute(steps);
+						FunnelStep funnelStep = NODE_PATH_TO_FUNNEL_STEP[levelID];
+						_commandFactory.Get<TrackFunnelCommand>().Execute(funnelStep);
 					}
 				}
 			}
