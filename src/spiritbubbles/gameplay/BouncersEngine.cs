@@ -62,8 +62,7 @@ namespace alsanor.spiritbubbles.gameplay
 
 		    bouncer.config.transform.ApplyTo( behaviour.transform );
 
-		    BouncerBehaviour behaviourComponent = behaviour.GetComponent<BouncerBehaviour>();
-		    AttachBehaviourToData( bouncer.data, behaviourComponent );
+		    AttachBehaviourToData( bouncer.data, behaviour.GetComponent<BouncerBehaviour>() );
 	    }
 	    
 	    

@@ -59,8 +59,7 @@ namespace alsanor.spiritbubbles.gameplay
 
 		    // Calls Object.Instantiate, not the overload of this class, because the argument is a
 		    // prefab rather than a type.
-		    BouncerBehaviour behaviour = Instantiate( bouncerPrefab );
-		    return behaviour;
+		    return Instantiate( bouncerPrefab );
 	    }
 	    
 	    
@@ -70,16 +69,12 @@ namespace alsanor.spiritbubbles.gameplay
 	    
 	    public StringBouncerBehaviour InstantiateStringBouncerPin()
 	    {
-		    StringBouncerBehaviour pin = Instantiate( stringBouncerPinPrefab );
-		    
-		    return pin;
+		    return Instantiate( stringBouncerPinPrefab );
 	    }
 	    
 	    public StringBouncerConnectionBehaviour InstantiateStringBouncerConnection()
 	    {
-		    StringBouncerConnectionBehaviour connection = Instantiate( stringBouncerConnectionPrefab );
-		    
-		    return connection;
+		    return Instantiate( stringBouncerConnectionPrefab );
 	    }
 	}
 }

@@ -106,8 +106,7 @@ namespace alsanor.spiritbubbles.gameplay
 		private ParticleSystem ChooseParticleSystem()
 		{
 			// The integer Range excludes the upper bound, giving indices 0 to 2.
-			var random = Random.Range(0, 3);
-			return _possibleParticleSystems[random];
+			return _possibleParticleSystems[Random.Range(0, 3)];
 		}
 	}
 }

@@ -22,8 +22,7 @@ namespace alsanor.spiritbubbles.gameplay
 	        // sends.
 	        for (int i = 0; i < packageButtons.Length; i++)
 	        {
-		        var button = packageButtons[i];
-		        button.pressedSignal.AddListener(HandlePackageButtonPressed);
+		        packageButtons[i].pressedSignal.AddListener(HandlePackageButtonPressed);
 	        }
 
 	        cancelButton.onClick.AddListener(HandleCancelButtonPressed);
@@ -36,8 +35,7 @@ namespace alsanor.spiritbubbles.gameplay
         {
 	        for (int i = 0; i < packageButtons.Length; i++)
 	        {
-		        var button = packageButtons[i];
-		        button.Configure(panelConfig.packages[i]);
+		        packageButtons[i].Configure(panelConfig.packages[i]);
 	        }
         }
 

@@ -172,8 +172,7 @@ namespace alsanor.spiritbubbles.gameplay {
         }
 
         void OnCollisionEnter2D(Collision2D collision) {
-            var otherObject = collision.gameObject;
-            CheckCollisionAgainstCollider(otherObject);
+            CheckCollisionAgainstCollider(collision.gameObject);
         }
         
         //required because the Collider2D was set to trigger to not collide with invulnerable projectiles
@@ -183,8 +182,7 @@ namespace alsanor.spiritbubbles.gameplay {
             // Balloons only count once the firecracker is armed, not during the launch shake.
             if(_isExplosive && collision.gameObject.CompareTag(Tags.LIFTING_BALLOON)) {
                 var balloonCollider = otherObject.GetComponent<LiftingBalloonColliderBehaviour>();
-                var liftingBalloonBehaviour2 = balloonCollider.liftingBalloon;
-                powerUpsEngine.HandlePowerupEnteredLiftingBalloon(liftingBalloonBehaviour2.data);
+                powerUpsEngine.HandlePowerupEnteredLiftingBalloon(balloonCollider.liftingBalloon.data);
             }
         }
 

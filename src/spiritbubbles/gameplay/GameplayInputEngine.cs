@@ -151,8 +151,7 @@ namespace alsanor.spiritbubbles.gameplay
 
 			if (shouldUseMousePosition)
 			{
-				var mousePosition = Input.mousePosition;
-				return new Vector2(mousePosition.x, Input.mousePosition.y);
+				return new Vector2(Input.mousePosition.x, Input.mousePosition.y);
 			}
 
 			return Input.GetTouch(0).position;

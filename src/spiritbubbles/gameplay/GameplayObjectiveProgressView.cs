@@ -57,8 +57,7 @@ namespace alsanor.spiritbubbles.gameplay
 			progressLabel.text = string.Empty;
 			float xMin;
 			float xMax;
-			var rt = fillMask.rectTransform;
-			xMin = rt.rect.xMin;
+			xMin = fillMask.rectTransform.rect.xMin;
 			xMax = fillMask.rectTransform.rect.xMax;
 			// Only x changes; y keeps its current value. With a bar 200 wide and progress 3 of 4
 			// the icon sits at x = 150.

@@ -195,8 +195,7 @@ namespace alsanor.spiritbubbles.gameplay
 		/// </summary>
 		public RectTransform GetBoostButtonRectangle(BoostType boostType)
 		{
-			GameplayBoostButton boostButton = GetBoostButton(boostType);
-			return boostButton.GetHighlightArea();
+			return GetBoostButton(boostType).GetHighlightArea();
 		}
 
 		private GameplayBoostButton GetBoostButton(BoostType boostType)
