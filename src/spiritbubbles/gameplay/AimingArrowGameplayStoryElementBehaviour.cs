@@ -43,7 +43,7 @@ namespace alsanor.spiritbubbles.gameplay
                 // one loop lasts 3.4 s.
                 _sequence.Insert(JUMP_FX_LOOP_DELAY + (i * JUMP_FX_SPEED * 2),
                         transform.DOLocalMove(jumpTarget, JUMP_FX_SPEED))
-                    .Insert(JUMP_FX_LOOP_DELAY + 0.1f + (i * JUMP_FX_SPEED * 2),
+                    .Insert(JUMP_FX_LOOP_DELAY + JUMP_FX_SPEED + (i * JUMP_FX_SPEED * 2),
                         transform.DOLocalMove(jumpOrigin, JUMP_FX_SPEED));
             }
 
