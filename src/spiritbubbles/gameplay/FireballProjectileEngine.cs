@@ -55,7 +55,7 @@ namespace alsanor.spiritbubbles.gameplay
 			_fireball.transform.position = new Vector3(startPosition.x, startPosition.y, _fireball.transform.position.z);
 			_fireball.transform.localScale = Vector3.one;
 			_fireball.gameObject.SetActive(true);
-			_fireball.Launch((Vector2)(Quaternion.Euler(0f, 0f, angle) * Vector2.up) * speed);
+			_fireball.Launch((Quaternion.Euler(0f, 0f, angle) * Vector2.up) * speed);
 			_isFlying = true;
 			StartCoroutine(FlightRoutine());
 		}
