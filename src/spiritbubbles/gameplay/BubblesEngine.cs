@@ -186,7 +186,7 @@ namespace alsanor.spiritbubbles.gameplay
 		}
 
 		/// <summary>
-		/// The stand-in's physics treats every body alike, so there is no detection mode to change.
+		/// Every body's collisions are detected alike, so there is no detection mode to change.
 		/// </summary>
 		public void MakeBubbleCollisionDiscrete(BubbleData bubble)
 		{
@@ -223,7 +223,7 @@ namespace alsanor.spiritbubbles.gameplay
 		}
 
 		/// <summary>
-		/// Lights the bubble: a flame object on it, as the prefab's fire effect would be.
+		/// Lights the bubble: a flame object on it.
 		/// </summary>
 		public void AttachFireToBubble(BubbleData bubbleData)
 		{

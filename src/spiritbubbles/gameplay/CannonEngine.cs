@@ -151,7 +151,7 @@ namespace alsanor.spiritbubbles.gameplay
 		}
 
 		/// <summary>
-		/// The cannon's character has no animations here.
+		/// The cannon's character has no animations.
 		/// </summary>
 		public void PlayCharacterAnimation(CannonCharacterAnimation animation)
 		{
