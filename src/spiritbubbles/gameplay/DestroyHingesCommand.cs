@@ -30,7 +30,7 @@ namespace alsanor.spiritbubbles.gameplay
 				HingeData hinge = bubble.hinge;
 				if (hinge.hingeType == HingeType.Golden)
 				{
-					_scrollingOverlayEffectsEngine.PlayGoldeHingeEffect(_hingesEngine.GetHingePosition(hinge));
+					_scrollingOverlayEffectsEngine.PlayGoldenHingeEffect(_hingesEngine.GetHingePosition(hinge));
 					goldenHingesDestroyed++;
 				}
 				else

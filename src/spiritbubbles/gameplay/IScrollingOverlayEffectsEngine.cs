@@ -8,7 +8,7 @@ namespace alsanor.spiritbubbles.gameplay
 	/// </summary>
 	public interface IScrollingOverlayEffectsEngine : IBaseEngine
 	{
-		Coroutine PlayObjectiveCollectibleEffect(Vector2 startPostion, Quaternion startRotation);
-		Coroutine PlayGoldeHingeEffect(Vector2 startPostion);
+		Coroutine PlayObjectiveCollectibleEffect(Vector2 startPosition, Quaternion startRotation);
+		Coroutine PlayGoldenHingeEffect(Vector2 startPosition);
 	}
 }

@@ -10,7 +10,7 @@ namespace alsanor.spiritbubbles.gameplay
 	public interface IUpdateEngine : IBaseEngine
 	{
 		void SetRunningState(bool runningState);
-		void SetSlowMoState(bool sloMoState);
+		void SetSlowMoState(bool slowMoState);
 
 		Signal<float> UpdateSignal { get; }
 		Signal<float> UnscaledUpdateSignal { get; }

@@ -10,8 +10,8 @@ namespace alsanor.spiritbubbles.gameplay
 	/// </summary>
 	public class MovingElementsSensorEngine : BaseEngine, IMovingElementsSensorEngine
 	{
-		public const float MOVING_VELOCITY_TRESHOLD = 0.3f;
-		public const float MOVING_ANGULAR_VELOCITY_TRESHOLD = 6f;
+		public const float MOVING_VELOCITY_THRESHOLD = 0.3f;
+		public const float MOVING_ANGULAR_VELOCITY_THRESHOLD = 6f;
 
 		public bool HasMovingElements()
 		{
@@ -34,8 +34,8 @@ namespace alsanor.spiritbubbles.gameplay
 				{
 					// A piece counts as moving above either limit, so a piece spinning in place
 					// also counts.
-					if (overlappedCollider.attachedRigidbody.velocity.magnitude > MOVING_VELOCITY_TRESHOLD ||
-						Mathf.Abs(overlappedCollider.attachedRigidbody.angularVelocity) > MOVING_ANGULAR_VELOCITY_TRESHOLD)
+					if (overlappedCollider.attachedRigidbody.velocity.magnitude > MOVING_VELOCITY_THRESHOLD ||
+						Mathf.Abs(overlappedCollider.attachedRigidbody.angularVelocity) > MOVING_ANGULAR_VELOCITY_THRESHOLD)
 					{
 						hasMovables = true;
 						// Each mover adds a unit box (±0.5) around its centre to the debug bounds.

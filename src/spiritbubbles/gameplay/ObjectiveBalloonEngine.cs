@@ -46,11 +46,11 @@ namespace alsanor.spiritbubbles.gameplay
                 GameObject gameObject = Instantiate(balloonPrefab);
                 gameObject.transform.parent = transform;
                 gameObject.transform.localPosition = startPosition;
-                ObjectiveBalloonBehaviour balloonBehaviourgui = gameObject.GetComponent<ObjectiveBalloonBehaviour>();
-                AttachBehaviourToData(balloonData, balloonBehaviourgui);
-                _balloons.Add(balloonBehaviourgui);
-                balloonBehaviourgui.bubbleEntersBottomSensorSignal.AddListener(HandleBubbleEntersBalloonBottomSensor);
-                balloonBehaviourgui.balloonReachedNewHeightSignal.AddListener(HandleBalloonReachedNewHeight);
+                ObjectiveBalloonBehaviour balloonBehaviour = gameObject.GetComponent<ObjectiveBalloonBehaviour>();
+                AttachBehaviourToData(balloonData, balloonBehaviour);
+                _balloons.Add(balloonBehaviour);
+                balloonBehaviour.bubbleEntersBottomSensorSignal.AddListener(HandleBubbleEntersBalloonBottomSensor);
+                balloonBehaviour.balloonReachedNewHeightSignal.AddListener(HandleBalloonReachedNewHeight);
             }
         }
 

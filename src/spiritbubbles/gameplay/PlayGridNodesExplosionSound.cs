@@ -13,17 +13,17 @@ namespace alsanor.spiritbubbles.gameplay
 		public void Execute(ExplodeGridNodesEffectData effectData)
 		{
 			// Counts only nodes that still hold a bubble; if none do, no sound plays.
-			int chainLenght = 0;
+			int chainLength = 0;
 			for (int i = 0; i < effectData.gridNodes.Count; i++)
 			{
 				GridNodeData gridNode = effectData.gridNodes[i];
 				if (gridNode.BubbleData != null)
 				{
-					chainLenght++;
+					chainLength++;
 				}
 			}
 
-			if (chainLenght > 0)
+			if (chainLength > 0)
 			{
 				if (effectData.explosionReason == GridNodesExplosionReason.ShotBubbleRanOutOfLives || 
 				    effectData.explosionReason == GridNodesExplosionReason.ShotToSpikes) 
@@ -34,7 +34,7 @@ namespace alsanor.spiritbubbles.gameplay
 				else 
 				{
 					// explosion volume
-					float explosionVolume = Mathf.Lerp(0.5f, 1f, Mathf.Clamp01(chainLenght / 10f));
+					float explosionVolume = Mathf.Lerp(0.5f, 1f, Mathf.Clamp01(chainLength / 10f));
 
 					// main sound
 					PlaySoundCommand.Data explosionSoundData = new PlaySoundCommand.Data().ConfigureAsSFX(Sounds.Gameplay.BUBBLE_EXPLOSION, explosionVolume);

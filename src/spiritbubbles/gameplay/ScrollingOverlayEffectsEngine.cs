@@ -11,10 +11,10 @@ namespace alsanor.spiritbubbles.gameplay
 		public OverlayEffectsPool objectiveCollectiblePool;
 		public OverlayEffectsPool goldenHingePool;
 
-		public Coroutine PlayObjectiveCollectibleEffect(Vector2 startPostion, Quaternion startRotation)
+		public Coroutine PlayObjectiveCollectibleEffect(Vector2 startPosition, Quaternion startRotation)
 		{
 			var behaviour = (ObjectiveCollectibleEffectBehaviour) objectiveCollectiblePool.Spawn(transform);
-			behaviour.transform.position = startPostion;
+			behaviour.transform.position = startPosition;
 			behaviour.transform.rotation = startRotation;
 
 			// The target is this engine's local position of objectiveTarget, matching the effects'
@@ -22,10 +22,10 @@ namespace alsanor.spiritbubbles.gameplay
 			return StartCoroutine(behaviour.PlayAnimation(objectiveTarget.localPosition));
 		}
 
-		public Coroutine PlayGoldeHingeEffect(Vector2 startPostion)
+		public Coroutine PlayGoldenHingeEffect(Vector2 startPosition)
 		{
 			var behaviour = (GoldenHingeEffectBehaviour) goldenHingePool.Spawn(transform);
-			behaviour.transform.position = startPostion;
+			behaviour.transform.position = startPosition;
 
 			return StartCoroutine(behaviour.PlayAnimation(objectiveTarget.localPosition));
 		}

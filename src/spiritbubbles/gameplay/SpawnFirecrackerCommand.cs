@@ -77,9 +77,9 @@ namespace alsanor.spiritbubbles.gameplay
 			return bubbles[index];
 		}
 
-		private void SortBubblesByHeight(List<BubbleData> bubblesToChoseFrom)
+		private void SortBubblesByHeight(List<BubbleData> bubblesToChooseFrom)
 		{
-			bubblesToChoseFrom.Sort((bubble1, bubble2) =>
+			bubblesToChooseFrom.Sort((bubble1, bubble2) =>
 			{
 				float y1, y2;
 
