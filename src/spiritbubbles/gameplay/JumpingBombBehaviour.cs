@@ -165,9 +165,9 @@ namespace alsanor.spiritbubbles.gameplay {
 
             // Only a bomb still waiting to explode may destroy a balloon.
             if(_waitForExplosion && collision.gameObject.CompareTag(Tags.LIFTING_BALLOON)) {
-                var liftingBalloonBehaviour = otherObject.GetComponent<LiftingBalloonColliderBehaviour>();
-                var liftingBalloonBehaviour2 = liftingBalloonBehaviour.liftingBalloon;
-                powerUpsEngine.HandlePowerupEnteredLiftingBalloon(liftingBalloonBehaviour2.data);
+                var balloonCollider = otherObject.GetComponent<LiftingBalloonColliderBehaviour>();
+                var liftingBalloon = balloonCollider.liftingBalloon;
+                powerUpsEngine.HandlePowerupEnteredLiftingBalloon(liftingBalloon.data);
             }
         }
     }

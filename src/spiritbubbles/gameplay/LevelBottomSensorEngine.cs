@@ -71,17 +71,17 @@ namespace alsanor.spiritbubbles.gameplay
 			{
 				// The balloon tag is used on both the balloon and its bottom part; the bottom part
 				// is resolved to the balloon it belongs to.
-				var balloonZippedArea = otherCollider.GetComponent<ObjectiveBalloonBehaviour>();
-				if (balloonZippedArea == null)
+				var balloonBehaviour = otherCollider.GetComponent<ObjectiveBalloonBehaviour>();
+				if (balloonBehaviour == null)
 				{
-					var balloonZippedBottomArea = otherCollider.GetComponent<ObjectiveBalloonBottomBehaviour>();
-					balloonZippedArea = balloonZippedBottomArea.balloonBehaviour;
+					var balloonBottom = otherCollider.GetComponent<ObjectiveBalloonBottomBehaviour>();
+					balloonBehaviour = balloonBottom.balloonBehaviour;
 				}
 
 				// Nothing is dispatched when the bottom part has no balloon linked.
-				if (balloonZippedArea != null)
+				if (balloonBehaviour != null)
 				{
-					ObjectiveBalloonTriggerSignal.Dispatch(balloonZippedArea.data);
+					ObjectiveBalloonTriggerSignal.Dispatch(balloonBehaviour.data);
 				}
 			}
 			else if (TagsHelper.IsConnectableToGrid(otherCollider.tag))

@@ -4,16 +4,16 @@ namespace alsanor.spiritbubbles.gameplay
 	{
 		protected override bool Filter(BubbleData bubbleData)
 		{
-			bool result = false;
+			bool isAdjacentToPowerUp = false;
 			foreach (GridNodeData node in bubbleData.GridNodeData.adjacentNodes)
 			{
 				if (node.BubbleData != null && node.BubbleData.powerUp != null)
 				{
-					result = true;
+					isAdjacentToPowerUp = true;
 					break;
 				}
 			}
-			return !result;
+			return !isAdjacentToPowerUp;
 		}
 	}
 }

@@ -11,18 +11,18 @@ namespace alsanor.spiritbubbles.gameplay
 		public void CreateCollectible(ObjectiveCollectibleData collectible, int gridX, int gridY)
 		{
 			// The prefab must hold a GridNodeBehaviour beside the collectible behaviour.
-			ObjectiveCollectibleBehaviour collectibleGameObject = Instantiate(collectiblePrefab);
-			ObjectiveCollectibleBehaviour collectibleBehaviour = collectibleGameObject.GetComponent<ObjectiveCollectibleBehaviour>();
-			GridNodeBehaviour gridNodeBehaviour = collectibleGameObject.GetComponent<GridNodeBehaviour>();
+			ObjectiveCollectibleBehaviour collectibleInstance = Instantiate(collectiblePrefab);
+			ObjectiveCollectibleBehaviour collectibleBehaviour = collectibleInstance.GetComponent<ObjectiveCollectibleBehaviour>();
+			GridNodeBehaviour gridNodeBehaviour = collectibleInstance.GetComponent<GridNodeBehaviour>();
 
 			AttachBehaviourToData(collectible, collectibleBehaviour);
 			AttachBehaviourToData(collectible.GridNodeData, gridNodeBehaviour);
 
-			collectibleGameObject.transform.SetParent(transform);
-			collectibleGameObject.transform.position = hexGrid.ToWorldPosition(new IntVector2(gridX, gridY));
+			collectibleInstance.transform.SetParent(transform);
+			collectibleInstance.transform.position = hexGrid.ToWorldPosition(new IntVector2(gridX, gridY));
 			// The culling start height is taken after the move onto the grid, so it matches the
 			// real spawn height.
-			collectible.GridNodeData.physicsCullingInfo.initialYPos = collectibleGameObject.transform.position.y;
+			collectible.GridNodeData.physicsCullingInfo.initialYPos = collectibleInstance.transform.position.y;
 		}
 
 		public void DestroyCollectible(ObjectiveCollectibleData collectible)

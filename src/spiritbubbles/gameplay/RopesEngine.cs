@@ -45,12 +45,12 @@ namespace alsanor.spiritbubbles.gameplay
 			verletRope.numPoints = pointsPerRope;
 			verletRope.verletRopeDescription = ropeObject.AddComponent<VerletRopeDescription>();
 
-			var meshRenderer = ropeObject.AddComponent<RopeMeshRenderer>();
-			meshRenderer.halfThickness = halfThickness;
-			meshRenderer.ropeDescription = verletRope.verletRopeDescription;
-			meshRenderer.meshFilter = ropeObject.AddComponent<MeshFilter>();
-			meshRenderer.meshRenderer = ropeObject.AddComponent<MeshRenderer>();
-			verletRope.ropeMeshRenderer = meshRenderer;
+			var ropeMeshRenderer = ropeObject.AddComponent<RopeMeshRenderer>();
+			ropeMeshRenderer.halfThickness = halfThickness;
+			ropeMeshRenderer.ropeDescription = verletRope.verletRopeDescription;
+			ropeMeshRenderer.meshFilter = ropeObject.AddComponent<MeshFilter>();
+			ropeMeshRenderer.meshRenderer = ropeObject.AddComponent<MeshRenderer>();
+			verletRope.ropeMeshRenderer = ropeMeshRenderer;
 
 			rope.Behaviour = verletRope;
 			// The rope comes into reach with the first of its ends.

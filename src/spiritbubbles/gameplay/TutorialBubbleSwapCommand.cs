@@ -44,9 +44,9 @@ namespace alsanor.spiritbubbles.gameplay
 			// This is half the centre-to-centre distance plus the radius. For example, centres 2
 			// units apart with a radius of 0.5 give 1.5, so the square around the midpoint spans 3
 			// units.
-			float diameter = (center - data.queuedBubbleSwapAreaCenter).magnitude + radius;
+			float halfExtent = (center - data.queuedBubbleSwapAreaCenter).magnitude + radius;
 
-			Vector3 bubbleBottomLeftWorldPoint = center - diameter * Vector3.one, bubbleTopRightWorldPoint = center + diameter * Vector3.one;
+			Vector3 bubbleBottomLeftWorldPoint = center - halfExtent * Vector3.one, bubbleTopRightWorldPoint = center + halfExtent * Vector3.one;
 
 			Vector3 bubbleBottomLeftScreenPoint = gameplayCamera.WorldToScreenPoint(bubbleBottomLeftWorldPoint);
 			Vector3 bubbleTopRightScreenPoint = gameplayCamera.WorldToScreenPoint(bubbleTopRightWorldPoint);

@@ -16,7 +16,7 @@ namespace alsanor.spiritbubbles.gameplay
 		/// This holds Time.fixedDeltaTime as read in Awake, so it can be restored when stopping and
 		/// on destroy.
 		/// </summary>
-		private float _defaultFixedTimescale = 0f;
+		private float _defaultFixedDeltaTime = 0f;
 
 		public UpdateEngine ()
 		{
@@ -28,7 +28,7 @@ namespace alsanor.spiritbubbles.gameplay
 
 		private void Awake()
 		{
-			_defaultFixedTimescale = Time.fixedDeltaTime;
+			_defaultFixedDeltaTime = Time.fixedDeltaTime;
 		}
 
 		public Signal<float> UpdateSignal { get; private set; }
@@ -67,7 +67,7 @@ namespace alsanor.spiritbubbles.gameplay
 			}
 			else
 			{
-				Time.fixedDeltaTime = _defaultFixedTimescale;
+				Time.fixedDeltaTime = _defaultFixedDeltaTime;
 				Time.timeScale = 0f;
 			}
 		}
@@ -97,7 +97,7 @@ namespace alsanor.spiritbubbles.gameplay
 		{
 			// reset because the static UnityEngine.Time remains changed even between different unity scenes
 			Time.timeScale = 1f;
-			Time.fixedDeltaTime = _defaultFixedTimescale;
+			Time.fixedDeltaTime = _defaultFixedDeltaTime;
 		}
 
 		private void OnApplicationPause(bool pauseStatus)

@@ -20,13 +20,13 @@ namespace alsanor.spiritbubbles.gameplay
 		{
 			PauseReason currentPauseReason = _pauseModel.CurrentPauseReason;
 
-			// Despite its name, this flag is true when the engine should stop. It is negated when
+			// This flag is true when the engine should stop. It is negated when
 			// passed to SetRunningState.
-			bool updateEngineIsRunning = (currentPauseReason == PauseReason.GameLogic ||
+			bool shouldStopUpdateEngine = (currentPauseReason == PauseReason.GameLogic ||
 				currentPauseReason == PauseReason.Player || currentPauseReason == PauseReason.Tutorial);
 			// Tweens pause only for GameLogic, Player and Tutorial. ChainReaction never pauses
 			// them, with or without slow motion.
-			bool shouldPauseTweening = updateEngineIsRunning;
+			bool shouldPauseTweening = shouldStopUpdateEngine;
 			// With the flag on, a ChainReaction reason means slow motion. With it off,
 			// ChainReaction stops the engine like a full pause.
 			if(_featureFlags.chainReactionSlomo)
@@ -36,9 +36,9 @@ namespace alsanor.spiritbubbles.gameplay
 			}
 			else
 			{
-				updateEngineIsRunning = updateEngineIsRunning || currentPauseReason == PauseReason.ChainReaction;
+				shouldStopUpdateEngine = shouldStopUpdateEngine || currentPauseReason == PauseReason.ChainReaction;
 			}
-			_updateEngine.SetRunningState(!updateEngineIsRunning);
+			_updateEngine.SetRunningState(!shouldStopUpdateEngine);
 			
 			// Only tweens given the id TweenCategory.GAMEPLAY are affected. Other tweens keep
 			// running during a pause.
