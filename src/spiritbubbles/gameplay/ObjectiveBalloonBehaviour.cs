@@ -60,8 +60,8 @@ namespace alsanor.spiritbubbles.gameplay {
 
 		private void Awake()
 		{
-			_leftFlameParticleSystem = ((Transform) Instantiate(sideFlameParticlesPrefab)).GetComponent<ParticleSystem>();
-			_rightFlameParticleSystem = ((Transform)Instantiate(sideFlameParticlesPrefab)).GetComponent<ParticleSystem>();
+			_leftFlameParticleSystem = Instantiate(sideFlameParticlesPrefab).GetComponent<ParticleSystem>();
+			_rightFlameParticleSystem = Instantiate(sideFlameParticlesPrefab).GetComponent<ParticleSystem>();
 			_leftFlameParticleSystem.transform.SetParent(leftFlameAnchor.transform);
 			_leftFlameParticleSystem.transform.localPosition = Vector3.zero;
 			_leftFlameParticleSystem.transform.localRotation = Quaternion.identity;

@@ -202,7 +202,7 @@ namespace alsanor.spiritbubbles.gameplay
             {
                 // x runs from -2 at the first vertex to just under 2 at the last, so the alpha is
                 // a parabola peaking mid-rope.
-                float x = ((float)i - ((float)vertexCount) / 2f) / (float)vertexCount * 4f;
+                float x = (i - vertexCount / 2f) / vertexCount * 4f;
                 // At progress 0 the peak is 4*255, clamped to opaque everywhere. As progress nears
                 // 1 the visible band shrinks toward the middle until it is gone.
                 float a = (4f * (1f - collapseProgress) - x * x) * 255f;
