@@ -39,9 +39,7 @@ namespace alsanor.spiritbubbles.gameplay
 
 		void CullPhysicsForAllGridNodes()
 		{
-			var gridNodes = _levelModel.gridNodeList;
-
-			foreach(var gridNode in gridNodes)
+			foreach(var gridNode in _levelModel.gridNodeList)
 			{
 				_gridNodeEngine.SetIsCulled(gridNode, true);
 			}

@@ -70,8 +70,7 @@ namespace alsanor.spiritbubbles.gameplay {
             // For the first 0.35 seconds the bomb sits on the invulnerable-projectiles layer so it
             // can leave the popped bubble before touching the grid; the old layer is restored
             // afterwards.
-            var layer = LayerMask.NameToLayer(Layers.INVULNERABLE_PROJECTILES);
-            gameObject.layer = layer;
+            gameObject.layer = LayerMask.NameToLayer(Layers.INVULNERABLE_PROJECTILES);
             colliderHere.enabled = true;
             /*
 			   Don't forget when switching to trigger implemention that Rigidbody and CircleCollider have to 

@@ -109,8 +109,7 @@ namespace alsanor.spiritbubbles.gameplay
 			}
 
 			float normalized = 1f - _distanceAllowedToMove / _initialDistanceAllowedToMove;
-			int percent = Mathf.RoundToInt(normalized * 100f);
-			return percent;
+			return Mathf.RoundToInt(normalized * 100f);
 		}
 
 		protected Transform _transform;
@@ -133,8 +132,7 @@ namespace alsanor.spiritbubbles.gameplay
 		/// </summary>
 		private void DisableUnnecessarySensors(ObjectiveType objectiveType)
 		{
-			ObjectiveType type = objectiveType;
-			switch (type)
+			switch (objectiveType)
 			{
 				case ObjectiveType.GoldenHinges:
 				case ObjectiveType.Collectibles:

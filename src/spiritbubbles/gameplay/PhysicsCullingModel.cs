@@ -15,8 +15,7 @@ namespace alsanor.spiritbubbles.gameplay
 		/// </summary>
 		public void RemoveGridNode(GridNodeData data)
 		{
-			var info = data.physicsCullingInfo;
-			var listNode = info.cullingListNode;
+			var listNode = data.physicsCullingInfo.cullingListNode;
 			
 			if(listNode != null && listNode.List != null)
 			{
@@ -27,8 +26,7 @@ namespace alsanor.spiritbubbles.gameplay
 
 		public void RemoveRope(RopeData rope)
 		{
-			var info = rope.physicsCullingInfo;
-			var listNode = info.cullingListNode;
+			var listNode = rope.physicsCullingInfo.cullingListNode;
 
 			if(listNode != null && listNode.List != null)
 			{

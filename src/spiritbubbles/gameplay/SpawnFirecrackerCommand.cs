@@ -83,10 +83,8 @@ namespace alsanor.spiritbubbles.gameplay
 			{
 				float y1, y2;
 
-				var p1 = _bubblesEngine.GetBubblePosition(bubble1);
-				y1 = p1.y;
-				var p2 = _bubblesEngine.GetBubblePosition(bubble2);
-				y2 = p2.y;
+				y1 = _bubblesEngine.GetBubblePosition(bubble1).y;
+				y2 = _bubblesEngine.GetBubblePosition(bubble2).y;
 				return y1.CompareTo(y2);
 			});
 		}

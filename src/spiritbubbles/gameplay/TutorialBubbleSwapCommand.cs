@@ -53,9 +53,7 @@ namespace alsanor.spiritbubbles.gameplay
 
 			// The rect assumes the top-right screen point is above and to the right of the
 			// bottom-left one.
-			Rect screenRect = new Rect(bubbleBottomLeftScreenPoint, bubbleTopRightScreenPoint - bubbleBottomLeftScreenPoint);
-
-			return screenRect;
+			return new Rect(bubbleBottomLeftScreenPoint, bubbleTopRightScreenPoint - bubbleBottomLeftScreenPoint);
 		}
 	}
 }
