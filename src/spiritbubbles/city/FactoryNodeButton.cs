@@ -59,14 +59,14 @@ namespace alsanor.spiritbubbles.city
           SetBuildingElementActive(_buildingElements[BuildingElementType.ConstructionSite]);
           _button.interactable = true;
 
-          ConstructionSite conscructionSite = _buildingElements[BuildingElementType.ConstructionSite].GetComponent<ConstructionSite>();
-          conscructionSite.progressLabel.text = data.buildable.buildersCollected + "/" + data.buildable.buildersNeeded;
-          conscructionSite.SetupBuilderIcon(data.buildable.builderType);
+          ConstructionSite constructionSite = _buildingElements[BuildingElementType.ConstructionSite].GetComponent<ConstructionSite>();
+          constructionSite.progressLabel.text = data.buildable.buildersCollected + "/" + data.buildable.buildersNeeded;
+          constructionSite.SetupBuilderIcon(data.buildable.builderType);
 
           // Once collected builders reach or exceed the number needed, the site is ready to be
           // built.
           ConstructionSite.State state = data.buildable.buildersCollected < data.buildable.buildersNeeded ? ConstructionSite.State.Normal : ConstructionSite.State.Ready;
-          conscructionSite.SetupState(state);
+          constructionSite.SetupState(state);
         }
       }
       else

@@ -410,8 +410,8 @@ namespace alsanor.spiritbubbles.city
             {
                 // The rubber range is the full zoom span, from the closest zoom to the computed
                 // maximum.
-                var maxEelastic = _maxOrthographicSize - orthographicSizeLimit.x;
-                finalOrthographicSize -= RubberDelta(overshot, maxEelastic, pinchOvershotCoefficient);
+                var maxElastic = _maxOrthographicSize - orthographicSizeLimit.x;
+                finalOrthographicSize -= RubberDelta(overshot, maxElastic, pinchOvershotCoefficient);
             }
 
             targetCamera.orthographicSize = finalOrthographicSize;

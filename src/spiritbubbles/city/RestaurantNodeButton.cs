@@ -17,14 +17,14 @@ namespace alsanor.spiritbubbles.city
         else
         {
           // Unbuilt restaurants show a construction site with builder progress, e.g. "3/5".
-          ConstructionSite conscructionSite = _buildingElements[BuildingElementType.ConstructionSite].GetComponent<ConstructionSite>();
-          SetBuildingElementActive(conscructionSite.gameObject);
+          ConstructionSite constructionSite = _buildingElements[BuildingElementType.ConstructionSite].GetComponent<ConstructionSite>();
+          SetBuildingElementActive(constructionSite.gameObject);
 
-          conscructionSite.progressLabel.text = data.buildable.buildersCollected + "/" + data.buildable.buildersNeeded;
-          conscructionSite.SetupBuilderIcon(data.buildable.builderType);
+          constructionSite.progressLabel.text = data.buildable.buildersCollected + "/" + data.buildable.buildersNeeded;
+          constructionSite.SetupBuilderIcon(data.buildable.builderType);
           // Reaching the needed builder count switches the site to the ready state.
           ConstructionSite.State state = data.buildable.buildersCollected < data.buildable.buildersNeeded ? ConstructionSite.State.Normal : ConstructionSite.State.Ready;
-          conscructionSite.SetupState(state);
+          constructionSite.SetupState(state);
         }
 
         // Restaurants are tappable whether built or still under construction.

@@ -17,14 +17,14 @@ namespace alsanor.spiritbubbles.city
         else
         {
           // Roadblocks use the blocking variant of the construction site, not the regular one.
-          ConstructionSite conscructionSite = _buildingElements[BuildingElementType.BlockingConstructionSite].GetComponent<ConstructionSite>();
-          SetBuildingElementActive(conscructionSite.gameObject);
+          ConstructionSite constructionSite = _buildingElements[BuildingElementType.BlockingConstructionSite].GetComponent<ConstructionSite>();
+          SetBuildingElementActive(constructionSite.gameObject);
 
-          conscructionSite.progressLabel.text = data.buildable.buildersCollected + "/" + data.buildable.buildersNeeded;
-          conscructionSite.SetupBuilderIcon(data.buildable.builderType);
+          constructionSite.progressLabel.text = data.buildable.buildersCollected + "/" + data.buildable.buildersNeeded;
+          constructionSite.SetupBuilderIcon(data.buildable.builderType);
           // The site stays Normal until collected builders reach the number needed.
           ConstructionSite.State state = data.buildable.buildersCollected < data.buildable.buildersNeeded ? ConstructionSite.State.Normal : ConstructionSite.State.Ready;
-          conscructionSite.SetupState(state);
+          constructionSite.SetupState(state);
         }
         // Tappable both while blocking and once cleared.
         _button.interactable = true;
