@@ -35,9 +35,9 @@ namespace alsanor.spiritbubbles.city
             {
                 result.factoryProgress = new FactoryProgress();
 
-                int c1 = building1.factoryProgress == null ? 0 : building1.factoryProgress.upgradeTierIndex;
-                int c2 = building2.factoryProgress == null ? 0 : building2.factoryProgress.upgradeTierIndex;
-                result.factoryProgress.upgradeTierIndex = Mathf.Max(c1, c2);
+                int tierIndex1 = building1.factoryProgress == null ? 0 : building1.factoryProgress.upgradeTierIndex;
+                int tierIndex2 = building2.factoryProgress == null ? 0 : building2.factoryProgress.upgradeTierIndex;
+                result.factoryProgress.upgradeTierIndex = Mathf.Max(tierIndex1, tierIndex2);
 
                 DateTime lastUsed1 = building1.factoryProgress == null ? new DateTime() : building1.factoryProgress.lastTimeUsed;
                 DateTime lastUsed2 = building2.factoryProgress == null ? new DateTime() : building2.factoryProgress.lastTimeUsed;

@@ -75,7 +75,7 @@ namespace alsanor.spiritbubbles.city
         {
             CityConfig cityConfig = cityModel.cityConfig;
 
-            CityBackgroundRoot branchRoot = SceneRoot.GetInstance<CityBackgroundRoot>();
+            CityBackgroundRoot cityBackgroundRoot = SceneRoot.GetInstance<CityBackgroundRoot>();
 
             foreach (var levelNode in cityConfig.levelNodes)
             {
@@ -84,7 +84,7 @@ namespace alsanor.spiritbubbles.city
                 var branchRootConfig = cityModel.GetBranchRootConfig(nodePath.branch);
 
                 // setup fixed buttons for all nodes
-                LevelNodeButtonGizmo buttonGizmo = branchRoot.GetLevelNodeButtonGizmo(branchRootConfig.branchName, nodePath.level);
+                LevelNodeButtonGizmo buttonGizmo = cityBackgroundRoot.GetLevelNodeButtonGizmo(branchRootConfig.branchName, nodePath.level);
 
                 LevelNodeButton nodeButtonInstance = Instantiate(levelNodeButtonPrefab);
                 // worldPositionStays is false, so the gizmo's local position copied next is taken
@@ -168,14 +168,14 @@ namespace alsanor.spiritbubbles.city
 
         private void SetupBuildingButtons(CityModel cityModel)
         {
-            CityBackgroundRoot branchRoot = SceneRoot.GetInstance<CityBackgroundRoot>();
+            CityBackgroundRoot cityBackgroundRoot = SceneRoot.GetInstance<CityBackgroundRoot>();
 
             List<NodePath> buildingsPath = cityModel.GetBuildingsPaths();
 
             foreach (var nodePath in buildingsPath)
             {
                 var branchRootConfig = cityModel.GetBranchRootConfig(nodePath.branch);
-                BuildingNodeSetupBehaviour setupBehaviour = branchRoot.GetBuildingSetupBehaviour(branchRootConfig.branchName, nodePath.level);
+                BuildingNodeSetupBehaviour setupBehaviour = cityBackgroundRoot.GetBuildingSetupBehaviour(branchRootConfig.branchName, nodePath.level);
 
                 BaseBuildingNodeButton newButton = BuildingNodeButtonBuilder.Build(
                     new BuildingNodeButtonBuilder.Data()

@@ -282,8 +282,8 @@ namespace alsanor.spiritbubbles.city
             // one, or null.
             for (int tier = 1; tier <= levelNodeConfig.tiers.Count; tier++)
             {
-                TierPath tierIndex = new TierPath(nodePath, tier);
-                BuilderTierConfig builder = GetUncollectedBuilderAtTier(tierIndex);
+                TierPath tierPath = new TierPath(nodePath, tier);
+                BuilderTierConfig builder = GetUncollectedBuilderAtTier(tierPath);
                 if (builder != null)
                 {
                     return builder;

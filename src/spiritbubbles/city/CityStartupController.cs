@@ -28,9 +28,9 @@ namespace alsanor.spiritbubbles.city
         IEnumerator SetupRoutine(GameplayResultsParameters gameplayResultsParameters)
         {
             // currentCity is used as an index into the world config.
-            int currentCityLevel = _userDataModel.progress.currentCity;
+            int currentCityIndex = _userDataModel.progress.currentCity;
             WorldConfig worldConfig = _configService.GetConfig<WorldConfig>();
-            WorldCityConfig currentCityConfig = worldConfig.GetWorldCityConfigByIndex(currentCityLevel);
+            WorldCityConfig currentCityConfig = worldConfig.GetWorldCityConfigByIndex(currentCityIndex);
             string cityId = currentCityConfig.cityId;
 
             yield return _contentService.SelectCity(cityId);

@@ -43,8 +43,8 @@ namespace alsanor.spiritbubbles.city
                 if (i < rewards.Count)
                 {
                     EpisodeRewardsPanelEntry.State state;
-                    var tierIndex = i + 1;
-                    bool isCurrentTier = currentTier == tierIndex;
+                    var tier = i + 1;
+                    bool isCurrentTier = currentTier == tier;
                     bool isTierBeaten = IsTierBeaten(currentTier, areAllTiersBeaten, i);
 
                     if (isTierBeaten)
@@ -57,14 +57,14 @@ namespace alsanor.spiritbubbles.city
                     }
 
                     BuilderTierConfig builderPresenceOnCurrentTier = null;
-                    if (buildersPresence.ContainsKey(tierIndex))
+                    if (buildersPresence.ContainsKey(tier))
                     {
-                        builderPresenceOnCurrentTier = buildersPresence[tierIndex];
+                        builderPresenceOnCurrentTier = buildersPresence[tier];
                     }
 
                     EpisodeRewardsPanelEntry.Data dataForEntry = new EpisodeRewardsPanelEntry.Data()
                     {
-                        tier = tierIndex,
+                        tier = tier,
                         rewards = rewards[i],
                         builderReward = builderPresenceOnCurrentTier,
                         state = state,
