@@ -35,8 +35,7 @@ namespace alsanor.spiritbubbles.city
 
 			// Backdates lastTimeUsed so the first collection yields INITIAL_FILL of tier 0
 			// capacity. Throws if tier 0 has a zero rate.
-			DateTime lastTimeForFraction = FactoryResourceCalculator.FakeLastTimeUsedForTargetFillRate(INITIAL_FILL, factoryNodeConfig.upgradeTiers[0], DateTime.UtcNow);
-			buildingProgress.factoryProgress.lastTimeUsed = lastTimeForFraction;
+			buildingProgress.factoryProgress.lastTimeUsed = FactoryResourceCalculator.FakeLastTimeUsedForTargetFillRate(INITIAL_FILL, factoryNodeConfig.upgradeTiers[0], DateTime.UtcNow);
 
 			cityProgress.SetBuildingProgress(_nodePath, buildingProgress);
 		}

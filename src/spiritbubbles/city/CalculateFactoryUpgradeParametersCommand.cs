@@ -38,8 +38,7 @@ namespace alsanor.spiritbubbles.city
 
 			int upgradePrice = upgradeTier.priceCoins;
 
-			FactoryUpgradeParameters factoryUpgradeParameters = new FactoryUpgradeParameters(factoryUpgradeTierIndex, upgradePrice);
-			return factoryUpgradeParameters;
+			return new FactoryUpgradeParameters(factoryUpgradeTierIndex, upgradePrice);
 		}
 	}
 }

@@ -17,8 +17,7 @@ namespace alsanor.spiritbubbles.city {
 			// 4 with capacity 10 gives 2.5 minutes, not 2.
 			float productionMinutesForFullCapacity = tier.capacity / tier.resourcesPerMinute;
 			float productionMinutes = productionMinutesForFullCapacity * capacityFraction;
-			DateTime lastTimeForFraction = now.AddMinutes(-productionMinutes);
-			return lastTimeForFraction;
+			return now.AddMinutes(-productionMinutes);
 		}
 
 		/// <summary>

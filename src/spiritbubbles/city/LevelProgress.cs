@@ -30,8 +30,7 @@ namespace alsanor.spiritbubbles.city
         {
             int highestBeatenTier = Math.Max (progress1.highestBeatenTier, progress2.highestBeatenTier);
             int highscore = Math.Max (progress1.highscore, progress2.highscore);
-            LevelProgress result = new LevelProgress (highestBeatenTier, highscore);
-            return result;
+            return new LevelProgress (highestBeatenTier, highscore);
         }
     }
 }
