@@ -332,7 +332,7 @@ namespace alsanor.spiritbubbles.city
         {
             // A side-branch node is judged by its root on the main branch, so a whole side branch
             // shows or hides with its root.
-            if (nodePath.branch != 1)
+            if (nodePath.branch != BranchConstants.MAIN_BRANCH)
             {
                 nodePath = cityModel.cityConfig.GetRootPathOfBranch(nodePath.branch);
             }

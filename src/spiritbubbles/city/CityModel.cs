@@ -187,7 +187,7 @@ namespace alsanor.spiritbubbles.city
         {
             // Only branch 1 can hold the end of the city: the monument with the highest level
             // there.
-            if (nodePath.branch != 1)
+            if (nodePath.branch != BranchConstants.MAIN_BRANCH)
             {
                 return false;
             }

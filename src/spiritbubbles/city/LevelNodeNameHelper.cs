@@ -10,7 +10,7 @@ namespace alsanor.spiritbubbles.city
 		/// </summary>
 		public static string GetNumber(NodePath nodePath, CityConfig cityConfig)
 		{
-			if (nodePath.branch == 1)
+			if (nodePath.branch == BranchConstants.MAIN_BRANCH)
 			{
 				return nodePath.level.ToString();
 			}

@@ -29,7 +29,7 @@ namespace alsanor.spiritbubbles.city
 		
 		public bool IsOnTheMainBranch()
 		{
-			return this.branch == 1;
+			return this.branch == BranchConstants.MAIN_BRANCH;
 		}
 
 		

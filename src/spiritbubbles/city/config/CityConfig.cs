@@ -98,7 +98,7 @@ namespace alsanor.spiritbubbles.city.config
         {
             if (nodePath.level == 1)
             {
-                if (nodePath.branch == 1) throw new UnityException("Tried to get parent node to root");
+                if (nodePath.branch == BranchConstants.MAIN_BRANCH) throw new UnityException("Tried to get parent node to root");
                 return GetRootPathOfBranch(nodePath.branch);
             }
             return new NodePath(nodePath.city, nodePath.branch, nodePath.level - 1);
