@@ -187,7 +187,7 @@ namespace alsanor.spiritbubbles.city
         {
             // Only branch 1 can hold the end of the city: the monument with the highest level
             // there.
-            if (nodePath.branch != 1)
+            if (nodePath.branch != BranchConstants.MAIN_BRANCH)
             {
                 return false;
             }
@@ -282,8 +282,8 @@ namespace alsanor.spiritbubbles.city
             // one, or null.
             for (int tier = 1; tier <= levelNodeConfig.tiers.Count; tier++)
             {
-                TierPath tierIndex = new TierPath(nodePath, tier);
-                BuilderTierConfig builder = GetUncollectedBuilderAtTier(tierIndex);
+                TierPath tierPath = new TierPath(nodePath, tier);
+                BuilderTierConfig builder = GetUncollectedBuilderAtTier(tierPath);
                 if (builder != null)
                 {
                     return builder;
