@@ -49,9 +49,9 @@ namespace alsanor.spiritbubbles.application
 			priceLabel.text = priceText;
 
 			// The extra coins label is hidden when extraCoins is zero or negative.
-			var extraCoins = productAndConfigEntry.configEntry.extraCoins > 0;
-			extraCoinsLabel.gameObject.SetActive(extraCoins);
-			if (extraCoins)
+			var hasExtraCoins = productAndConfigEntry.configEntry.extraCoins > 0;
+			extraCoinsLabel.gameObject.SetActive(hasExtraCoins);
+			if (hasExtraCoins)
 			{
 				extraCoinsLabel.text = L.Format(LocaKeys.SHOP_extra_label,
 					productAndConfigEntry.configEntry.extraCoins);

@@ -258,8 +258,8 @@ namespace alsanor.spiritbubbles.application
             var fromLevel = int.Parse(beatLevelsFromField.text);
             var toLevel = int.Parse(beatLevelsToField.text);
 
-            var jumpToLevel = beatLevelsButtons.IndexOf(sender) + 1;
-            _commandFactory.Get<BeatLevelsCommand>().CI_Execute(currentCity, fixedBranch, fromLevel, toLevel, jumpToLevel);
+            var tiers = beatLevelsButtons.IndexOf(sender) + 1;
+            _commandFactory.Get<BeatLevelsCommand>().CI_Execute(currentCity, fixedBranch, fromLevel, toLevel, tiers);
         }
 
         protected override bool HandleBackButton()

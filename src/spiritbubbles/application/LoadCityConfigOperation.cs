@@ -32,8 +32,8 @@ namespace alsanor.spiritbubbles.application
             // The config bundle is expected to hold exactly one CityConfigWrapper; only the first
             // one found is used.
             var allCityConfigs = assetBundleLoadOperation.assetBundle.LoadAllAssets<CityConfigWrapper>();
-            var firstAndOnlyLevel = allCityConfigs[0];
-            _result = firstAndOnlyLevel.config;
+            var firstAndOnlyCityConfig = allCityConfigs[0];
+            _result = firstAndOnlyCityConfig.config;
 
             // Passes true, which destroys the bundle's loaded objects; the config is taken out
             // before this call.

@@ -31,8 +31,8 @@ namespace alsanor.spiritbubbles.application
                 .ExecuteAsync(CharacterType.Pelican, L.Format(LocaKeys.TUTORIAL_speech_feed_beavers));
             _commandFactory.Get<TrackFunnelCommand>().Execute(FunnelStep.monument_info_continue);
 
-            var factoryRect = _cityEngine.ScreenRectOfBuildingNode(focusedNodePath);
-            yield return _commandFactory.Get<HighlightScreenRectCommand>().ExecuteAsync(factoryRect, HighlightShape.RoundRect, HighlightConstants.BUILDING_SCALE);
+            var monumentRect = _cityEngine.ScreenRectOfBuildingNode(focusedNodePath);
+            yield return _commandFactory.Get<HighlightScreenRectCommand>().ExecuteAsync(monumentRect, HighlightShape.RoundRect, HighlightConstants.BUILDING_SCALE);
 
             yield return _commandFactory.Get<SelectMonumentCommand>().ExecuteAsync(focusedNodePath);
 

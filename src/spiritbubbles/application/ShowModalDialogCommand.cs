@@ -73,7 +73,7 @@ namespace alsanor.spiritbubbles.application
 			{
 				yield return root.WaitForInput();
 			}
-			BlockInputToken blockToken2 = _blockInputEngine.LockInput("close " + dialogName);
+			BlockInputToken closeBlockToken = _blockInputEngine.LockInput("close " + dialogName);
 			// Removed before Close so the next dialog begins resuming while this one animates out.
 			RemoveDialogFromStack(newItem);
 
@@ -84,7 +84,7 @@ namespace alsanor.spiritbubbles.application
 				yield return root.Close();
 			}
 			UnityEngine.Object.Destroy(root.gameObject);
-			_blockInputEngine.UnlockInput(blockToken2);
+			_blockInputEngine.UnlockInput(closeBlockToken);
 
 			UserAction = root.userAction;
 		}

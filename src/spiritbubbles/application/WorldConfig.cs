@@ -24,9 +24,9 @@ namespace alsanor.spiritbubbles.application
         public List<int> GetCityIndices()
         {
             var list = new List<WorldCityConfig>(cities.Values);
-            var worldConfigs = list.ConvertAll((c) => c.cityIndex);
-            worldConfigs.Sort();
-            return worldConfigs;
+            var cityIndices = list.ConvertAll((c) => c.cityIndex);
+            cityIndices.Sort();
+            return cityIndices;
         }
 
         /// <summary>
