@@ -29,7 +29,7 @@ namespace alsanor.spiritbubbles.application
             listView.itemPressedSignal.AddListener(HandleItemSelected);
             backButton.onClick.AddListener(HandleBackButtonPressed);
             searchClearButton.onClick.AddListener(HandleSearchClearButtonPressed);
-            searchInputField.onEndEdit.AddListener(HandleSearchButtonEndEdit);
+            searchInputField.onEndEdit.AddListener(HandleSearchInputFieldEndEdit);
         }
 
         /// <summary>
@@ -78,7 +78,7 @@ namespace alsanor.spiritbubbles.application
         /// <summary>
         /// The filter is applied only when editing ends, not on every keystroke.
         /// </summary>
-        private void HandleSearchButtonEndEdit(string inputText)
+        private void HandleSearchInputFieldEndEdit(string inputText)
         {
             listView.ShowItems(GetFilteredItems(inputText), false);
         }
