@@ -168,7 +168,7 @@ namespace alsanor.spiritbubbles.application
 			int idOfHighestLevelInCity = 0;
 			for (int levelId = 1; levelId <= amountOfLevelsInCurrentCity; levelId++)
 			{
-				NodePath levelPath = new NodePath(currentCityId, 1, levelId);
+				NodePath levelPath = new NodePath(currentCityId, BranchConstants.MAIN_BRANCH, levelId);
 				LevelProgress levelProgress = cityProgress.GetLevelProgress(levelPath);
 				if (levelProgress != null)
 				{
