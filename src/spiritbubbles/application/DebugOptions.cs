@@ -103,8 +103,7 @@ namespace alsanor.spiritbubbles.application
         
         static void Save()
         {
-            string json = JsonMapper.ToJson(_instance);
-            PlayerPrefs.SetString(PLAYER_PREFS_KEY, json);
+            PlayerPrefs.SetString(PLAYER_PREFS_KEY, JsonMapper.ToJson(_instance));
         }
     }
 }

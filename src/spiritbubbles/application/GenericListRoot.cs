@@ -89,9 +89,7 @@ namespace alsanor.spiritbubbles.application
         /// </summary>
         private List<string> GetFilteredItems(string filterText)
         {
-            var filteredItems = _allItems.FindAll(l => StringExtensions.Contains(l, filterText, false));
-
-            return filteredItems;
+            return _allItems.FindAll(l => StringExtensions.Contains(l, filterText, false));
         }
 
         public class UserAction

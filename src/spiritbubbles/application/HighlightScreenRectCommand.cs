@@ -26,9 +26,7 @@ namespace alsanor.spiritbubbles.application {
 			} else {
 				Vector2 scaledSize = scale * screenRect.size;
 				Vector2 scaledPosition = screenRect.position + (1f - scale) * 0.5f * screenRect.size;
-				Rect scaledHighlightArea = new Rect (scaledPosition, scaledSize);
-
-				data.screenHighlightArea = scaledHighlightArea;
+				data.screenHighlightArea = new Rect (scaledPosition, scaledSize);
 			} 
 
 			// Show highlight

@@ -42,8 +42,7 @@ namespace alsanor.spiritbubbles.application
         /// </summary>
         public static void Save()
         {
-            var json = JsonMapper.ToJson(Instance);
-            PlayerPrefs.SetString(PLAYER_PREFS_LOCAL_HISTORY, json);
+            PlayerPrefs.SetString(PLAYER_PREFS_LOCAL_HISTORY, JsonMapper.ToJson(Instance));
             PlayerPrefs.Save();
         }
     }

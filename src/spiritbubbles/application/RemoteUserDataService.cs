@@ -119,8 +119,7 @@ namespace alsanor.spiritbubbles.application
 				// Both sides go through serialization, so the merge works on copies and not on the
 				// live model object.
 				var sbsData = this.MergeLocalProgressWithPendingServerProgress(this._userDataModel.progress.ToSbsData(), this._unmergedServerProgress.ToSbsData());
-				var userProgress = UserProgress.FromSbsData(sbsData);
-				this._userDataModel.progress = userProgress;
+				this._userDataModel.progress = UserProgress.FromSbsData(sbsData);
 
 				// Clearing both fields makes the next FetchIfServerHasUnmergedProgress return
 				// false until a write flags the server again.

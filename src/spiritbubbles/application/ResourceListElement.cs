@@ -36,8 +36,7 @@ namespace alsanor.spiritbubbles.application
 
             if (label != null)
             {
-                var amountText = L.FormatNumber(amount);
-                label.text = amountText;
+                label.text = L.FormatNumber(amount);
                 // Color is set on every update, so a resource that stops being missing returns to
                 // its normal color.
                 label.color = !isMissing ? _normalColor : missingColor;

@@ -100,8 +100,7 @@ namespace alsanor.spiritbubbles.application
 
 		public Transform TransformForElementOfResourceType(Resource.Type resourceType)
 		{
-			var element = _elements[resourceType];
-			return element.transform;
+			return _elements[resourceType].transform;
 		}
 
 		/// <summary>

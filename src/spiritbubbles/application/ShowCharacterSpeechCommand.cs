@@ -38,8 +38,7 @@ namespace alsanor.spiritbubbles.application
 				root.Configure(data);
 
 				// Fixed sort order, independent of any open modal dialog.
-				int zIndex = CharacterSpeechRoot.CANVAS_Z_INDEX;
-				root.SetZIndex(zIndex);
+				root.SetZIndex(CharacterSpeechRoot.CANVAS_Z_INDEX);
 			});
 		}
 	}

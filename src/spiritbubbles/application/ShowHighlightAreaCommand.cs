@@ -23,8 +23,7 @@ namespace alsanor.spiritbubbles.application {
 			yield return cmd.ExecuteAsync(root => {
 				root.Configure(data);
 
-				var zIndex = CalculateZIndex();
-				root.SetZIndex(zIndex);
+				root.SetZIndex(CalculateZIndex());
 			});
 		}
 

@@ -33,8 +33,7 @@ namespace alsanor.spiritbubbles.application
 
 		IEnumerator WaitForDismissRoutine(Action<TDialogRoot> beforeShowCallback = null)
 		{
-			var dialogType = typeof(TDialogRoot);
-			var dialogName = $"Show Modal: {dialogType.Name}";
+			var dialogName = $"Show Modal: {typeof(TDialogRoot).Name}";
 			SBDebug.AddBreadcrumb(dialogName);
 
 			var blockToken = _blockInputEngine.LockInput(dialogName);

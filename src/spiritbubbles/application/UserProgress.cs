@@ -97,8 +97,7 @@ namespace alsanor.spiritbubbles.application
 
 		public JsonSerializedSBSData ToSbsData()
 		{
-			string jsonString = JsonMapper.ToJson(this);
-			return new JsonSerializedSBSData(jsonString, FormatVersion.NUMBER);
+			return new JsonSerializedSBSData(JsonMapper.ToJson(this), FormatVersion.NUMBER);
 		}
 
 		public static UserInventory FromSbsData(ISbsData sbsData)
@@ -198,8 +197,7 @@ namespace alsanor.spiritbubbles.application
 
 		public JsonSerializedSBSData ToSbsData()
 		{
-			string jsonString = JsonMapper.ToJson(this);
-			return new JsonSerializedSBSData(jsonString, FormatVersion.NUMBER);
+			return new JsonSerializedSBSData(JsonMapper.ToJson(this), FormatVersion.NUMBER);
 		}
 
 		public static bool IsSbsDataNewerThanSupported(ISbsData sbsData)
