@@ -21,9 +21,9 @@ namespace alsanor.spiritbubbles.application
 
         bool IsAllowedErrorClass(string errorClass)
         {
-            foreach(var msg in allowedErrorClasses)
+            foreach(var allowedClass in allowedErrorClasses)
             {
-                if(errorClass == msg)
+                if(errorClass == allowedClass)
                 {
                     return true;
                 }
