@@ -97,8 +97,7 @@ namespace alsanor.spiritbubbles.application
 
 		public JsonSerializedSBSData ToSbsData()
 		{
-			string jsonString = JsonMapper.ToJson(this);
-			return new JsonSerializedSBSData(jsonString, FormatVersion.NUMBER);
+			return new JsonSerializedSBSData(JsonMapper.ToJson(this), FormatVersion.NUMBER);
 		}
 
 		public static UserInventory FromSbsData(ISbsData sbsData)
@@ -168,7 +167,7 @@ namespace alsanor.spiritbubbles.application
 			int idOfHighestLevelInCity = 0;
 			for (int levelId = 1; levelId <= amountOfLevelsInCurrentCity; levelId++)
 			{
-				NodePath levelPath = new NodePath(currentCityId, 1, levelId);
+				NodePath levelPath = new NodePath(currentCityId, BranchConstants.MAIN_BRANCH, levelId);
 				LevelProgress levelProgress = cityProgress.GetLevelProgress(levelPath);
 				if (levelProgress != null)
 				{
@@ -198,8 +197,7 @@ namespace alsanor.spiritbubbles.application
 
 		public JsonSerializedSBSData ToSbsData()
 		{
-			string jsonString = JsonMapper.ToJson(this);
-			return new JsonSerializedSBSData(jsonString, FormatVersion.NUMBER);
+			return new JsonSerializedSBSData(JsonMapper.ToJson(this), FormatVersion.NUMBER);
 		}
 
 		public static bool IsSbsDataNewerThanSupported(ISbsData sbsData)
