@@ -10,7 +10,7 @@ namespace alsanor.spiritbubbles
 			public const string SMALL_BUTTON_CLICK = "ui_small_button_click";
 			public const string BIG_BUTTON_CLICK = "ui_big_button_click";
 			public const string MENU_OPEN = "ui_menu_open";
-			public const string PURCHASE_SUCCESFULL = "ui_purchase_successful";
+			public const string PURCHASE_SUCCESSFUL = "ui_purchase_successful";
 			public const string PURCHASE_COINS = "ui_purchase_coins";
 			public const string LIVES_REFILLED = "ui_lives_refilled";
 			public const string OUT_OF_LIVES = "ui_out_of_lives";
@@ -25,7 +25,7 @@ namespace alsanor.spiritbubbles
 			public const string MONUMENT_SELECTED = "city_monument_selected";
 			public const string RESTAURANT_SELECTED = "city_restaurant_selected";
 			public const string TRADER_SELECTED = "city_trader_selected";
-			public const string TRADER_SUCCESFULL_TRADE = "city_trader_successful_trade";
+			public const string TRADER_SUCCESSFUL_TRADE = "city_trader_successful_trade";
 			public const string RESOURCE_COLLECTED = "city_resource_collected";
 			public const string BEAVER_WALK = "city_beaver_walk";
 		}

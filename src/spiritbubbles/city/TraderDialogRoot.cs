@@ -137,7 +137,7 @@ namespace alsanor.spiritbubbles.city
             // command's net result.
             if (command.WasSuccessful)
             {
-                _commandFactory.Get<PlaySoundCommand>().Execute(Sounds.City.TRADER_SUCCESFULL_TRADE);
+                _commandFactory.Get<PlaySoundCommand>().Execute(Sounds.City.TRADER_SUCCESSFUL_TRADE);
             }
 
             Dismiss(BuildResult.Built(command.netCoins, command.netResources));

@@ -100,7 +100,7 @@ namespace alsanor.spiritbubbles.city
             // or try again.
             if (upgradeFactoryCommand.WasSuccessful)
             {
-                _commandFactory.Get<PlaySoundCommand>().Execute(Sounds.UI.PURCHASE_SUCCESFULL);
+                _commandFactory.Get<PlaySoundCommand>().Execute(Sounds.UI.PURCHASE_SUCCESSFUL);
                 Dismiss(BuildResult.Upgraded());
             }
         }

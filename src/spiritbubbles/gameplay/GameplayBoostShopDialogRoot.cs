@@ -112,7 +112,7 @@ namespace alsanor.spiritbubbles.gameplay
 			if( spendCoinsCommand.WasSuccessful )
 			{
 				_commandFactory.Get<PlaySoundCommand>()
-					.Execute( Sounds.UI.PURCHASE_SUCCESFULL, true );
+					.Execute( Sounds.UI.PURCHASE_SUCCESSFUL, true );
 				_commandFactory.Get<ModifyBoostAmountCommand>()
 					.Setup( _boostType, boostShopItemConfig.amount )
 					.Execute();
