@@ -26,8 +26,7 @@ namespace alsanor.spiritbubbles
         /// </summary>
         private void HandleUpdateButton()
         {
-            var updateURL = SbsEnvironment.CurrentUpdateURL;
-            Application.OpenURL(updateURL);
+            Application.OpenURL(SbsEnvironment.CurrentUpdateURL);
             AudioEngine.Instance.PlaySFX(Sounds.UI.BIG_BUTTON_CLICK, false, 0, 1f, 1f);
         }
     }

@@ -50,8 +50,7 @@ namespace alsanor.spiritbubbles
 
         private void Start()
         {
-            var helpshift = HelpshiftSdk.getInstance();
-            helpshift.install();
+            HelpshiftSdk.getInstance().install();
 
             StartCoroutine(UpdateRoutine());
         }
@@ -60,8 +59,7 @@ namespace alsanor.spiritbubbles
         {
             if (!isPause)
             {
-                var helpshift = HelpshiftSdk.getInstance();
-                helpshift.getNotificationCount(true);
+                HelpshiftSdk.getInstance().getNotificationCount(true);
             }
         }
 
@@ -81,8 +79,7 @@ namespace alsanor.spiritbubbles
         {
             while (true)
             {
-                var helpShift = HelpshiftSdk.getInstance();
-                helpShift.getNotificationCount(true);
+                HelpshiftSdk.getInstance().getNotificationCount(true);
                 yield return new WaitForSecondsRealtime(UPDATE_INTERVAL);
             }
         }

@@ -106,10 +106,8 @@ namespace alsanor.spiritbubbles
 
 			if (_displayCount > 0)
 			{
-				LoadingRoot instance = GetInstance<LoadingRoot>();
-
 				// Loads the scene only when there is no instance and no load in flight.
-				if (instance == null && _loadingCounter == 0)
+				if (GetInstance<LoadingRoot>() == null && _loadingCounter == 0)
 				{
 					_loadingCounter++;
 					SBDebug.AddBreadcrumb("Show Loading screen");
@@ -120,9 +118,7 @@ namespace alsanor.spiritbubbles
 
 		public static bool IsBeingDisplayedOrLoaded()
 		{
-			LoadingRoot instance = GetInstance<LoadingRoot>();
-
-			return instance != null || _loadingCounter > 0;
+			return GetInstance<LoadingRoot>() != null || _loadingCounter > 0;
 		}
 
 		public static void DisplayProgress(string message, float progress)
