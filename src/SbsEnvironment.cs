@@ -56,7 +56,7 @@ public static class SbsEnvironment
         { ID_STAGING, Environment.STAGING },
         { ID_PRODUCTION, Environment.PRODUCTION }
     };
-    static Dictionary<Environment, string> mapEnvToBundleIdentifer = new Dictionary<Environment, string>
+    static Dictionary<Environment, string> mapEnvToBundleIdentifier = new Dictionary<Environment, string>
     {
         {Environment.CI, "net.example.berrybandits.ci"},
         {Environment.STAGING, "net.norvalin.spiritbubbles.staging"},
@@ -135,7 +135,7 @@ public static class SbsEnvironment
     {
         get
         {
-            return mapEnvToBundleIdentifer[CurrentEnvironment];
+            return mapEnvToBundleIdentifier[CurrentEnvironment];
         }
     }
 
