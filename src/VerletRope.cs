@@ -64,10 +64,10 @@ public class VerletRope : MonoBehaviour
     /// </summary>
     void Verlet()
     {
-        float gravity = Time.deltaTime;
+        float dt = Time.deltaTime;
         // Gravity scaled by dt squared, a displacement per step. A frame-rate dependent step
         // leaves the implied velocity changing as dt varies.
-        var gravityVec = Vector2.down * 9.81f * gravity * gravity;
+        var gravityVec = Vector2.down * 9.81f * dt * dt;
 
         for (int i = 1; i < numPoints; i++)
         {
