@@ -93,8 +93,7 @@ public class ShootingState : alsanor.spiritbubbles.gameplay.foundation.State
     {
         // Locked while a shot bubble is still in flight, so only one normal shot is active at a
         // time.
-        var isCannonLocked = _gameplayStateModel.activeShotBubble != null;
-        return isCannonLocked;
+        return _gameplayStateModel.activeShotBubble != null;
     }
 
     bool IsEndStateRequired()

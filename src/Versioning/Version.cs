@@ -85,9 +85,7 @@ namespace Versioning {
 
 		public bool IsLowerThan(Version other)
 		{
-			int current = GetAsNumber();
-			int target = other.GetAsNumber();
-			return current < target;
+			return GetAsNumber() < other.GetAsNumber();
 		}
 
 		/// <summary>
