@@ -3,7 +3,7 @@ using UnityEngine;
 namespace Alsanor.Services.ErrorAnalytics
 {
     /// <summary>
-    /// Shows an error to the developer; here it goes to the log.
+    /// Shows an error to the developer by writing it to the error log.
     /// </summary>
     public static class ErrorOverlay
     {
