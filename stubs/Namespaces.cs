@@ -1,11 +1,4 @@
 // Stand-in for namespaces that src only imports and no other stand-in fills.
-namespace Substance.Collections.Immutable
-{
-	internal static class NamespaceMarker
-	{
-	}
-}
-
 namespace MapSystem
 {
 	internal static class NamespaceMarker

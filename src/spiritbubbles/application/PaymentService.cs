@@ -1,4 +1,4 @@
-using Substance.Collections.Immutable;
+using System.Collections.Immutable;
 using System.Collections.Generic;
 using UnityEngine;
 using Alsanor.Lambda.Control.Concurrent;

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using DG.Tweening;
-using Substance.Collections.Immutable;
+using System.Collections.Immutable;
 using UnityEngine;
 using UnityEngine.Events;
 using alsanor.spiritbubbles.application;

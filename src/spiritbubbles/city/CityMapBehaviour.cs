@@ -1,7 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using Substance.Collections.Immutable;
+using System.Collections.Immutable;
 using TMPro;
 using UnityEngine;
 using UnityEngine.EventSystems;
