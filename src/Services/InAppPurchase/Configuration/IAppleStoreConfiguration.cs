@@ -7,6 +7,6 @@ namespace Alsanor.Services.InAppPurchase.Configuration
         /// </summary>
         IAppleStoreConfiguration SetApplicationUserName(string value);
 
-        IAppleStoreConfiguration EnableVeboseLogging();
+        IAppleStoreConfiguration EnableVerboseLogging();
     }
 }

@@ -7,7 +7,7 @@ namespace Alsanor.Services.InAppPurchase.Configuration
         /// </summary>
         IGooglePlayConfiguration SetPublicKey(string key);
 
-        IGooglePlayConfiguration EnableVeboseLogging();
+        IGooglePlayConfiguration EnableVerboseLogging();
 
         IGooglePlayConfiguration EnableRelayLoggingToUnity();
     }

@@ -20,7 +20,7 @@ namespace Alsanor.Services.InAppPurchase.Configuration
             return this;
         }
 
-        IGooglePlayConfiguration IGooglePlayConfiguration.EnableVeboseLogging()
+        IGooglePlayConfiguration IGooglePlayConfiguration.EnableVerboseLogging()
         {
             verboseLogging = true;
             return this;
@@ -38,7 +38,7 @@ namespace Alsanor.Services.InAppPurchase.Configuration
             return this;
         }
 
-        IAppleStoreConfiguration IAppleStoreConfiguration.EnableVeboseLogging()
+        IAppleStoreConfiguration IAppleStoreConfiguration.EnableVerboseLogging()
         {
             verboseLogging = true;
             return this;
