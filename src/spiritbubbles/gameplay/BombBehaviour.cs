@@ -72,8 +72,7 @@ namespace alsanor.spiritbubbles.gameplay
 
 		private void CleanUp()
 		{
-			var scaleTween = GetScaleTween();
-			scaleTween.SetId(null).Rewind(true);
+			GetScaleTween().SetId(null).Rewind(true);
 			powerUpsEngine.RemovePowerUp(data);
 		}
 	}

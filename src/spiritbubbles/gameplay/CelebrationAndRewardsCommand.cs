@@ -29,8 +29,7 @@ namespace alsanor.spiritbubbles.gameplay
             if (tierPath.IsValid())
             {
                 NodePath nodePath = tierPath.nodePath;
-                int tier = tierPath.tier;
-                LevelProgress levelProgress = new LevelProgress(tier, score);
+                LevelProgress levelProgress = new LevelProgress(tierPath.tier, score);
                 _commandFactory.Get<SetLevelProgressCommand>().Execute(nodePath, levelProgress);
             }
         }

@@ -201,8 +201,7 @@ namespace alsanor.spiritbubbles.gameplay
                     pickable[i] = true;
                     i++;
                 }
-                var index = RandomIndexGenerator.GetIndex(weights, pickable);
-                color = values[index];
+                color = values[RandomIndexGenerator.GetIndex(weights, pickable)];
             }
             else
             {
@@ -229,8 +228,7 @@ namespace alsanor.spiritbubbles.gameplay
             {
                 // Needs groupToColorMap to have an entry for every ColorGroup value, or the lookup
                 // throws.
-                var group = EnumUtils.GetRandomElement<config.ColorGroup>();
-                result = _bubbleColorModel.groupToColorMap[group];
+                result = _bubbleColorModel.groupToColorMap[EnumUtils.GetRandomElement<config.ColorGroup>()];
             }
 
             return result;

@@ -42,9 +42,7 @@ namespace alsanor.spiritbubbles.gameplay
 				throw new UnityException("Objective descriptions config should be set");
 			}
 
-			var descriptionConfig = objectiveDescriptionsConfig.GetConfig(levelConfig.objectiveType);
-
-			obvjectiveIcon.sprite = descriptionConfig.progressBarIcon;
+			obvjectiveIcon.sprite = objectiveDescriptionsConfig.GetConfig(levelConfig.objectiveType).progressBarIcon;
 			objectiveTopLabel.text = LocalizationHelpers.GetObjectiveVerb(levelConfig.objectiveType);
 			objectiveBottomLabel.text = LocalizationHelpers.GetObjectiveGoal(levelConfig.objectiveType, levelConfig.objectiveGoal);
 		}

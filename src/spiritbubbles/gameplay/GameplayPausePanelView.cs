@@ -28,8 +28,7 @@ namespace alsanor.spiritbubbles.gameplay
 
 		public void SetLevelObjective(ObjectiveType objectiveType, int goal)
 		{
-			var objectiveConfig = objectiveDescriptionsConfig.GetConfig(objectiveType);
-			objectiveIcon.sprite = objectiveConfig.progressBarIcon;
+			objectiveIcon.sprite = objectiveDescriptionsConfig.GetConfig(objectiveType).progressBarIcon;
 			// Verb and goal come from localization helpers and are joined with a single space.
 			objectiveText.text = string.Format("{0} {1}", LocalizationHelpers.GetObjectiveVerb(objectiveType), LocalizationHelpers.GetObjectiveGoal(objectiveType, goal));
 		}

@@ -29,16 +29,12 @@ namespace alsanor.spiritbubbles.gameplay
 
 		public void ShowStoryElement(GameplayStoryElementData elementData)
 		{
-			GameplayStoryElementBehaviour elementInstance = GetBehaviourFromData<GameplayStoryElementBehaviour>(elementData);
-
-			StartCoroutine(elementInstance.ActivateRoutine());
+			StartCoroutine(GetBehaviourFromData<GameplayStoryElementBehaviour>(elementData).ActivateRoutine());
 		}
 
 		public void HideStoryElement(GameplayStoryElementData elementData)
 		{
-			GameplayStoryElementBehaviour elementInstance = GetBehaviourFromData<GameplayStoryElementBehaviour>(elementData);
-
-			StartCoroutine(elementInstance.DeactivateRoutine());
+			StartCoroutine(GetBehaviourFromData<GameplayStoryElementBehaviour>(elementData).DeactivateRoutine());
 		}
 
 		/// <summary>
