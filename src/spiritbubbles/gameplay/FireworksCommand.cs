@@ -77,9 +77,9 @@ namespace alsanor.spiritbubbles.gameplay
             }
             else if (levelColorGroups.Count == 1)
             {
-                var singleColorGroup = new List<BubbleColor>();
-                singleColorGroup.Add(_bubbleColorModel.groupToColorMap[levelColorGroups[0]]);
-                colors = singleColorGroup;
+                var singleGroupColors = new List<BubbleColor>();
+                singleGroupColors.Add(_bubbleColorModel.groupToColorMap[levelColorGroups[0]]);
+                colors = singleGroupColors;
             }
             else
             {
