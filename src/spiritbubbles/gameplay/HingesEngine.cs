@@ -38,8 +38,7 @@ namespace alsanor.spiritbubbles.gameplay
 
 		public Vector2 GetHingePosition(HingeData hingeData)
 		{
-			HingeBehaviour behaviour = GetBehaviourFromData<HingeBehaviour>(hingeData);
-			return behaviour.transform.position;
+			return GetBehaviourFromData<HingeBehaviour>(hingeData).transform.position;
 		}
 
 		protected void Awake()

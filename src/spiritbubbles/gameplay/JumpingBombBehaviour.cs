@@ -165,8 +165,7 @@ namespace alsanor.spiritbubbles.gameplay {
             // Only a bomb still waiting to explode may destroy a balloon.
             if(_waitForExplosion && collision.gameObject.CompareTag(Tags.LIFTING_BALLOON)) {
                 var balloonCollider = otherObject.GetComponent<LiftingBalloonColliderBehaviour>();
-                var liftingBalloon = balloonCollider.liftingBalloon;
-                powerUpsEngine.HandlePowerupEnteredLiftingBalloon(liftingBalloon.data);
+                powerUpsEngine.HandlePowerupEnteredLiftingBalloon(balloonCollider.liftingBalloon.data);
             }
         }
     }

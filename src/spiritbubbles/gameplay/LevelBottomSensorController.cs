@@ -30,8 +30,7 @@ namespace alsanor.spiritbubbles.gameplay
 			// ignored.
 			if (gridNode.IsConnectedToOtherNodes)
 			{
-				var dropGridNodesCommand = _gameplayNoAllocCommands.DropGridNodesCommand;
-				dropGridNodesCommand.Execute(new List<GridNodeData> { gridNode });
+				_gameplayNoAllocCommands.DropGridNodesCommand.Execute(new List<GridNodeData> { gridNode });
 
 				// A node may hold no bubble; when it does, the bubble falls through after the node
 				// is dropped.

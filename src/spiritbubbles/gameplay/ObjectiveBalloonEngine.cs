@@ -29,8 +29,7 @@ namespace alsanor.spiritbubbles.gameplay
 
         public void ShowSideFlameEffect(ObjectiveBalloonData balloonData)
         {
-            ObjectiveBalloonBehaviour behaviour = GetBehaviourFromData<ObjectiveBalloonBehaviour>(balloonData);
-            behaviour.PlaySideFlameEffect();
+            GetBehaviourFromData<ObjectiveBalloonBehaviour>(balloonData).PlaySideFlameEffect();
         }
 
         /// <summary>
@@ -60,8 +59,7 @@ namespace alsanor.spiritbubbles.gameplay
         /// </summary>
         public void EscapeLevelBottom(ObjectiveBalloonData objectiveBalloon)
         {
-            ObjectiveBalloonBehaviour behaviour = GetBehaviourFromData<ObjectiveBalloonBehaviour>(objectiveBalloon);
-            behaviour.KeepCurrentHeightAtAnyCost();
+            GetBehaviourFromData<ObjectiveBalloonBehaviour>(objectiveBalloon).KeepCurrentHeightAtAnyCost();
         }
 
         public Signal<BubbleData, ObjectiveBalloonData> BubblePassedBalloon { get; private set; }

@@ -62,13 +62,11 @@ namespace alsanor.spiritbubbles.gameplay {
         }
 
         public void ActivatePowerUp(PowerUpData powerUp, Vector2 forceDirection) {
-            var behaviour = GetBehaviourFromData<PowerUpBehaviour>(powerUp);
-            behaviour.Activate(forceDirection);
+            GetBehaviourFromData<PowerUpBehaviour>(powerUp).Activate(forceDirection);
         }
 
         public void ExpirePowerUp(PowerUpData powerUp) {
-            var behaviour = GetBehaviourFromData<PowerUpBehaviour>(powerUp);
-            behaviour.Expire();
+            GetBehaviourFromData<PowerUpBehaviour>(powerUp).Expire();
         }
 
         public Signal<PowerUpData, CircularAreaVO> PowerUpExplodesSignal { get; private set; }
