@@ -9,7 +9,7 @@ namespace alsanor.spiritbubbles.gameplay
 	/// </summary>
 	public interface ILiftingBalloonEngine : IBaseEngine
 	{
-		void CreateBalloon(LiftingBalloonEngine.CreateBalloonVO balloons);
+		void CreateBalloon(LiftingBalloonEngine.CreateBalloonVO balloon);
 
 		void DestroyBalloon(LiftingBalloonData balloon);
 	}

@@ -9,7 +9,7 @@ namespace alsanor.spiritbubbles.gameplay
 	/// </summary>
 	public interface IPowerUpsEngine : IBaseEngine
 	{
-		void SpawnPowerUp(PowerUpData powerUp, PowerUpSpawningLocationVO bubble);
+		void SpawnPowerUp(PowerUpData powerUp, PowerUpSpawningLocationVO location);
 		void ActivatePowerUp(PowerUpData powerUp, Vector2 forceDirection);
 		void ExpirePowerUp(PowerUpData powerUp);
 
