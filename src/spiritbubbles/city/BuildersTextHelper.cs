@@ -6,27 +6,27 @@ namespace alsanor.spiritbubbles.city
     public static class BuildersTextHelper
     {
         /// <summary>
-        /// Builds the text naming the lowest and highest tier index among the builder locations,
-        /// for example tiers 4, 2 and 7 give the range 2 to 7.
+        /// Builds the text naming the lowest and highest level among the builder locations,
+        /// for example levels 4, 2 and 7 give the range 2 to 7.
         /// </summary>
         public static string GetBuildersLocationText(IBuildersDependentConfig buildingConfig)
         {
-            var minTierIndex = int.MaxValue;
-            var maxTierIndex = int.MinValue;
+            var minLevel = int.MaxValue;
+            var maxLevel = int.MinValue;
             // With no builders listed, the extremes stay at int.MaxValue and int.MinValue and are
             // formatted as they stand.
             foreach (var builderLocation in buildingConfig.GetBuilders())
             {
-                if (builderLocation.tierPath.Index < minTierIndex)
+                if (builderLocation.tierPath.Index < minLevel)
                 {
-                    minTierIndex = builderLocation.tierPath.Index;
+                    minLevel = builderLocation.tierPath.Index;
                 }
-                if (builderLocation.tierPath.Index > maxTierIndex)
+                if (builderLocation.tierPath.Index > maxLevel)
                 {
-                    maxTierIndex = builderLocation.tierPath.Index;
+                    maxLevel = builderLocation.tierPath.Index;
                 }
             }
-            return L.Format(LocaKeys.CITY_collect_builders_from_to, minTierIndex, maxTierIndex);
+            return L.Format(LocaKeys.CITY_collect_builders_from_to, minLevel, maxLevel);
         }
     }
 }
