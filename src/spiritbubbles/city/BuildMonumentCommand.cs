@@ -18,7 +18,7 @@ namespace alsanor.spiritbubbles.city
 		{
 			// The bridge funnel step fires only for the first monument in the config, and only in
 			// city 1, branch 1.
-			if (nodePath.city == 1 && nodePath.branch == 1)
+			if (nodePath.city == 1 && nodePath.branch == BranchConstants.MAIN_BRANCH)
 			{
 				MonumentNodeConfig monumentNodeConfig = _cityModel.cityConfig.monuments.Count > 0 ? _cityModel.cityConfig.monuments[0] : null;
 				if (monumentNodeConfig != null && monumentNodeConfig.path == nodePath)

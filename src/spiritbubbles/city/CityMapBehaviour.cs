@@ -303,8 +303,7 @@ namespace alsanor.spiritbubbles.city
         private void CacheMainBranchVisibilityBlocker(CityModel cityModel)
         {
             // Branch 1 is the main branch; only its blockers limit visibility.
-            const int mainBranch = 1;
-            _mainBranchVisibilityBlocker = FindFirstUnbuiltBlocker(cityModel, mainBranch);
+            _mainBranchVisibilityBlocker = FindFirstUnbuiltBlocker(cityModel, BranchConstants.MAIN_BRANCH);
         }
 
         private NodePath FindFirstUnbuiltBlocker(CityModel cityModel, int branch)
