@@ -157,8 +157,7 @@ namespace alsanor.spiritbubbles.city {
 
 		public void ShowInfoLabel(string text, float duration) {
 			// Starts half a unit above the node's position.
-			Vector3 from = transform.position + 0.5f * Vector3.up;
-			_infoLabel.Show(text, duration, from);
+			_infoLabel.Show(text, duration, transform.position + 0.5f * Vector3.up);
 		}
 
 

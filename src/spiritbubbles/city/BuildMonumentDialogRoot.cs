@@ -75,8 +75,7 @@ namespace alsanor.spiritbubbles.city
                 buildPanel.SetActive(false);
                 notEnoughPanel.SetActive(true);
 
-                var missingResources = playerResources.GetMissingResources(buildPrice);
-                var missingTypes = missingResources.GetResources().ConvertAll(resource => resource.type);
+                var missingTypes = playerResources.GetMissingResources(buildPrice).GetResources().ConvertAll(resource => resource.type);
                 // Lists the full price but passes the missing types so those entries can be
                 // marked; for example, a price of 10 wood and 5 stone with only the stone short
                 // marks stone.

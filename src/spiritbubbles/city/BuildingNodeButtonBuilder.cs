@@ -85,8 +85,7 @@ namespace alsanor.spiritbubbles.city
       // type.
       foreach (BuildingElementGizmo gizmo in data.setupBehaviour.gizmos)
       {
-        GameObject prefab = data.buildingElementsConfig.GetEntryForType(gizmo.type).prefab;
-        GameObject instantiated = Object.Instantiate(prefab);
+        GameObject instantiated = Object.Instantiate(data.buildingElementsConfig.GetEntryForType(gizmo.type).prefab);
 
         // Parenting to the gizmo's parent, not the gizmo, keeps the element alive when Cleanup
         // destroys the gizmo objects.
@@ -109,8 +108,7 @@ namespace alsanor.spiritbubbles.city
       if (data.type == BuildingType.Factory)
       {
         // A factory must have a ResourceProgressBar element, or the dictionary lookup throws.
-        ResourceProgressBar progressBar = buildingElements[BuildingElementType.ResourceProgressBar].GetComponent<ResourceProgressBar>();
-        SpriteRenderer spriteRenderer = progressBar.upgradeButtonRenderer;
+        SpriteRenderer spriteRenderer = buildingElements[BuildingElementType.ResourceProgressBar].GetComponent<ResourceProgressBar>().upgradeButtonRenderer;
         upgradeButton = AddCollider2DButton(spriteRenderer.gameObject, spriteRenderer);
       }
 

@@ -16,8 +16,7 @@ namespace alsanor.spiritbubbles.city
             CityBranchRootConfig branchRootConfig = cityModel.GetBranchRootConfig(nodePath.branch);
             // Needs the city background scene root to be loaded and to hold a setup behaviour for
             // this branch name and level.
-            BuildingNodeSetupBehaviour buildingBehaviour = cityBackgroundRoot.GetBuildingSetupBehaviour(branchRootConfig.branchName, nodePath.level);
-            return buildingBehaviour.buildingRenderer.sprite;
+            return cityBackgroundRoot.GetBuildingSetupBehaviour(branchRootConfig.branchName, nodePath.level).buildingRenderer.sprite;
         }
     }
 }

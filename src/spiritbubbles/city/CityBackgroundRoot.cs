@@ -21,8 +21,7 @@ namespace alsanor.spiritbubbles.city
     {
       // Keys must be unique; a duplicate throws at load rather than letting one node silently
       // replace another.
-      var levelNodeGizmos = GetComponentsInChildren<LevelNodeButtonGizmo>().ToList();
-      foreach (var gizmo in levelNodeGizmos)
+      foreach (var gizmo in GetComponentsInChildren<LevelNodeButtonGizmo>().ToList())
       {
         var key = GetKey(gizmo.branchName, gizmo.level);
         if (_levelNodeGizmos.ContainsKey(key))
@@ -36,8 +35,7 @@ namespace alsanor.spiritbubbles.city
 
     public void PrepareBuildingSetupBehaviours(IResourceDescriptionConfig resourceDescriptionConfig)
     {
-      var buildingSetups = GetComponentsInChildren<BuildingNodeSetupBehaviour>().ToList();
-      foreach (BuildingNodeSetupBehaviour setup in buildingSetups)
+      foreach (BuildingNodeSetupBehaviour setup in GetComponentsInChildren<BuildingNodeSetupBehaviour>().ToList())
       {
         // Building keys are checked only against other buildings, so a level node and a building
         // may share a key.

@@ -63,32 +63,24 @@ namespace alsanor.spiritbubbles.city
 
     public Coroutine FocusOnLevelNode(NodePath nodePath, float duration)
     {
-      Bounds nodeBounds = cityMap.GetLevelNodeBounds(nodePath);
-
       // Focus uses the centre of the node's bounds; the returned coroutine lets callers wait for
       // the move to end.
-      return pinchZoom.FocusOnPosition(nodeBounds.center, duration);
+      return pinchZoom.FocusOnPosition(cityMap.GetLevelNodeBounds(nodePath).center, duration);
     }
 
     public Coroutine FocusOnBuildingNode(NodePath nodePath, float duration)
     {
-      Bounds nodeBounds = cityMap.GetBuildingNodeBounds(nodePath);
-
-      return pinchZoom.FocusOnPosition(nodeBounds.center, duration);
+      return pinchZoom.FocusOnPosition(cityMap.GetBuildingNodeBounds(nodePath).center, duration);
     }
 
     public Rect ScreenRectOfLevelNode(NodePath nodePath)
     {
-      Bounds worldRect = cityMap.GetLevelNodeBounds(nodePath);
-
-      return WorldBoundsToScreen(worldRect);
+      return WorldBoundsToScreen(cityMap.GetLevelNodeBounds(nodePath));
     }
 
     public Rect ScreenRectOfBuildingNode(NodePath nodePath)
     {
-      Bounds worldRect = cityMap.GetBuildingNodeBounds(nodePath);
-
-      return WorldBoundsToScreen(worldRect);
+      return WorldBoundsToScreen(cityMap.GetBuildingNodeBounds(nodePath));
     }
 
     private Rect WorldBoundsToScreen(Bounds bounds)

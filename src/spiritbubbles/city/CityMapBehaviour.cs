@@ -98,10 +98,8 @@ namespace alsanor.spiritbubbles.city
 
                 _levelNodeButtons[nodePath] = nodeButtonInstance;
 
-                bool isUnlocked = cityModel.IsLevelUnlocked(nodePath);
-                
                 // Initial state only; UpdateLevelButtons sets interactable again from the model.
-                nodeButtonInstance.button.interactable = isUnlocked;
+                nodeButtonInstance.button.interactable = cityModel.IsLevelUnlocked(nodePath);
                 
                 // The gizmo is only a placement marker, hidden once its position has been copied.
                 buttonGizmo.gameObject.SetActive(false);
@@ -161,8 +159,7 @@ namespace alsanor.spiritbubbles.city
                 SBDebug.LogError("No level button for node path", nodePath.ToString());
                 return new Bounds();
             }
-            LevelNodeButton levelButton = _levelNodeButtons[nodePath];
-            return levelButton.button.targetGraphic.bounds;
+            return _levelNodeButtons[nodePath].button.targetGraphic.bounds;
         }
 
 
@@ -170,9 +167,7 @@ namespace alsanor.spiritbubbles.city
         {
             CityBackgroundRoot cityBackgroundRoot = SceneRoot.GetInstance<CityBackgroundRoot>();
 
-            List<NodePath> buildingsPath = cityModel.GetBuildingsPaths();
-
-            foreach (var nodePath in buildingsPath)
+            foreach (var nodePath in cityModel.GetBuildingsPaths())
             {
                 var branchRootConfig = cityModel.GetBranchRootConfig(nodePath.branch);
                 BuildingNodeSetupBehaviour setupBehaviour = cityBackgroundRoot.GetBuildingSetupBehaviour(branchRootConfig.branchName, nodePath.level);
@@ -283,9 +278,8 @@ namespace alsanor.spiritbubbles.city
             var monumentNodeConfig = cityModel.cityConfig.GetMonumentNodeConfig(nodePath);
             ResourceCollection buildPrice = monumentNodeConfig.GetBuildPrice();
 
-            var currentPlayerResources = cityModel.GetResources();
             // True only when the player's resources cover the whole build price.
-            data.canBuy = currentPlayerResources.ContainsResourceCollection(buildPrice);
+            data.canBuy = cityModel.GetResources().ContainsResourceCollection(buildPrice);
             return data;
         }
 
@@ -296,8 +290,7 @@ namespace alsanor.spiritbubbles.city
                 SBDebug.LogError("No building button for node path", nodePath.ToString());
                 return new Bounds();
             }
-            BaseBuildingNodeButton baseBuildingNodeButton = _buildingButtons[nodePath];
-            return baseBuildingNodeButton.GetBounds();
+            return _buildingButtons[nodePath].GetBounds();
         }
 
         private void CacheMainBranchVisibilityBlocker(CityModel cityModel)
@@ -354,8 +347,7 @@ namespace alsanor.spiritbubbles.city
             // Traders get no construction animation; the routine ends at once.
             if (button.type != BuildingType.Trader)
             {
-                BuildingConstructionAnimation animation = Instantiate(buildingConstructionAnimationPrefab);
-                yield return animation.PlayOnBuilding(button);
+                yield return Instantiate(buildingConstructionAnimationPrefab).PlayOnBuilding(button);
             }
         }
 	}

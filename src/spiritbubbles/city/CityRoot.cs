@@ -73,8 +73,7 @@ namespace alsanor.spiritbubbles.city
         {
             while (true)
             {
-                int notificationCount = _helpshiftService.GetNotificationCount();
-                notificationBadge.gameObject.SetActive(notificationCount > 0);
+                notificationBadge.gameObject.SetActive(_helpshiftService.GetNotificationCount() > 0);
                 yield return null;
             }
         }

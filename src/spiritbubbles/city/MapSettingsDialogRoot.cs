@@ -117,8 +117,7 @@ namespace alsanor.spiritbubbles.city {
 
         private void UpdateLanguageButton()
         {
-            LocalizationConstants.Language currentLanguage = LocalizationService.GetCurrentLanguage();
-            languageButtonLabel.text = "Language:\n" + LocalizationConstants.LanguageKeyToFullName(currentLanguage);
+            languageButtonLabel.text = "Language:\n" + LocalizationConstants.LanguageKeyToFullName(LocalizationService.GetCurrentLanguage());
         }
 
         private void LanguageButtonPressed()

@@ -27,8 +27,7 @@ namespace alsanor.spiritbubbles.city
         private void HandleUpdateButton()
         {
             _trackingService.TrackEvent("soft_update_clicked");
-            var storeUrl = SbsEnvironment.CurrentUpdateURL;
-            Application.OpenURL(storeUrl);
+            Application.OpenURL(SbsEnvironment.CurrentUpdateURL);
             Dismiss();
         }
 

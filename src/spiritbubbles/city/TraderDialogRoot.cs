@@ -66,11 +66,10 @@ namespace alsanor.spiritbubbles.city
             // Missing resource types are passed to the request list so the entries the player
             // lacks can be drawn differently.
             bool hasEnoughResources = currentResources.ContainsResourceCollection(request);
-            var missingResources = currentResources.GetMissingResources(request);
 
             // Get the resource types the player does not have enough of
             List<Resource.Type> missingResourceTypes =
-                missingResources.GetResources()
+                currentResources.GetMissingResources(request).GetResources()
                     .ConvertAll(new System.Converter<Resource, Resource.Type>((resource) => {return resource.type;}));
 
             // Player has enough coins?

@@ -81,8 +81,7 @@ namespace alsanor.spiritbubbles.city
                     capacity = factoryConfig.upgradeTiers[i].capacity,
                     tier = i + 1,
                 };
-                UpgradeFactoryTierPanel tierPanel = tierPanels[i];
-                tierPanel.Configure(data);
+                tierPanels[i].Configure(data);
             }
         }
         #endregion
