@@ -19,8 +19,7 @@ namespace alsanor.spiritbubbles.city
 		/// Recorded before the build, while the builder requirement still applies.
 		/// </summary>
 		protected override void AddTrackingParametersBeforeTransaction(NodePath nodePath) {
-			int buildersNeeded = _cityModel.GetAmountOfBuildersNeededForBuilding(nodePath);
-			_trackingData["bldr_req"] = buildersNeeded;
+			_trackingData["bldr_req"] = _cityModel.GetAmountOfBuildersNeededForBuilding(nodePath);
 		}
 	}
 }

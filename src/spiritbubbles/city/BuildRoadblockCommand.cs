@@ -16,8 +16,7 @@ namespace alsanor.spiritbubbles.city
 		}
 
 		protected override void AddTrackingParametersBeforeTransaction(NodePath nodePath) {
-			int buildersNeeded = _cityModel.GetAmountOfBuildersNeededForBuilding(nodePath);
-			_trackingData["bldr_req"] = buildersNeeded;
+			_trackingData["bldr_req"] = _cityModel.GetAmountOfBuildersNeededForBuilding(nodePath);
 		}
 	}
 }

@@ -60,17 +60,15 @@ namespace alsanor.spiritbubbles.city
             // There is a blocker before this level
             if (blocker != null)
             {
-                bool built = IsBuildingBuilt(nodePathParent);
-                if (!built)
+                if (!IsBuildingBuilt(nodePathParent))
                 {
                     // If the blocker is not built yet, the level it blocks stays locked.
                     return false;
                 }
             }
 
-            LevelProgress parentLevelProgress = _cityProgress.GetLevelProgress(nodePathParent);
             // The parent level has been beaten
-            return parentLevelProgress != null;
+            return _cityProgress.GetLevelProgress(nodePathParent) != null;
         }
 
         public int GetTiersBeaten(NodePath nodePath)
@@ -152,8 +150,7 @@ namespace alsanor.spiritbubbles.city
             // Starting from a default path means any unlocked main-branch level with a higher
             // level number replaces it.
             NodePath lastOpenMainBranchLevelPath = new NodePath();
-            var levelNodeConfigs = cityConfig.levelNodes;
-            foreach (var levelNodeConfig in levelNodeConfigs)
+            foreach (var levelNodeConfig in cityConfig.levelNodes)
             {
                 if (levelNodeConfig.path.IsOnTheMainBranch() &&
                     IsLevelUnlocked(levelNodeConfig.path) &&
@@ -179,8 +176,7 @@ namespace alsanor.spiritbubbles.city
 
         public bool IsBuildingBuilt(NodePath nodePath)
         {
-            BuildingProgress buildingProgress = _cityProgress.GetBuildingProgress(nodePath);
-            return buildingProgress != null;
+            return _cityProgress.GetBuildingProgress(nodePath) != null;
         }
 
         public bool IsBuildingEndOfCity(NodePath nodePath)
@@ -192,8 +188,7 @@ namespace alsanor.spiritbubbles.city
                 return false;
             }
 
-            List<MonumentNodeConfig> monumentNodeConfigs = cityConfig.monuments;
-            foreach (MonumentNodeConfig cnf in monumentNodeConfigs)
+            foreach (MonumentNodeConfig cnf in cityConfig.monuments)
             {
                 if (cnf.path.level > nodePath.level)
                 {
@@ -201,8 +196,7 @@ namespace alsanor.spiritbubbles.city
                 }
             }
 
-            MonumentNodeConfig monumentNodeConfig = cityConfig.GetMonumentNodeConfig(nodePath);
-            return monumentNodeConfig != null;
+            return cityConfig.GetMonumentNodeConfig(nodePath) != null;
         }
 
         /**
@@ -318,8 +312,7 @@ namespace alsanor.spiritbubbles.city
                     // building's own city and branch.
                     TierPath tierPath = new TierPath(new NodePath(nodePath.city, nodePath.branch, builderLocation.tierPath.Index),
                                                     builderLocation.tierPath.tier);
-                    BuilderTierConfig uncollected = GetUncollectedBuilderAtTier(tierPath);
-                    if (uncollected == null)
+                    if (GetUncollectedBuilderAtTier(tierPath) == null)
                     {
                         amountBuilders++;
                     }

@@ -100,8 +100,7 @@ namespace alsanor.spiritbubbles.city
             result.buildingsProgress = MergeHelper.MergeWithoutConflictHandling(city1.buildingsProgress, city2.buildingsProgress, BuildingProgress.MergeBuildingProgress);
             result.gatheredResources = DeviceBasedResourceCollection.MergeResources (city1.gatheredResources, city2.gatheredResources);
 
-            ResourceCollection mergedResources = result.GetResources();
-            foreach (Resource resource in mergedResources)
+            foreach (Resource resource in result.GetResources())
             {
                 if (resource.amount < 0)
                 {

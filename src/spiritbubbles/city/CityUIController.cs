@@ -70,10 +70,9 @@ namespace alsanor.spiritbubbles.city
         {
             var dialogCommand = _commandFactory.Get<ShowModalDialogCommand<QuitDialogRoot, QuitDialogRoot.UserAction>>();
             yield return dialogCommand.ExecuteAsync();
-            QuitDialogRoot.UserAction action = dialogCommand.UserAction;
 
             // Any result other than Quit leaves the app running.
-            if (action == QuitDialogRoot.UserAction.Quit)
+            if (dialogCommand.UserAction == QuitDialogRoot.UserAction.Quit)
             {
                 UnityApplication.Quit();
             }

@@ -58,8 +58,7 @@ namespace alsanor.spiritbubbles.city
 			WaitForSceneToAppearCommand<CityStartLevelDialogRoot> waitForStartDialogLoading = _commandFactory.Get<WaitForSceneToAppearCommand<CityStartLevelDialogRoot>>();
 			// Waits for the dialog's scene root to load before reading its panel position.
 			yield return waitForStartDialogLoading.ExecuteAsync(0.3f);
-			CityStartLevelDialogRoot startLevelDialogRoot = waitForStartDialogLoading.LoadedSceneRoot;
-			var rewardsPanelRectTransform = startLevelDialogRoot.rewardsPanel.transform as RectTransform;
+			var rewardsPanelRectTransform = waitForStartDialogLoading.LoadedSceneRoot.rewardsPanel.transform as RectTransform;
 			// Times out after 2 seconds, so this highlight also ends without a tap.
 			yield return _commandFactory.Get<HighlightRectTransformCommand>().ExecuteAsync(rewardsPanelRectTransform, HighlightShape.RoundRect, 1.4f, 2f);
 			yield return _commandFactory.Get<ShowCharacterSpeechCommand>().ExecuteAsync(CharacterType.Pelican, L.Format(LocaKeys.TUTORIAL_speech_three_parts_level));

@@ -93,8 +93,7 @@ namespace alsanor.spiritbubbles.city {
 			}
 			dialogData.oneTimeRewards = _configService.GetConfig<BalancingGeneralConfig>().GetAllRewards();
 			// Reward types always come from the first tier, whatever tier is current.
-			var resourceRewardTypes = levelNode.tiers[0].resourceRewards.mappings.ConvertAll<Resource.Type>(mapping => mapping.resourceType);
-			dialogData.resourceRewardTypes = resourceRewardTypes;
+			dialogData.resourceRewardTypes = levelNode.tiers[0].resourceRewards.mappings.ConvertAll<Resource.Type>(mapping => mapping.resourceType);
 
 			// currentTier must be 1 or more and no higher than the tier count, or this indexing
 			// throws.

@@ -47,9 +47,8 @@ namespace alsanor.spiritbubbles.city
             // of opening animation before reading its play button.
             var waitForStartDialogLoading = _commandFactory.Get<WaitForSceneToAppearCommand<CityStartLevelDialogRoot>>();
             yield return waitForStartDialogLoading.ExecuteAsync(0.3f);
-            CityStartLevelDialogRoot startLevelDialogRoot = waitForStartDialogLoading.LoadedSceneRoot;
 
-            var playButtonRectTransform = startLevelDialogRoot.playButton.transform as RectTransform;
+            var playButtonRectTransform = waitForStartDialogLoading.LoadedSceneRoot.playButton.transform as RectTransform;
             yield return _commandFactory.Get<HighlightRectTransformCommand>().ExecuteAsync(playButtonRectTransform,
                 HighlightShape.Circle, HighlightConstants.LEVEL_NODE_SCALE, 0f);
 

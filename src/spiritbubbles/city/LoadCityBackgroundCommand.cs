@@ -31,8 +31,7 @@ namespace alsanor.spiritbubbles.city {
 
 			yield return contentLoader.LoadCityScene(backgroundId);
 			
-			var cityBackground = SceneRoot.GetInstance<CityBackgroundRoot>();
-			_cityEngine.AddBackground(cityBackground, _resourceDescriptionConfig);
+			_cityEngine.AddBackground(SceneRoot.GetInstance<CityBackgroundRoot>(), _resourceDescriptionConfig);
 		}
 	}
 }

@@ -25,9 +25,7 @@ namespace alsanor.spiritbubbles.city
 
             yield return _commandFactory.Get<FocusOnLevelNodeCommand>().ExecuteAsync(focusedNodePath);
 
-            var resourceBarRoot = SceneRoot.GetInstance<ResourceBarRoot>();
-
-            var resourcePanelRectTransform = resourceBarRoot.resourceBarPanel.transform as RectTransform;
+            var resourcePanelRectTransform = SceneRoot.GetInstance<ResourceBarRoot>().resourceBarPanel.transform as RectTransform;
 
             // Scale 1 with a 1.5 argument on a round rect; the rewards panel later uses 1.1 so the
             // highlight sits slightly larger.

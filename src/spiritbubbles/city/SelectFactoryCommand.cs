@@ -69,8 +69,7 @@ namespace alsanor.spiritbubbles.city
                 // Only the first resource's amount is shown in the label, so with several resource
                 // kinds the others are not displayed.
                 int amount = collectResourcesCommand.netResources.GetResources()[0].amount;
-                string plusString = L.Format(LocaKeys.GENERAL_plus_label, amount);
-                _cityEngine.ShowInfoLabel(plusString, 1f, nodePath);
+                _cityEngine.ShowInfoLabel(L.Format(LocaKeys.GENERAL_plus_label, amount), 1f, nodePath);
 
                 _blockInputEngine.UnlockInput(blockToken);
             }

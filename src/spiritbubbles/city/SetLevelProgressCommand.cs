@@ -18,8 +18,7 @@ namespace alsanor.spiritbubbles.city
         /// </summary>
         public void Execute(NodePath nodePath, LevelProgress newProgress)
         {
-            int city = nodePath.city;
-            CityProgress cityProgress = _userDataModel.progress.GetCityProgress(city);
+            CityProgress cityProgress = _userDataModel.progress.GetCityProgress(nodePath.city);
             LevelProgress oldProgress = cityProgress.GetLevelProgress(nodePath);
 
             LevelProgress progressToUpdateModelWith = null;
