@@ -36,11 +36,11 @@ namespace alsanor.spiritbubbles.application
 			// sentinel values.
 			if( userProgress != null )
 			{
-				int maxLevelOnCurrentBranch = userProgress.GetMaxLevelOnMainBranchOfCurrentCity();
+				int maxLevelOnMainBranch = userProgress.GetMaxLevelOnMainBranchOfCurrentCity();
 
 				data["c_c"] = userProgress.currentCity;
 				data["max_c"] = userProgress.citiesOpen;
-				data["max_l"] = maxLevelOnCurrentBranch;
+				data["max_l"] = maxLevelOnMainBranch;
 
 				// Assumes the current city always has progress once user progress exists.
 				CityProgress cityProgress = userProgress.GetCurrentCityProgress();
