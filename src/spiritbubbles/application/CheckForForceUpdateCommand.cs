@@ -15,9 +15,7 @@ namespace alsanor.spiritbubbles.application
         /// </summary>
         protected override IEnumerator Run()
         {
-            var generalConfig = _configService.GetConfig<GeneralConfig>();
-            
-            var forceUpdateVersion =Versioning.Version.GetVersionFromString(generalConfig.forceUpdateTo);
+            var forceUpdateVersion =Versioning.Version.GetVersionFromString(_configService.GetConfig<GeneralConfig>().forceUpdateTo);
             var currentAppVersion = Versioning.Version.Load();
 
             if (currentAppVersion.IsLowerThan(forceUpdateVersion))

@@ -34,9 +34,7 @@ namespace alsanor.spiritbubbles.application
 		{
 			if (coins != _coinsDisplayed)
 			{
-				var coinsInSeparatedLocalization = L.FormatNumber(coins);
-
-				_label.text = coinsInSeparatedLocalization;
+				_label.text = L.FormatNumber(coins);
 				_coinsDisplayed = coins;
 			}
 		}

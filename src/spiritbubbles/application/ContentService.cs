@@ -23,8 +23,7 @@ namespace alsanor.spiritbubbles.application
         {
             // Reads the listing from Resources under the name "ContentListing", not from a bundle,
             // so it is there before any city is picked.
-            var wrapper = Resources.Load<ContentListingWrapper>("ContentListing");
-            _contentListing = wrapper.contentListing;
+            _contentListing = Resources.Load<ContentListingWrapper>("ContentListing").contentListing;
         }
 
         public Coroutine SelectCity(string cityId)

@@ -38,9 +38,8 @@ namespace alsanor.spiritbubbles.application
             {
                 if (_instance == null)
                 {
-                    var json = PlayerPrefs.GetString(PLAYER_PREFS_KEY);
                     // An empty or missing stored string falls back to default values.
-                    _instance = JsonMapper.ToObject<DebugOptionsSerialized>(json);
+                    _instance = JsonMapper.ToObject<DebugOptionsSerialized>(PlayerPrefs.GetString(PLAYER_PREFS_KEY));
                     if (_instance == null)
                         _instance = new DebugOptionsSerialized();
                 }

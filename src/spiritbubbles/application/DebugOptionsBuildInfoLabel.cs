@@ -11,8 +11,7 @@ namespace alsanor.spiritbubbles.application
     {
         void Start()
         {
-            var text = GetComponent<Text>();
-            text.text = BuildInfo.AsInfoString();
+            GetComponent<Text>().text = BuildInfo.AsInfoString();
         }
     }
 }

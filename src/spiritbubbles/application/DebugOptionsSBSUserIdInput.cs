@@ -16,9 +16,7 @@ namespace alsanor.spiritbubbles.application
         /// </summary>
         private void Start()
         {
-            var inputField = GetComponent<InputField>();
-
-            inputField.text = string.Format("{0}", Authentication.GetUserContext().user_id);
+            GetComponent<InputField>().text = string.Format("{0}", Authentication.GetUserContext().user_id);
         }
     }
 }

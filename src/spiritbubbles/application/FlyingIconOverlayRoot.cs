@@ -20,8 +20,7 @@ namespace alsanor.spiritbubbles.application
         public Coroutine AnimateResource(Resource.Type resourceType, Vector2 from, Vector2 to, float duration,
             float delay = 0f)
         {
-            var sprite = resourceDescriptionConfig.GetDescriptionForType(resourceType).icon;
-            return AnimateIcon(sprite, from, to, duration, delay);
+            return AnimateIcon(resourceDescriptionConfig.GetDescriptionForType(resourceType).icon, from, to, duration, delay);
         }
 
         public Coroutine AnimateIcon(Sprite sprite, Vector2 from, Vector2 to, float duration, float delay = 0f)

@@ -24,8 +24,7 @@ namespace alsanor.spiritbubbles.application
             {
                 if (_instance == null)
                 {
-                    var json = PlayerPrefs.GetString(PLAYER_PREFS_LOCAL_HISTORY);
-                    _instance = JsonMapper.ToObject<LocalHistorySerialized>(json);
+                    _instance = JsonMapper.ToObject<LocalHistorySerialized>(PlayerPrefs.GetString(PLAYER_PREFS_LOCAL_HISTORY));
 
                     if (_instance == null)
                     {

@@ -30,8 +30,7 @@ namespace alsanor.spiritbubbles.application
 
 			foreach (var type in allCurrencyTypes)
 			{
-				var element = CreateNewElement();
-				_elements[type] = element;
+				_elements[type] = CreateNewElement();
 			}
 		}
 

@@ -34,13 +34,11 @@ namespace alsanor.spiritbubbles.application
 
 		public override void OnPostConstruct()
 		{
-			var shopConfig = _configService.GetConfig<LivesShopConfig>();
-			_refillCost = shopConfig.refillCost;
+			_refillCost = _configService.GetConfig<LivesShopConfig>().refillCost;
 
-			var livesConfig = _configService.GetConfig<LivesConfig>();
 			// The label shows livesMax as hearts gained, though a refill adds livesMax more lives
 			// on top of any current ones.
-			int heartsToRefill = livesConfig.livesMax;
+			int heartsToRefill = _configService.GetConfig<LivesConfig>().livesMax;
 
 			dismissButton.onClick.AddListener(HandleDismissButtonPressed);
 			refillLivesButton.onClick.AddListener(HandleRefillLivesButtonPressed);
@@ -85,8 +83,7 @@ namespace alsanor.spiritbubbles.application
 				_commandFactory.Get<PlaySoundCommand>().Execute(Sounds.UI.LIVES_REFILLED, true);
 
 				//poor man's hack to allow multiple lives
-				var livesConfig = _configService.GetConfig<LivesConfig>();
-				var livesMax = livesConfig.livesMax;
+				var livesMax = _configService.GetConfig<LivesConfig>().livesMax;
 				// Adds livesMax single lives, one command each, instead of setting lives directly;
 				// how any cap applies depends on AddLiveCommand.
 				for (int i = 0; i < livesMax; i++)

@@ -38,9 +38,7 @@ namespace alsanor.spiritbubbles.application
 			}
 			else if (_userDataModel.inventory.livesModel.lives > 0)
 			{
-				var command = _commandFactory.Get<UseLiveCommand>();
-
-				command.Execute(DateTime.UtcNow);
+				_commandFactory.Get<UseLiveCommand>().Execute(DateTime.UtcNow);
 
 				WasSuccessful = true;
 			}
