@@ -40,8 +40,7 @@ namespace alsanor.spiritbubbles
 			get
 			{
 				LocalizationConstants.Language language;
-				string stored = PlayerPrefs.GetString(PREFERRED_LANGUAGE_KEY, string.Empty);
-				if (Enum.TryParse(stored, out language))
+				if (Enum.TryParse(PlayerPrefs.GetString(PREFERRED_LANGUAGE_KEY, string.Empty), out language))
 				{
 					return language;
 				}

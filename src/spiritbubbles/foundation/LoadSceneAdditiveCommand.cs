@@ -24,8 +24,7 @@ namespace alsanor.spiritbubbles.foundation
 		{
 			yield return SceneManager.LoadSceneAsync(sceneName, LoadSceneMode.Additive);
 			// The root is looked up in the scene just loaded, since an earlier copy may still be open.
-			var scene = SceneManager.GetSceneAt(SceneManager.sceneCount - 1);
-			foreach (var rootObject in scene.GetRootGameObjects())
+			foreach (var rootObject in SceneManager.GetSceneAt(SceneManager.sceneCount - 1).GetRootGameObjects())
 			{
 				LoadedSceneRoot = rootObject.GetComponentInChildren<TRoot>();
 				if (LoadedSceneRoot != null)
