@@ -137,8 +137,7 @@ public class RemoveHingeBoostState : alsanor.spiritbubbles.gameplay.foundation.S
         {
             // The removed hinge's target is hidden with the chosen flag so it can be shown
             // differently; on cancel _removedHinge stays null and none is chosen.
-            var chosenOne = _removedHinge == tapTargetData.hingeData;
-            _tapTargetOverlayEngine.HideTapTarget(tapTargetData, chosenOne);
+            _tapTargetOverlayEngine.HideTapTarget(tapTargetData, _removedHinge == tapTargetData.hingeData);
         }
 
         PopState();

@@ -12,8 +12,7 @@ public class RopeMeshGlobalParent : MonoBehaviour
             // Created lazily on first access, so it lives in whichever scene is active then.
             if (_instance == null)
             {
-                GameObject go = new GameObject("RopeMeshGlobalParent");
-                _instance = go.AddComponent<RopeMeshGlobalParent>();
+                _instance = new GameObject("RopeMeshGlobalParent").AddComponent<RopeMeshGlobalParent>();
             }
             return _instance;
         }

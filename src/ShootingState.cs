@@ -53,8 +53,7 @@ public class ShootingState : alsanor.spiritbubbles.gameplay.foundation.State
                 _gameplayStateModel.completelyOnScreenBubbles.FindAll(bubbleData => bubbleData.hinge != null);
             if (bubbles.Count > 0)
             {
-                var hinges = bubbles.ConvertAll(bubbleData => bubbleData.hinge);
-                PushState(new RemoveHingeBoostState(hinges));
+                PushState(new RemoveHingeBoostState(bubbles.ConvertAll(bubbleData => bubbleData.hinge)));
             }
         }
         else if (boostType == alsanor.spiritbubbles.gameplay.BoostType.Fireball)

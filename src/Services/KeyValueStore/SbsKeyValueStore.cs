@@ -48,8 +48,7 @@ namespace Alsanor.Services.KeyValueStore
         public Promise<SbsWriteResult> WriteJsonToBucketAsync(string bucket, string json, int formatVersion, SbsMergeHandler mergeHandler)
         {
             var promise = new Promise<SbsWriteResult>();
-            string userId = SBS.Authentication.GetUserContext().user_id;
-            Write(userId, bucket, new SbsRichData(json, formatVersion), null, mergeHandler, MAX_WRITE_ATTEMPTS, promise);
+            Write(SBS.Authentication.GetUserContext().user_id, bucket, new SbsRichData(json, formatVersion), null, mergeHandler, MAX_WRITE_ATTEMPTS, promise);
             return promise;
         }
 
