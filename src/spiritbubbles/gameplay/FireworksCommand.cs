@@ -142,8 +142,8 @@ namespace alsanor.spiritbubbles.gameplay
                 int index = ResourceTypeIndex(type);
                 // Each weight is a count of copies in the list, so a type with 3 is three times as
                 // likely as one with 1, and a type with 0 never appears.
-                int num = probabilities.relativeProbabilities[index];
-                for (int k = 0; k < num; k++)
+                int copies = probabilities.relativeProbabilities[index];
+                for (int k = 0; k < copies; k++)
                 {
                     finalColors.Add(color);
                 }
